@@ -1,0 +1,4 @@
+public class RecvGooglepayRequestItem
+{
+    public string status { get; set; }
+}

@@ -1,0 +1,5 @@
+public class RecvUserForcedUpdate
+{
+    public string status { get; set; }
+    public string data { get; set; }
+}

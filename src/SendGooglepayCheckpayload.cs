@@ -1,0 +1,5 @@
+public class SendGooglepayCheckpayload
+{
+    public string productid { get; set; }
+    public string payload { get; set; }
+}

@@ -1,0 +1,4 @@
+public class SendGooglepayMakepayload
+{
+    public string productid { get; set; }
+}

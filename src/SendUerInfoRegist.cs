@@ -1,0 +1,5 @@
+public class SendUerInfoRegist
+{
+    public string userkey { get; set; }
+    public int platformid { get; set; }
+}

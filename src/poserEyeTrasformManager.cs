@@ -1,0 +1,71 @@
+using UnityEngine;
+
+public class poserEyeTrasformManager : MonoBehaviour
+{
+	public poserEyeTransformController[] eyeTransformInfo;
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	/// <summary>
+	/// Several model indices share one eye rig. Any index not listed falls back to rig 0, and _side
+	/// 0 means the left eye.
+	/// </summary>
+	public GameObject GetEyeTransform(int _modelIdx, int _side, int _position)
+	{
+		int num = 0;
+		switch (_modelIdx)
+		{
+		case 0:
+		case 12:
+		case 15:
+		case 16:
+		case 17:
+			num = 0;
+			break;
+		case 1:
+		case 6:
+		case 7:
+		case 13:
+		case 14:
+			num = 1;
+			break;
+		case 2:
+			num = 2;
+			break;
+		case 3:
+		case 8:
+			num = 3;
+			break;
+		case 4:
+		case 5:
+		case 27:
+		case 28:
+		case 29:
+			num = 4;
+			break;
+		case 9:
+		case 20:
+		case 21:
+		case 22:
+		case 30:
+		case 31:
+			num = 5;
+			break;
+		case 10:
+		case 18:
+		case 19:
+			num = 6;
+			break;
+		case 11:
+			num = 7;
+			break;
+		}
+		return eyeTransformInfo[num].GetEyeTransform(_side, _position);
+	}
+}
