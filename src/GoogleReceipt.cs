@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Store purchase receipt fields, named to match the receipt JSON keys.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// A button for one language in the settings popup; clicking it sends its index to the popup, which

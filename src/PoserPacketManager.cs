@@ -1,7 +1,6 @@
 using BestHTTP;
 using System.Text;
 using UnityEngine;
-using VoxelBusters.Utility;
 
 public class PoserPacketManager
 {
@@ -19,7 +18,8 @@ public class PoserPacketManager
 
     static string GetUri(PID pid)
     {
-        string strURI = "http://203.0.113.10:6060";
+        string strURI = System.Environment.GetEnvironmentVariable("POSER_SERVER_URL");
+        if (string.IsNullOrEmpty(strURI)) strURI = "http://203.0.113.10:6060";
 
         string webUri = string.Empty;
 

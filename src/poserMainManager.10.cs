@@ -3,9 +3,7 @@ using System.Buffers;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using AlmostEngine.Screenshot;
-using ALNONOR;
 using CodeStage.AntiCheat.ObscuredTypes;
-using MiniJSON;
 using UnityEngine;
 
 public partial class poserMainManager : MonoBehaviour

@@ -1,22 +1,11 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using System.Xml.Serialization;
 using System.Security;
-using UnityEngine.SceneManagement;
 
-using I2.Loc;
-using LightBuzz.Archiver;
-using Wenzil.Console;
 using System.Security.Cryptography;
-using UnityEngine.Profiling;
 using UnityEngine.Events;
-using UnityEngine.Serialization;
-using SWS;
-using UnityEngine.Rendering;
 
-using KetosGames.SevenZip;
-using UnityEngine.EventSystems;
 
 
 public partial class poserMainManager : MonoBehaviour 

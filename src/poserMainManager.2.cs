@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Networking;
 
 public partial class poserMainManager : MonoBehaviour {
 

@@ -1,12 +1,10 @@
 using UnityEngine;
 
 #if UNITY_IOS
-using UnityEngine.iOS;
 #endif
 
 
 using CodeStage.AntiCheat.ObscuredTypes;
-using SimpleJSON;
 
 public partial class poserMainManager : MonoBehaviour {
 

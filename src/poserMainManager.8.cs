@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DigitalRubyShared;
-using BitBenderGames;
 using VoxelBusters.NativePlugins;
 using Random = UnityEngine.Random;
 

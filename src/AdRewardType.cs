@@ -1,0 +1,5 @@
+public enum AdRewardType
+{
+    rewardMovieAds_MainPresetAndProps,
+    rewardMovieAds_ShoeProps,
+}

@@ -1,0 +1,14 @@
+// index into AssetBundleManager.assetBundleNames and myDownloadedBundle
+public enum DLCAssetIndex
+{
+    eHumanAnimation = 0,
+    eDragonPack = 1,
+    eHorsePack = 2,
+    eVehiclePack1 = 3,
+    eFantasyPack = 4,
+    eCostumeModels1 = 5,
+    eCollaboration1 = 6,
+    eArmorPack1 = 7,
+
+    eNone = -1,
+}

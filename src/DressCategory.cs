@@ -1,0 +1,4 @@
+public enum DressCategory
+{
+    Nude = 0,
+}

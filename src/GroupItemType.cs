@@ -1,0 +1,8 @@
+public enum GroupItemType
+{
+    eModel,
+    eProp,
+    eHorse,
+    eDragon,
+    eVehicle,
+}

@@ -1,0 +1,4 @@
+public static class PopupState
+{
+    public const int eResetModel = 1;
+}

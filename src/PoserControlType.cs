@@ -1,0 +1,7 @@
+public enum PoserControlType
+{
+    eModel,
+    eHorse,
+    eDragon,
+    eVehicle,
+}

@@ -1,0 +1,7 @@
+public enum PoserPropsType
+{
+    none,
+    leftHand,
+    rightHand,
+    global,
+}

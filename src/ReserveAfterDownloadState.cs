@@ -1,0 +1,6 @@
+public enum ReserveAfterDownloadState
+{
+    eNone,
+    eContinueDownload,
+    eAnimation,
+}
