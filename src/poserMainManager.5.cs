@@ -680,7 +680,7 @@ public partial class poserMainManager : MonoBehaviour
     /// Selects a vehicle by uniqueID. The current selection is always cleared first, so an ID that
     /// is not found leaves nothing selected.
     /// </summary>
-    public void SetSelectVehicle(int _uniqueID, bool _bCameraAutoFocused, bool _isSelectFullBody = true)
+    public void SetSelectVehicle(int _uniqueID, bool _bCameraAutoFocused = false, bool _isSelectFullBody = true)
     {
         DeselectAllObjects();
         for (int rowIndex = 0; rowIndex < myLoadedVehicleList.Count; rowIndex++)
@@ -713,7 +713,7 @@ public partial class poserMainManager : MonoBehaviour
     /// <summary>
     /// Dragon selection follows the same flow as the vehicle. The selector type is 3.
     /// </summary>
-    public void SetSelectDragon(int _uniqueID, bool _bCameraAutoFocused, bool _isSelectFullBody = true)
+    public void SetSelectDragon(int _uniqueID, bool _bCameraAutoFocused = false, bool _isSelectFullBody = true)
     {
         DeselectAllObjects();
         for (int rowIndex = 0; rowIndex < myLoadedDragonList.Count; rowIndex++)
@@ -738,7 +738,7 @@ public partial class poserMainManager : MonoBehaviour
     /// <summary>
     /// Horse selection follows the same flow. The selector type is 2.
     /// </summary>
-    public void SetSelectHorse(int _uniqueID, bool _bCameraAutoFocused, bool _isSelectFullBody = true)
+    public void SetSelectHorse(int _uniqueID, bool _bCameraAutoFocused = false, bool _isSelectFullBody = true)
     {
         DeselectAllObjects();
         for (int rowIndex = 0; rowIndex < myLoadedHorseList.Count; rowIndex++)
@@ -787,10 +787,10 @@ public partial class poserMainManager : MonoBehaviour
     }
 
     /// <summary>
-    /// This has no default for _isSelectFullBody, so callers must pass it. The joint panel title
-    /// comes from the model type's name text.
+    /// _isSelectFullBody defaults to true, as for the other kinds. The joint panel title comes
+    /// from the model type's name text.
     /// </summary>
-    public void SetSelectModel(int _uniqueID, bool _bCameraAutoFocused, bool _isSelectFullBody)
+    public void SetSelectModel(int _uniqueID, bool _bCameraAutoFocused, bool _isSelectFullBody = true)
     {
         DeselectAllObjects();
         for (int rowIndex = 0; rowIndex < myLoadedModelList.Count; rowIndex++)

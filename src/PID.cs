@@ -1,0 +1,10 @@
+// The six game-server requests PoserPacketManager.GetUri switches on
+public enum PID
+{
+    USERINFO_REGIST,
+    USERINFO_GET,
+    GOOGLEPAY_MAKEPAYLOAD,
+    GOOGLEPAY_CHECKPAYLOAD,
+    GOOGLEPAY_REQUESTITEM,
+    USER_FORCED_UPDATE,
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// The start page shown before work begins, with the sign-in button.
+/// </summary>
+public class PoserStartMenu : MonoBehaviour
+{
+    public UISprite loginSprite;
+    public bool isLoggedIn = false;
+
+    public void Open()
+    {
+        gameObject.SetActive(true);
+    }
+
+    // the sign-in button shows whether an account is connected
+    public void UpdateLoginSprite(bool _bLoggedIn)
+    {
+        isLoggedIn = _bLoggedIn;
+        if (loginSprite != null)
+        {
+            loginSprite.enabled = _bLoggedIn;
+        }
+    }
+}

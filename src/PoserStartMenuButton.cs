@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PoserStartMenuButton : MonoBehaviour
+{
+    public UISprite iconSprite;
+    public UILabel label;
+}
