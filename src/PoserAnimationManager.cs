@@ -50,6 +50,12 @@ public class PoserAnimationManager : MonoBehaviour
     public void PlayAnim()
     {
         isPlaying = curTarget != null && curController != null;
+        if (isPlaying)
+        {
+            curTarget.runtimeAnimatorController = curController;
+            curTarget.speed = 1f;
+            curTarget.enabled = true;
+        }
     }
 
     // the control panel's buttons: keep the pose reached, or go back to the pose before

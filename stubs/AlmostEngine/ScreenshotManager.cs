@@ -18,6 +18,7 @@ namespace AlmostEngine.Screenshot
         public enum ImageFormat { PNG }
     }
 
+    [Serializable]
     public class ScreenshotConfig
     {
         public ScreenshotTaker.ColorFormat m_ColorFormat = ScreenshotTaker.ColorFormat.RGB;

@@ -17,7 +17,7 @@ namespace DigitalRubyShared
 
         static readonly List<FingersOrbitScript> live = new List<FingersOrbitScript>();
 
-        readonly TouchTracker touches = new TouchTracker();
+        TouchTracker touches;
         bool allLock, twoTouchLock, started;
         float yaw, pitch, distance;
         float firstYaw, firstPitch;

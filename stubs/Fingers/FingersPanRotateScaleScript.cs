@@ -10,7 +10,7 @@ namespace DigitalRubyShared
         // Project addition: locked objects ignore gestures; the manager unlocks only the selected one.
         public bool isLockMover = true;
 
-        readonly TouchTracker touches = new TouchTracker();
+        TouchTracker touches;
 
         void Update()
         {

@@ -4,7 +4,8 @@ using UnityEngine;
 
 namespace DigitalRubyShared
 {
-    internal sealed class TouchTracker
+    // A struct, so every copy of a script (Instantiate) follows the touches on its own.
+    internal struct TouchTracker
     {
         Vector2 last0, last1;
         int lastCount;

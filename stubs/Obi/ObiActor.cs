@@ -1,6 +1,7 @@
 // Stand-in for Obi Cloth 3.x (Virtual Method; the plugin is not here): ObiActor and ObiCloth.
 // Fill positions (actor-local) and optionally invMasses (0 = fixed to the actor; default 1), velocities and
-// areaContribution, then set Solver: the particles join that solver and particleIndices maps them to it.
+// areaContribution, then set Solver (or put the actor under an ObiSolver's object): the particles join that
+// solver and particleIndices maps them to it.
 using UnityEngine;
 
 namespace Obi
@@ -37,6 +38,24 @@ namespace Obi
             if (!ReferenceEquals(solver, null) && k < particleIndices.Length)
                 return solver.ToWorld(solver.positions[particleIndices[k]]);
             return ActorToWorld(positions[k]);
+        }
+
+        // On Start (its particles and parent are set by then) an actor without a solver joins the ObiSolver
+        // on itself or its nearest parent; one copied by Instantiate away from its solver's copy joins afresh.
+        protected virtual void Start()
+        {
+            if (!ReferenceEquals(solver, null) && !solver.actors.Contains(this))
+            {
+                ObiSolver s = solver;
+                solver = null;
+                particleIndices = new int[0];
+                Solver = s;
+            }
+            for (Transform t = transform; ReferenceEquals(solver, null) && t != null; t = t.parent)
+            {
+                ObiSolver s = t.GetComponent<ObiSolver>();
+                if (s != null) Solver = s;
+            }
         }
 
         protected virtual void OnDestroy()

@@ -39,11 +39,11 @@ namespace Obi
             }
             foreach (ObiExternalForce f in forces)
             {
-                if (!f.enabled || !f.gameObject.activeSelf || f.affectedSolvers == null || !f.affectedSolvers.Contains(solver))
+                if (!f.enabled || !f.gameObject.activeInHierarchy || f.affectedSolvers == null || !f.affectedSolvers.Contains(solver))
                     continue;
                 foreach (ObiActor actor in solver.actors.ToArray())
                 {
-                    if (actor.enabled && actor.gameObject.activeSelf)
+                    if (actor.enabled && actor.gameObject.activeInHierarchy)
                         f.ApplyForcesToActor(actor);
                 }
             }

@@ -2,15 +2,17 @@
 // A plain particle step each FixedUpdate (forces, winds, gravity, integration); no constraint solver.
 using System;
 using System.Collections.Generic;
-using System.Threading;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace Obi
 {
     public class ObiSolver : MonoBehaviour
     {
-        static readonly Dictionary<IntPtr, ObiSolver> byHandle = new Dictionary<IntPtr, ObiSolver>();
-        static int lastHandle;
+        // Handles are kept outside the component's fields, so a copy made by Instantiate gets its own.
+        static readonly ConditionalWeakTable<ObiSolver, object> handleOf = new ConditionalWeakTable<ObiSolver, object>();
+        static readonly Dictionary<IntPtr, WeakReference<ObiSolver>> byHandle = new Dictionary<IntPtr, WeakReference<ObiSolver>>();
+        static long lastHandle;
         static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         public bool simulateInLocalSpace;
@@ -27,19 +29,26 @@ namespace Obi
         internal int count;
         internal readonly List<ObiActor> actors = new List<ObiActor>();
 
-        public IntPtr OniSolver { get; }
-
-        public ObiSolver()
+        public IntPtr OniSolver
         {
-            OniSolver = new IntPtr(Interlocked.Increment(ref lastHandle));
-            lock (byHandle) byHandle[OniSolver] = this;
+            get
+            {
+                lock (byHandle)
+                {
+                    if (handleOf.TryGetValue(this, out object h)) return (IntPtr)h;
+                    IntPtr handle = new IntPtr(++lastHandle);
+                    handleOf.Add(this, handle);
+                    byHandle[handle] = new WeakReference<ObiSolver>(this);
+                    return handle;
+                }
+            }
         }
 
         internal static ObiSolver FromHandle(IntPtr handle)
         {
             lock (byHandle)
             {
-                if (byHandle.TryGetValue(handle, out ObiSolver s)) return s;
+                if (byHandle.TryGetValue(handle, out WeakReference<ObiSolver> w) && w.TryGetTarget(out ObiSolver s)) return s;
             }
             throw new ArgumentException("unknown Oni solver handle " + handle);
         }
@@ -114,7 +123,7 @@ namespace Obi
             Vector4 g = simulateInLocalSpace ? transform.worldToLocalMatrix.MultiplyVector(gravity) : gravity;
             foreach (ObiActor actor in actors)
             {
-                bool active = actor.enabled && actor.gameObject.activeSelf;
+                bool active = actor.enabled && actor.gameObject.activeInHierarchy;
                 for (int k = 0; k < actor.particleIndices.Length; k++)
                 {
                     int i = actor.particleIndices[k];
@@ -141,7 +150,10 @@ namespace Obi
         void OnDestroy()
         {
             foreach (ObiActor actor in actors.ToArray()) actor.Solver = null;
-            lock (byHandle) byHandle.Remove(OniSolver);
+            lock (byHandle)
+            {
+                if (handleOf.TryGetValue(this, out object h)) byHandle.Remove((IntPtr)h);
+            }
         }
     }
 
