@@ -1,36 +1,62 @@
 using UnityEngine;
 
 /// <summary>
-/// Banner, interstitial and rewarded-video ads. The ad service comes later; here no ad is shown
-/// and no reward is granted.
+/// Banner, interstitial and rewarded-video ads, asked of the ad service. A purchase removes the
+/// banner and the interstitials; rewarded videos stay, as they unlock things for a while.
 /// </summary>
 public class PoserAds : MonoBehaviour
 {
     public bool isRemovedAds = false;
-    public bool isBannerShown = false;
 
-    // after a purchase: no more ads
+    // after a purchase: no more banner or interstitial
     public void RemoveAds()
     {
         isRemovedAds = true;
-        isBannerShown = false;
+        Services.Ads.HideBanner();
+    }
+
+    bool IsAdsOff()
+    {
+        if (isRemovedAds)
+        {
+            return true;
+        }
+        poserMainManager _main = poserMainManager.instance;
+        return _main != null && _main.myOfflineCertification != null && _main.IsPurchaseUser();
     }
 
     public void ShowBanner(int _position)
     {
-        isBannerShown = isRemovedAds == false;
+        if (IsAdsOff() == false)
+        {
+            Services.Ads.ShowBanner(_position);
+        }
     }
 
     public void HideBanner(int _position)
     {
-        isBannerShown = false;
+        Services.Ads.HideBanner();
     }
 
     public void ShowInterstitial()
     {
+        if (IsAdsOff() == false)
+        {
+            Services.Ads.ShowInterstitial();
+        }
     }
 
+    // a video watched to the end grants the reward the manager asked for
     public void ShowRewardVideo()
     {
+        Services.Ads.ShowRewardedVideo(OnRewardVideoClosed);
+    }
+
+    void OnRewardVideoClosed(bool _isWatched)
+    {
+        if (_isWatched && this != null && poserMainManager.instance != null)
+        {
+            poserMainManager.instance.SuccessRewardAds();
+        }
     }
 }

@@ -55,6 +55,7 @@ public class PoserAnimationManager : MonoBehaviour
             curTarget.runtimeAnimatorController = curController;
             curTarget.speed = 1f;
             curTarget.enabled = true;
+            curTarget.Play(curAnimName);
         }
     }
 

@@ -359,7 +359,7 @@ public class PoserAnimationPresetPopup : MonoBehaviour {
         int tapCount = myTapList.Count;
         for (int i = 0; i < tapCount; i++)
         {
-            if(i == _tapIndex)
+            if(myTapList[i]._index == _tapIndex)
             {
                 myTapList[i].SetSelected(true);
             }

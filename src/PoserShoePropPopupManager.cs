@@ -233,7 +233,9 @@ public class poserShoePropPopupManager : MonoBehaviour {
 	public void SelectItem( int _index )
 	{
 		// curSelectedIndex is set before the lock check. A locked slot starts the ad flow; a
-		// pro-only slot gets no action.
+		// pro-only slot gets no action. The marks are made again first, as free time may have
+		// run out (or a purchase come) since the slots were built.
+		RefreshSlot();
 		curSelectedIndex = _index;
 		for( int i = 0; i < myPropList.Count; ++ i)
 		{

@@ -1,14 +1,48 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The shop popup. The products and their purchase come later; here it opens and closes.
+/// The shop popup: one row for each product of the store, each with its buy button; a purchase
+/// or a restore redraws which of them are bought.
 /// </summary>
 public class PoserShop : MonoBehaviour
 {
+    // what the shop sells (Product_FANTASY1 is another id of ez_fantasy's pack)
+    public static readonly string[] productIDs =
+    {
+        PRODUCTS_ID.ez_pro_horse, PRODUCTS_ID.ez_pro_dragon, PRODUCTS_ID.ez_fantasy, PRODUCTS_ID.ez_weapons,
+        PRODUCTS_ID.ez_horse, PRODUCTS_ID.ez_dragon, PRODUCTS_ID.ez_bicycle, PRODUCTS_ID.ez_armor1
+    };
+
+    public UIGrid productGrid;
+    // one row, copied for each product
+    public PoserShopElement productTemplate;
+    public List<PoserShopElement> productList = new List<PoserShopElement>();
+
     public void Open()
     {
         gameObject.SetActive(true);
+        if (productList.Count == 0)
+        {
+            MakeList();
+        }
         Refresh();
+    }
+
+    void MakeList()
+    {
+        productTemplate.gameObject.SetActive(false);
+        for (int i = 0; i < productIDs.Length; i++)
+        {
+            GameObject _item = Instantiate(productTemplate.gameObject);
+            _item.transform.parent = productGrid.transform;
+            _item.name = productIDs[i];
+            _item.SetActive(true);
+            PoserShopElement _element = _item.GetComponent<PoserShopElement>();
+            _element.Init(this, i, productIDs[i]);
+            productList.Add(_element);
+        }
+        productGrid.Reposition();
     }
 
     public void Close()
@@ -16,8 +50,22 @@ public class PoserShop : MonoBehaviour
         gameObject.SetActive(false);
     }
 
+    public void OnClickBuy(int _index)
+    {
+        PoserBillingManager.instance.Purchase(productIDs[_index]);
+    }
+
+    public void OnClickRestore()
+    {
+        poserMainManager.instance.onClickRestore();
+    }
+
     // redraws what is bought after a purchase or a restore
     public void Refresh()
     {
+        for (int i = 0; i < productList.Count; i++)
+        {
+            productList[i].SetBought(PoserBillingManager.instance.IsBought(productList[i].productID));
+        }
     }
 }

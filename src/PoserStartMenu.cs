@@ -22,4 +22,11 @@ public class PoserStartMenu : MonoBehaviour
             loginSprite.enabled = _bLoggedIn;
         }
     }
+
+    // the start button: the start page closes on the idle main screen
+    public void OnClickStart()
+    {
+        gameObject.SetActive(false);
+        poserMainManager.instance.groupLayer1.SetActive(true);
+    }
 }

@@ -13,6 +13,8 @@ public class PoserTapElementController : MonoBehaviour
     public const int TYPE_WING_GROUP = 8;
     public const int TYPE_WING_JOINT = 9;
     public const int TYPE_DRAGON_TOE = 10;
+    public const int TYPE_MODEL_CATEGORY = 11;
+    public const int TYPE_MODEL_ITEM = 12;
 
     public int myIndex;
     public int myType;
@@ -79,6 +81,12 @@ public class PoserTapElementController : MonoBehaviour
                 break;
             case TYPE_DRAGON_TOE:
                 myParent.GetComponent<DragonFootEditManager>().OnClickToeGroup(myIndex);
+                break;
+            case TYPE_MODEL_CATEGORY:
+                myParent.GetComponent<poserLoadModelPopupController>().OnClickCategory(myIndex);
+                break;
+            case TYPE_MODEL_ITEM:
+                myParent.GetComponent<poserLoadModelPopupController>().OnClickItem(myIndex);
                 break;
         }
     }

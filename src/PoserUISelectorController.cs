@@ -352,8 +352,6 @@ public class PoserUISelectorController : MonoBehaviour {
             curSelectInfo.SetActive(false);
             spriteBackgroundScrollView.gameObject.SetActive(false);
         } else {
-            curSelectedCategory = _category;
-            curSelectedUniqID = _uniqueID;
             if(curSelectedCategory == _category && curSelectedUniqID == _uniqueID) {
                 curSelectInfo.SetActive(false);
             }

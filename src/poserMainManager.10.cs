@@ -255,17 +255,17 @@ public partial class poserMainManager : MonoBehaviour
 
         if (curSelectedHandSide == 0)
         {
-            if (curSelectedModel.myLeftHandController.curPropIndex == _handPropIndex)
+            if (curSelectedModel.myLeftHandController.curPropIndex == _handPropIndex && curSelectedModel.myLeftHandController.curCategory == _category)
                 return;
             curSelectedModel.SetEquipProp(curSelectedHandSide,
-            _handPropIndex, _category);
+            _category, _handPropIndex);
         }
         else
         {
-            if (curSelectedModel.myRightHandController.curPropIndex == _handPropIndex)
+            if (curSelectedModel.myRightHandController.curPropIndex == _handPropIndex && curSelectedModel.myRightHandController.curCategory == _category)
                 return;
             curSelectedModel.SetEquipProp(curSelectedHandSide,
-                _handPropIndex, _category);
+                _category, _handPropIndex);
         }
     }
     public void SetHandProp(int _category, int _handPropIndex)
@@ -285,13 +285,13 @@ public partial class poserMainManager : MonoBehaviour
 
         if (curSelectedHandSide == 0)
         {
-            if (curSelectedModel.myLeftHandController.curPropIndex == _handPropIndex)
+            if (curSelectedModel.myLeftHandController.curPropIndex == _handPropIndex && curSelectedModel.myLeftHandController.curCategory == _category)
                 return;
             curSelectedModel.SetEquipProp(curSelectedHandSide, _category, _handPropIndex);
         }
         else
         {
-            if (curSelectedModel.myRightHandController.curPropIndex == _handPropIndex)
+            if (curSelectedModel.myRightHandController.curPropIndex == _handPropIndex && curSelectedModel.myRightHandController.curCategory == _category)
                 return;
             curSelectedModel.SetEquipProp(curSelectedHandSide, _category, _handPropIndex);
         }
@@ -432,6 +432,10 @@ public partial class poserMainManager : MonoBehaviour
         for (int i = 0; i < myLoadedDragonList.Count; i++)
         {
             myLoadedDragonList[i].gameObject.SetActive(true);
+        }
+        for (int i = 0; i < myLoadedVehicleList.Count; i++)
+        {
+            myLoadedVehicleList[i].gameObject.SetActive(true);
         }
 
         ShowUnderMainMenu(true);

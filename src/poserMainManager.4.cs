@@ -229,7 +229,7 @@ public partial class poserMainManager : MonoBehaviour
         curNewModel.SetHairAcceProp(_hairAcce);
 
         // Material 은 여기서..
-        curNewModel.ChangeMaterialGlasses(curModel.materialIndex_Hair);
+        curNewModel.ChangeMaterialGlasses(curModel.materialIndex_Glasses);
         curNewModel.ChangeMaterialHairAcce(curModel.EquipHairAcceMaterial);
 
         // Eye direction and eye material are copied only when the new model supports eye control

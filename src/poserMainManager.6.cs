@@ -325,7 +325,7 @@ public partial class poserMainManager : MonoBehaviour {
 	
 	public void SetAA()
 	{
-		QualitySettings.antiAliasing = 2;
+		QualitySettings.antiAliasing = myOptionData.AAStep;
 	}
 	
 	
@@ -347,7 +347,7 @@ public partial class poserMainManager : MonoBehaviour {
 		}
 		
 		myOptionData.AAStep =_temp;
-		QualitySettings.antiAliasing = 2;
+		QualitySettings.antiAliasing = _temp;
 		
 	}
 	
@@ -517,7 +517,7 @@ public partial class poserMainManager : MonoBehaviour {
 	
 	public void OpenStartMenu()
 	{
-		startMenu.UpdateLoginSprite(true);
+		startMenu.UpdateLoginSprite(userAccountManager.isConnected);
 		startMenu.Open();
 	}
 	
@@ -787,6 +787,8 @@ public partial class poserMainManager : MonoBehaviour {
 		curSelectedModel.SetSelectJoint(jointID);
 		
 		string name = curSelectedModel.GetSelectedJointName();
+		// the hand that the hand-pose popup and the finger editor work on
+		curSelectedHandSide = name.Contains("LeftHand") ? 0 : (name.Contains("RightHand") ? 1 : -1);
 		GameObject joint = curSelectedModel.GetSelectedJoint();
 		
 		GameObject subJoint = curSelectedModel.GetSelectedSubJoint();

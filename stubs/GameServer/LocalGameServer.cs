@@ -2,6 +2,7 @@
 // the six routes of PoserPacketManager.GetUri. Request and reply bodies are Base64 text of UTF-8 JSON.
 // Users live in memory. Standing in for the purchase check it grants nothing: payloads are never paid
 // and a user's item list stays empty. A missing field gets 400, an unknown user/payload/route 404.
+// Standing in for the DLC server too: GET /dlc/<bundle name> answers the file of that name in DlcFolder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,6 +32,9 @@ namespace GameServer
 
         // Base URL without a trailing slash, e.g. http://127.0.0.1:PORT (set POSER_SERVER_URL to it).
         public string BaseUrl { get; private set; }
+
+        // The DLC packs served by GET /dlc/<name>; default: the AssetBundles folder beside the program.
+        public string DlcFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "AssetBundles");
 
         public string Start()
         {
@@ -94,6 +98,11 @@ namespace GameServer
 
         void Answer(HttpListenerContext ctx)
         {
+            if (ctx.Request.HttpMethod == "GET" && ctx.Request.Url.AbsolutePath.StartsWith("/dlc/"))
+            {
+                AnswerDlc(ctx, ctx.Request.Url.AbsolutePath.Substring(5));
+                return;
+            }
             int code;
             object body;
             JsonElement request = default;
@@ -120,6 +129,18 @@ namespace GameServer
             byte[] bytes = Encoding.UTF8.GetBytes(Convert.ToBase64String(JsonSerializer.SerializeToUtf8Bytes(body)));
             ctx.Response.StatusCode = code;
             ctx.Response.ContentType = "text/plain";
+            ctx.Response.ContentLength64 = bytes.Length;
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.Close();
+        }
+
+        void AnswerDlc(HttpListenerContext ctx, string name)
+        {
+            string file = Path.Combine(DlcFolder, name);
+            bool found = name.Length > 0 && name.IndexOfAny(new[] { '/', '\\' }) < 0 && !name.StartsWith(".") && File.Exists(file);
+            byte[] bytes = found ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes("no such pack");
+            ctx.Response.StatusCode = found ? 200 : 404;
+            ctx.Response.ContentType = found ? "application/octet-stream" : "text/plain";
             ctx.Response.ContentLength64 = bytes.Length;
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
             ctx.Response.Close();

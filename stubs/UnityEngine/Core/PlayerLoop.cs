@@ -2,7 +2,7 @@
 // behaviours), sends the messages a MonoBehaviour declares (found by name, private or not, as the engine
 // does), runs coroutines and carries out deferred Destroy. A frame (PlayerLoop.Step, driven by EngineHost):
 // Start for behaviours not yet started, FixedUpdate at the fixed time step (0 or more times), Update,
-// coroutines waiting for null / WaitForSeconds / WaitWhile / other coroutines, LateUpdate, pending Destroy,
+// coroutines waiting for null / WaitForSeconds / WaitWhile / other coroutines, Animators, LateUpdate, pending Destroy,
 // coroutines waiting for WaitForEndOfFrame, pending Destroy again, then the frame's input is cleared.
 // An exception in a message or coroutine is logged and kept in EngineHost.Exceptions; the loop goes on.
 using System;
@@ -398,6 +398,7 @@ namespace UnityEngine
             RunStarts();
             Broadcast("Update");
             RunCoroutines(false);
+            Animator.UpdateAll(dt);
             phase = Phase.Late;
             RunStarts();
             Broadcast("LateUpdate");
