@@ -50,6 +50,12 @@ public partial class PoserScene
     partial void ConfigureCommerce();
     partial void ConfigureAnimation();
     partial void ConfigureDlc();
+    partial void ConfigureEditing();
+    partial void ConfigurePresets();
+    partial void ConfigureProjects();
+    partial void ConfigureLooks();
+    partial void ConfigureDragonEditors();
+    partial void ConfigureShell();
 
     public PoserScene Build()
     {
@@ -100,6 +106,12 @@ public partial class PoserScene
         ConfigureCommerce();
         ConfigureAnimation();
         ConfigureDlc();
+        ConfigureEditing();
+        ConfigurePresets();
+        ConfigureProjects();
+        ConfigureLooks();
+        ConfigureDragonEditors();
+        ConfigureShell();
         foreach (Action<PoserScene> configure in Configurators)
             configure(this);
 

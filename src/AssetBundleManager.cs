@@ -152,7 +152,7 @@ public class AssetBundleManager : MonoBehaviour
         File.Delete(partPath);
     }
 
-    public string GetBundlePath(DLCAssetIndex _index)
+    private string GetBundlePath(DLCAssetIndex _index)
     {
         return Path.Combine(Application.persistentDataPath, assetBundleNames[(int)_index]);
     }

@@ -39,6 +39,18 @@ public class PoserAnimationManager : MonoBehaviour
         }
     }
 
+    void Update()
+    {
+        // Escape on the play controls leaves the layer as Cancel does; the clip list closes itself
+        if (controlPanel != null && controlPanel.activeSelf)
+        {
+            if (Input.GetKeyUp(KeyCode.Escape))
+            {
+                OnClickCancel();
+            }
+        }
+    }
+
     public void Init(Animator _target, RuntimeAnimatorController _anim, string _animName)
     {
         curTarget = _target;

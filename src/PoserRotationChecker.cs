@@ -47,6 +47,7 @@ public class PoserRotationChecker : MonoBehaviour {
 
 	AnchorOrig leftTopOrig2;
 	AnchorOrig rightTopOrig2;
+	AnchorOrig leftBottomOrig2;
 	AnchorOrig leftBottomOrig3;
 
 	AnchorOrig LeftTopOrig3;
@@ -98,6 +99,7 @@ public class PoserRotationChecker : MonoBehaviour {
 
         leftTopOrig2 = SetOrig(AnchorLeftTop2);
         rightTopOrig2 = SetOrig(AnchorRightTop2);
+        leftBottomOrig2 = SetOrig(AnchorLeftBottom2);
         leftBottomOrig3 = SetOrig(AnchorleftBottom3);
 
         LeftTopOrig3 = SetOrig(AnchorLeftTop3);
@@ -245,7 +247,7 @@ public class PoserRotationChecker : MonoBehaviour {
 
         SetAnchorPotrait(leftTopOrig2, AnchorLeftTop2, true, true);
         SetAnchorPotrait(rightTopOrig2, AnchorRightTop2, false, true);
-        SetAnchorPotrait(leftBottomOrig, AnchorLeftBottom2, true, false);
+        SetAnchorPotrait(leftBottomOrig2, AnchorLeftBottom2, true, false);
 
 
         SetAnchorPotrait(leftBottomOrig3, AnchorleftBottom3, true, false);
@@ -309,7 +311,7 @@ public class PoserRotationChecker : MonoBehaviour {
 
             SetAnchorPotrait(leftTopOrig2, AnchorLeftTop2, true, true);
             SetAnchorPotrait(rightTopOrig2, AnchorRightTop2, false, true);
-            SetAnchorPotrait (leftBottomOrig , AnchorLeftBottom2, true , false);
+            SetAnchorPotrait (leftBottomOrig2 , AnchorLeftBottom2, true , false);
 
 
             SetAnchorPotrait(leftBottomOrig3, AnchorleftBottom3, true, false);
@@ -347,7 +349,7 @@ public class PoserRotationChecker : MonoBehaviour {
             SetAnchorLandscape (rightTopOrig2, AnchorRightTop2, false, true);
             SetAnchorLandscape (leftBottomOrig, AnchorLeftBottom , true,false);
 			SetAnchorLandscape (RightBottomOrig, AnchorRightBottom , false , false);
-			SetAnchorLandscape (leftBottomOrig, AnchorLeftBottom2 , true, false);
+			SetAnchorLandscape (leftBottomOrig2, AnchorLeftBottom2 , true, false);
 
             SetAnchorLandscape (leftBottomOrig3, AnchorleftBottom3 ,true, false);
             SetAnchorLandscape (LeftTopOrig3, AnchorLeftTop3, true, true);

@@ -45,6 +45,18 @@ public class PoserShop : MonoBehaviour
         productGrid.Reposition();
     }
 
+    void Update()
+    {
+        // the account popup (a buy while signed out) takes Escape itself
+        if (poserMainManager.instance.selectAccountPopup.gameObject.activeSelf == false)
+        {
+            if (Input.GetKeyUp(KeyCode.Escape))
+            {
+                Close();
+            }
+        }
+    }
+
     public void Close()
     {
         gameObject.SetActive(false);

@@ -33,7 +33,8 @@ public class poserLoadModelPopupController : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyUp(KeyCode.Escape))
+        // the pack download popup over this one takes Escape itself
+        if (Input.GetKeyUp(KeyCode.Escape) && !poserMainManager.instance.popupManager.gameObject.activeSelf)
         {
             closePopup();
         }

@@ -143,7 +143,7 @@ public partial class poserMainManager : MonoBehaviour
         // through to the dragon branch.
         if(myModels_UISelector.GetSelectedCategory() == 0) {
             if(curSelectedModel != null) {
-                curSelectedModel.gameObject.SetActive(_bOn);
+                curSelectedModel.SetVisible(_bOn);
                 // Joint handles are hidden so they do not stay floating over an object that has
                 // just been toggled.
                 if (mainJointController.isJointMode()) {
@@ -162,6 +162,12 @@ public partial class poserMainManager : MonoBehaviour
         else if(myModels_UISelector.GetSelectedCategory() == 2) {
             if(curSelectedHorse != null) {
                 curSelectedHorse.gameObject.SetActive(_bOn);
+                mainJointController.SetHideAll();
+            }
+        }
+        else if(myModels_UISelector.GetSelectedCategory() == 4) {
+            if(curSelectedVehicle != null) {
+                curSelectedVehicle.gameObject.SetActive(_bOn);
                 mainJointController.SetHideAll();
             }
         }

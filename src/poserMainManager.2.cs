@@ -1033,11 +1033,11 @@ public partial class poserMainManager : MonoBehaviour {
 
                 if (_isUndo)
                 {
-                    curSelectedModel.ChangeMaterialHandProp(_data.prevIntValue2, _data.prevIntValue);
+                    targetHandProp.ChangeMaterialHandProp(_data.prevIntValue2, _data.prevIntValue);
                 }
                 else
                 {
-                    curSelectedModel.ChangeMaterialHandProp(_data.prevIntValue2, _data.changedIntValue);
+                    targetHandProp.ChangeMaterialHandProp(_data.prevIntValue2, _data.changedIntValue);
                 }
                 break;
 
@@ -1049,11 +1049,11 @@ public partial class poserMainManager : MonoBehaviour {
 
                 if (_isUndo)
                 {
-                    curSelectedModel.SetEyeDirection(_data.prevIntValue2, _data.prevIntValue);
+                    targetEye.SetEyeDirection(_data.prevIntValue2, _data.prevIntValue);
                 }
                 else
                 {
-                    curSelectedModel.SetEyeDirection(_data.prevIntValue2, _data.changedIntValue);
+                    targetEye.SetEyeDirection(_data.prevIntValue2, _data.changedIntValue);
                 }
                 break;
 
@@ -1063,11 +1063,11 @@ public partial class poserMainManager : MonoBehaviour {
 
                 if (_isUndo)
                 {
-                    curSelectedModel.ChangeMaterialEye(_data.prevIntValue2, _data.prevIntValue);
+                    targetEyeColor.ChangeMaterialEye(_data.prevIntValue2, _data.prevIntValue);
                 }
                 else
                 {
-                    curSelectedModel.ChangeMaterialEye(_data.prevIntValue2, _data.changedIntValue);
+                    targetEyeColor.ChangeMaterialEye(_data.prevIntValue2, _data.changedIntValue);
                 }
                 break;
 

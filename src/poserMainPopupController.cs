@@ -40,6 +40,18 @@ public class poserMainPopupController : MonoBehaviour
         gameObject.SetActive(false);
     }
 
+    void Update()
+    {
+        // the confirm popup (new project, exit) takes Escape itself
+        if (poserMainManager.instance.popupManager.gameObject.activeSelf == false)
+        {
+            if (Input.GetKeyUp(KeyCode.Escape))
+            {
+                CloseButton();
+            }
+        }
+    }
+
     void OnDisable()
     {
         // slider moves are kept once, when the popup closes

@@ -131,6 +131,12 @@ namespace UnityEngine
             if (on == mb.m_EnabledState)
                 return;
             mb.m_EnabledState = on;
+            // the engine runs behaviours in the order they were last enabled
+            if (on)
+            {
+                behaviours.Remove(mb);
+                behaviours.Add(mb);
+            }
             Send(mb, on ? "OnEnable" : "OnDisable");
         }
 
@@ -266,10 +272,12 @@ namespace UnityEngine
                 }
         }
 
+        // As the engine does, a pass runs the behaviours enabled when it begins: one enabled during the pass
+        // waits for the next pass, one disabled or destroyed during it is skipped at once.
         static void Broadcast(string name)
         {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (mb.m_Started && mb.m_EnabledState && !mb.m_Destroyed)
+            foreach (MonoBehaviour mb in behaviours.FindAll(b => b.m_Started && b.m_EnabledState && !b.m_Destroyed))
+                if (mb.m_EnabledState && !mb.m_Destroyed)
                     Send(mb, name);
         }
 

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal Transform() { }
 
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
-        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
+        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = Quaternion.Normalize(value); }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
 
         public Vector3 localEulerAngles
@@ -65,7 +65,7 @@ namespace UnityEngine
         {
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self)
-                m_LocalRotation = m_LocalRotation * q;
+                m_LocalRotation = Quaternion.Normalize(m_LocalRotation * q);
             else
                 rotation = q * rotation;
         }
@@ -75,7 +75,7 @@ namespace UnityEngine
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self)
-                m_LocalRotation = m_LocalRotation * q;
+                m_LocalRotation = Quaternion.Normalize(m_LocalRotation * q);
             else
                 rotation = q * rotation;
         }
