@@ -1,7 +1,8 @@
 // The looks' part of the example scene: the colour popups (tabs, colour tables; their buttons are
 // src/Resources/PrefabUI_ColorPickButton), the animals' and vehicles' colour tables, the school-girl costume
 // colours (myMaterialPack), the costume figure with a cloth skirt (id 13, RashGaurdModelEye/Female_SchoolGirl;
-// ids 2-12 stand in with the standard body of their sex), the skirt buttons and the folders' root.
+// ids 2-12 reuse the two standard bodies, female where the code's base type is 1), the skirt buttons and the
+// folders' root.
 //
 // Typed lines (a figure selected):
 //   colours: `click poserMainManager OpenColorPopup_Skin`, `click PoserTapElementController@ColorTab5 OnClickThis`

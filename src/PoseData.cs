@@ -101,9 +101,17 @@ public class HorsePoseData
 
     public void SetStirrupPos(int _side, Vector3 _pos)
     {
+        if (_side == 0)
+            StirrupPositionLeft = _pos;
+        else
+            StirrupPositionRight = _pos;
     }
     public void SetStirrupScale(int _side, Vector3 _scale)
     {
+        if (_side == 0)
+            StirrupScaleLeft = _scale;
+        else
+            StirrupScaleRight = _scale;
     }
 
 

@@ -397,7 +397,7 @@ public class PoserDragonController : MonoBehaviour
 		{
 			return GetMouseJoint();
 		}
-		return null;
+		return GetJointAtName(_name);
 	}
 
 	public GameObject GetMouseJoint()

@@ -58,8 +58,8 @@ public class PoserModelPresetController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only myJoints is cleared, so calling this again duplicates entries in the twist and finger
-	/// lists. Rot_Hip is added first and is never name-checked.
+	/// The lists are cleared first, so calling this again collects the same joints. Rot_Hip is
+	/// added first and is never name-checked.
 	/// </summary>
 	public void Init()
 	{
@@ -67,6 +67,8 @@ public class PoserModelPresetController : MonoBehaviour
 		{
 			myJoints.Clear();
 		}
+		myTwistJoints.Clear();
+		myFingerJoints.Clear();
 		
 		myJoints.Add(Rot_Hip);
 		FindAllChild(Rot_Hip);

@@ -215,6 +215,7 @@ public class PoserWingEditManager : MonoBehaviour
 		}
 
 		curSelectedJoint = GetjointObject (groupID, jointIndex, WingSide);
+		oldValue = curSelectedJoint.transform.localRotation;
 	}
 
 	public void MirrorWings()

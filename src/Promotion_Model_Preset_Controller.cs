@@ -32,8 +32,10 @@ public class Promotion_Model_Preset_Controller : MonoBehaviour
 				poserModelController curModel = GetComponent<poserModelController>();
 				poserMainManager.instance.SetModelPreset_Debug(curModel, _targetPresetCategory, _targetPresetIndex, _bAttachProp);
 				_dt = 0.0f;
-				// The preset index only increases; range handling is left to SetModelPreset_Debug.
+				// After the category's last preset it starts again from the first.
 				_targetPresetIndex ++;
+				if (_targetPresetIndex >= poserMainManager.instance.BodyPresetCategory[_targetPresetCategory].GetComponent<poserBodyPresetGorupController>().myChildrenPose.Count)
+					_targetPresetIndex = 0;
 			}
 
 			transform.Rotate(RotateDir, Time.deltaTime * _rotateSpeed);

@@ -919,7 +919,7 @@ public partial class poserMainManager : MonoBehaviour
                     curSelectedModel.transform.position,
                     moveto,
                     curSelectedModel.transform.eulerAngles,
-                    transform.eulerAngles);
+                    curSelectedModel.transform.eulerAngles);
                 curSelectedModel.transform.position = moveto;
                 mainJointController.SetOldPosition();
             }

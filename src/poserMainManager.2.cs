@@ -845,6 +845,12 @@ public partial class poserMainManager : MonoBehaviour {
                 }
                 break;
 
+            case HistoryType.setPresetVehicle:
+                if (GetVehicleController(_data.uniqueID) == null)
+                    return;
+                GetVehicleController(_data.uniqueID).SetCopyPose(_isUndo ? _data.prevVehicleData : _data.changedVehicleData, true);
+                break;
+
 
             case HistoryType.resetTPose:
                 if (_isUndo)

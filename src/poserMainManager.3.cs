@@ -187,9 +187,7 @@ public partial class poserMainManager : MonoBehaviour {
         _newFolder.transform.localEulerAngles = Vector3.zero;
         myLoadedFolderList.Add(_newFolder.GetComponent<PoserFolderController>());
 
-        // The icon gets the raw argument, so a folder made with the default id registers its icon
-        // under -1, not under targetUniqueID.
-        myModels_UISelector.AddIcon(100, -1, _uniqueID);
+        myModels_UISelector.AddIcon(100, -1, targetUniqueID);
     }
 
     /// <summary>
@@ -588,13 +586,10 @@ public partial class poserMainManager : MonoBehaviour {
             _tempUniqueID = _forcedUniqueID;
         } else {
             curUniqueSeed_Vehicle++;
-            _tempUniqueID = curUniqueSeed_Vehicle;
         }
 
         PoserVehicleController _srcVehicle = GetVehicleController(_srcUniqueID);
-        // The vehicle loads with the seed value, which equals _tempUniqueID only when no id is
-        // forced.
-        GameObject _newVehicle = LoadNewVehicle(_srcVehicle.bikeID, true, curUniqueSeed_Vehicle);
+        GameObject _newVehicle = LoadNewVehicle(_srcVehicle.bikeID, true, _tempUniqueID);
 
         VehiclePoseData _data;
         _srcVehicle.FillCurPose(out _data);
@@ -611,11 +606,10 @@ public partial class poserMainManager : MonoBehaviour {
             _tempUniqueID = _forcedUniqueID;
         } else {
             curUniqueSeed_Dragon++;
-            _tempUniqueID = curUniqueSeed_Dragon;
         }
         PoserDragonController _srcDragon = GetDragonController(_srcUniqueID);
         // Always loads dragon type 1, because the dragon pack contains a single dragon prefab.
-        GameObject _newDragon = LoadNewDragon(1, true, curUniqueSeed_Dragon);
+        GameObject _newDragon = LoadNewDragon(1, true, _tempUniqueID);
 
         DragonPoseData _data;
         _srcDragon.FillCurPose(out _data);
@@ -631,7 +625,6 @@ public partial class poserMainManager : MonoBehaviour {
             _unqueID = _forcedUniqueID;
         }else{
             curUniqueSeed_Horse++;
-            _unqueID = curUniqueSeed_Horse;
         }
 
 
@@ -641,7 +634,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 
         // Always loads horse type 1 with armor, then copies the pose from the source horse.
-        GameObject _newHorse = LoadNewHorse(1, true, true, curUniqueSeed_Horse);
+        GameObject _newHorse = LoadNewHorse(1, true, true, _unqueID);
 
 
 

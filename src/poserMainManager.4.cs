@@ -285,6 +285,9 @@ public partial class poserMainManager : MonoBehaviour
 
     public bool ChangeDress(int _UniqueID, int _dressID)
     {
+        // the figure to change is selected first (undo may name one that is not)
+        if (curSelectedModel == null || curSelectedModel.uniqueID != _UniqueID)
+            SetSelectModel(_UniqueID, false, false);
         int prevID = curSelectedModel.uniqueID;
         int prevModelId = curSelectedModel.modelID;
 

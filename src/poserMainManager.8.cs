@@ -313,7 +313,7 @@ public partial class poserMainManager : MonoBehaviour {
 				newPoseData.StirrupPositionLeft = ObscuredPrefs.GetVector3 (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_StirrupLeftPos", Vector3.zero);
 				newPoseData.StirrupPositionRight = ObscuredPrefs.GetVector3 (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_StirrupRightPos", Vector3.zero);
 				newPoseData.StirrupScaleLeft = ObscuredPrefs.GetVector3 (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_StirrupLeftScale", Vector3.zero);
-				newPoseData.StirrupScaleRight = ObscuredPrefs.GetVector3 (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_StirrupLeftScale", Vector3.zero);
+				newPoseData.StirrupScaleRight = ObscuredPrefs.GetVector3 (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_StirrupRightScale", Vector3.zero);
 
 				List<Vector3> newJointInfo = new List<Vector3> ();
 

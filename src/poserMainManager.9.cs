@@ -132,9 +132,7 @@ public partial class poserMainManager : MonoBehaviour
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_CameraPos", _slotNumber), Camera.main.transform.position);
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_CameraRot", _slotNumber), Camera.main.transform.localEulerAngles);
 
-		// This key stores the orbit target's localEulerAngles, not its position. Whatever reads it
-		// back must use the same value.
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_CameraTargetPos", _slotNumber), gestureCameraConroller.OrbitTarget.transform.localEulerAngles);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_CameraTargetPos", _slotNumber), gestureCameraConroller.OrbitTarget.transform.position);
 
 		//character------------------------------------------------------------------
 		//shader render mode
@@ -290,12 +288,12 @@ public partial class poserMainManager : MonoBehaviour
 				CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_Horse_mainjoint_{2}_rot", _slotNumber, i, j), myLoadedHorseList[i].myJointList[j].transform.localEulerAngles);
 			}
 
-			// Stirrup index 0 is saved under the Left keys and index 1 under the Right key.
+			// Stirrup index 0 is saved under the Left keys and index 1 under the Right keys.
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_Horse_StirrupLeftPos", _slotNumber, i), myLoadedHorseList[i].GetStirrupPosition(0));
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_Horse_StirrupRightPos", _slotNumber, i), myLoadedHorseList[i].GetStirrupPosition(1));
 
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_Horse_StirrupLeftScale", _slotNumber, i), myLoadedHorseList[i].GetStirrupScale(0));
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_Horse_StirrupLeftScale", _slotNumber, i), myLoadedHorseList[i].GetStirrupScale(1));
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_Horse_StirrupRightScale", _slotNumber, i), myLoadedHorseList[i].GetStirrupScale(1));
 		}
 
 		//dragons --------------------------------------------------------------------------------

@@ -274,7 +274,7 @@ public class poserModelController : MonoBehaviour
 		
 		if ( myObiSolver != null )
 		{
-			myObiSolver.poserPausePhysics = false;
+			myObiSolver.poserPausePhysics = true;
 		}
 		
 		skirtPhysicsPaused = true;
@@ -284,7 +284,7 @@ public class poserModelController : MonoBehaviour
 	{
 		if ( myObiSolver != null )
 		{
-			myObiSolver.poserPausePhysics = true;
+			myObiSolver.poserPausePhysics = false;
 		}
 		
 		skirtPhysicsPaused = false;
@@ -1954,6 +1954,7 @@ public class poserModelController : MonoBehaviour
 		pOutData.scaleHead = myHeadController.gameObject.transform.localScale;
 		
 		pOutData.materialIndex_Hair = materialIndex_Hair;
+		pOutData.Glasses_Material = materialIndex_Glasses;
 		
 		pOutData.EquipBody = EquipedDressID;
 		
@@ -2044,9 +2045,9 @@ public class poserModelController : MonoBehaviour
 		myLeftHandController.setMaterial( srcModelData.LeftHandProp_Material );
 		myRightHandController.setMaterial( srcModelData.RightHandProp_Material );
 	
-		myHeadController.ChangeHairColor( srcModelData.materialIndex_Hair );
-		myHeadController.ChangeGlassesColor( srcModelData.Glasses_Material );
-		myHeadController.ChangeHairAcceColor( srcModelData.hairAcceMaterial );
+		ChangeMaterialHair( srcModelData.materialIndex_Hair );
+		ChangeMaterialGlasses( srcModelData.Glasses_Material );
+		ChangeMaterialHairAcce( srcModelData.hairAcceMaterial );
 		
 		// Skin material is applied after the props so this model keeps its eye-control check.
 		SetMaterial( srcModelData.materialIndex );

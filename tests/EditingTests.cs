@@ -1,8 +1,10 @@
+using System.Diagnostics;
 using System.Globalization;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
+// Jobs 11 and 20-24 from the object's sub-menu: dress, mirror, copy, delete and reset (both after the confirm
+// popup), drop onto the ground, with undo; then the slips mended on these paths.
 public class EditingTests
 {
     static PoserSession Started()
@@ -14,116 +16,189 @@ public class EditingTests
         return s;
     }
 
-    static string J(poserModelController m) => string.Join(" ", m.myJointsList.ConvertAll(j => j.name.Substring(4) + j.transform.localEulerAngles));
-
-    static void Download(PoserSession s)
+    // figure 0 male, 1 female; start pose 2: left arm -60, right arm -70, left thigh -30 and more
+    static poserModelController AddFigure(PoserSession s, int figure, int pose)
     {
+        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Item" + figure + " OnClickThis",
+            "click StartPoseElementController@StartPose" + pose + " OnClickThis");
+        return s.Manager.myLoadedModelList[s.Manager.myLoadedModelList.Count - 1];
+    }
+
+    // a vehicle, downloading its pack the first time
+    static void AddVehicle(PoserSession s)
+    {
+        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category3 OnClickThis",
+            "click PoserTapElementController@Item0 OnClickThis");
+        if (!s.Manager.popupManager.gameObject.activeSelf)
+            return;
         s.Lines("click poserPopupController OnClickYes");
-        var w = System.Diagnostics.Stopwatch.StartNew();
-        while (s.Manager.popupManager.gameObject.activeSelf && w.Elapsed.TotalSeconds < 20)
+        for (var w = Stopwatch.StartNew(); s.Manager.popupManager.gameObject.activeSelf && w.Elapsed.TotalSeconds < 20;)
             s.Lines("frames 1");
     }
 
-    [Fact]
-    public void Probe2()
-    {
-        var o = new StringBuilder();
-        using (var s = Started())
-        {
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Item0 OnClickThis", "click StartPoseElementController@StartPose2 OnClickThis");
-            var m = s.Manager.curSelectedModel;
-            o.AppendLine("low " + m.GetLowestParts() + " icon " + s.Manager.myModels_UISelector.myChildren[0].name);
-            o.AppendLine(s.Lines("click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_ResetPose", "show", "click poserPopupController OnClickYes"));
-            o.AppendLine("reset " + J(m) + " hist " + s.Manager.myWorkHitoryList.Count);
-            o.AppendLine(s.Lines("click poserMainManager UndoWork"));
-            o.AppendLine("undo " + J(m));
-            o.AppendLine(s.Lines("click poserMainManager OnClickModelMenu_ResetPose", "click poserPopupController OnClickNo", "show"));
-            o.AppendLine(s.Lines("slider UISlider@sliderMoveY 0.9 30", "slider UISlider@sliderRotY 0.7 30", "click poserMainManager OnClickFindGround"));
-            o.AppendLine("after " + m.transform.position + m.transform.eulerAngles + " low " + m.GetLowestParts());
-            o.AppendLine(s.Lines("click poserMainManager UndoWork"));
-            o.AppendLine("undo " + m.transform.position + m.transform.eulerAngles);
-            o.AppendLine(s.Lines("click poserMainManager RedoWork"));
-            o.AppendLine("redo " + m.transform.position + m.transform.eulerAngles);
-            foreach (int cat in new[] { 1, 2, 3 })
-            {
-                o.AppendLine(s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category" + cat + " OnClickThis", "click PoserTapElementController@Item0 OnClickThis"));
-                Download(s);
-                o.AppendLine(s.Lines("show"));
-            }
-            o.AppendLine(string.Join("\n", EngineHost.Exceptions) + string.Join("\n", s.Commands.HandlerExceptions));
-        }
-        File.WriteAllText("/tmp/ed/probe2.txt", o.ToString());
-    }
-
-    static string H(poserHorseController h) => "stir " + h.GetStirrupPosition(0) + h.GetStirrupScale(0) + h.GetStirrupPosition(1) + h.GetStirrupScale(1) + " " + string.Join(" ", h.myJointList.ConvertAll(j => j.name + j.transform.localEulerAngles)).Substring(0, 300);
+    static float Z(poserModelController m, string joint) => m.GetJointAtName("Rot_" + joint).transform.localEulerAngles.z;
+    static float X(poserModelController m, string joint) => m.GetJointAtName("Rot_" + joint).transform.localEulerAngles.x;
 
     [Fact]
-    public void Probe3()
+    public void DressToggleSwapsTheFigureKeepingItsPoseAndUndoDressesItAgain()
     {
-        var o = new StringBuilder();
         using (var s = Started())
         {
-            foreach (int cat in new[] { 1, 2, 3 })
-            {
-                s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category" + cat + " OnClickThis", "click PoserTapElementController@Item0 OnClickThis");
-                Download(s);
-            }
-            var h = s.Manager.myLoadedHorseList[0];
-            o.AppendLine(s.Lines("click PoserUISelectorController OnClickElement 2 0", "click poserMainManager OnClickOpenModelMenu", "show"));
-            o.AppendLine(H(h));
-            o.AppendLine(s.Lines("slider UISlider@sliderRotZ 0.8 30"));
-            o.AppendLine(H(h) + " sel " + h.GetSelectedJointName());
-            o.AppendLine(s.Lines("click poserMainManager OnClickAnimalMenu_Symm"));
-            o.AppendLine("mirror " + H(h));
-            o.AppendLine(s.Lines("click poserMainManager OnClickModelMenu_ResetPose"));
-            o.AppendLine("reset " + H(h));
-            o.AppendLine(s.Lines("click poserMainManager UndoWork"));
-            o.AppendLine("undo " + H(h));
-            o.AppendLine(s.Lines("click poserMainManager OnClickFindGround"));
-            o.AppendLine("ground " + h.transform.position + " low " + h.GetLowestParts());
-            o.AppendLine(s.Lines("click poserMainManager OnClickAnimalMenu_CopyPaste", "click poserMainManager OnClickAnimalMenu_CopyPaste"));
-            o.AppendLine("horses " + string.Join(",", s.Manager.myLoadedHorseList.ConvertAll(x => x.uniqueID)));
-            o.AppendLine(s.Lines("click PoserUISelectorController OnClickElement 4 0", "click poserMainManager OnClickVehicleMenu_CopyPaste"));
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category3 OnClickThis", "click PoserTapElementController@Item0 OnClickThis");
-            o.AppendLine("vehicles " + string.Join(",", s.Manager.myLoadedVehicleList.ConvertAll(x => x.uniqueID)));
-            o.AppendLine(s.Lines("click PoserUISelectorController OnClickElement 3 0", "click poserMainManager OnClickAnimalMenu_CopyPaste", "click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_DeleteModel", "show", "click poserPopupController OnClickYes", "show"));
-            o.AppendLine("dragons " + string.Join(",", s.Manager.myLoadedDragonList.ConvertAll(x => x.uniqueID)) + " hist " + s.Manager.myWorkHitoryList.Count);
-            o.AppendLine(string.Join("\n", EngineHost.Exceptions) + string.Join("\n", s.Commands.HandlerExceptions));
+            poserModelController model = AddFigure(s, 1, 2);
+            s.Lines("click poserMainManager OnClickOpenModelMenu", "click PoserUISelectorController OnClickModelUnderWear", "frames 1");
+            poserModelController undressed = Assert.Single(s.Manager.myLoadedModelList);
+            Assert.Equal(0, undressed.EquipedDressID);
+            Assert.Equal(300f, Z(undressed, "LeftArm"), 2);
+            Assert.Same(undressed, s.Manager.curSelectedModel);
+            Assert.Single(s.Manager.myModels_UISelector.myChildren);
+
+            s.Lines("click poserMainManager UndoWork", "frames 1");
+            Assert.Equal(1, Assert.Single(s.Manager.myLoadedModelList).EquipedDressID);
+            s.AssertNoExceptions();
         }
-        File.WriteAllText("/tmp/ed/probe3.txt", o.ToString());
     }
 
     [Fact]
-    public void Probe()
+    public void MirrorSwapsLeftAndRightAndUndoSwapsBack()
     {
-        var o = new StringBuilder();
         using (var s = Started())
         {
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Item0 OnClickThis", "click StartPoseElementController@StartPose2 OnClickThis");
-            var m = s.Manager.curSelectedModel;
-            o.AppendLine("dress " + m.EquipedDressID + " " + J(m));
-            o.AppendLine(s.Lines("click poserMainManager OnClickOpenModelMenu", "click PoserUISelectorController OnClickModelUnderWear", "show"));
-            m = s.Manager.curSelectedModel;
-            o.AppendLine("dress " + m.EquipedDressID + " " + J(m) + " hist " + s.Manager.myWorkHitoryList.Count);
-            o.AppendLine(s.Lines("click poserMainManager UndoWork"));
-            m = s.Manager.curSelectedModel;
-            o.AppendLine("dress " + m?.EquipedDressID + " n " + s.Manager.myLoadedModelList.Count);
-            o.AppendLine(s.Lines("click poserMainManager OnClickModelMenu_Symm"));
-            o.AppendLine("mirror " + J(m));
-            o.AppendLine(s.Lines("click poserMainManager UndoWork"));
-            o.AppendLine("undo " + J(m));
-            o.AppendLine(s.Lines("click poserMainManager OnClickModelMenu_CopyPaste", "show"));
-            o.AppendLine("n " + s.Manager.myLoadedModelList.Count + " " + string.Join(",", s.Manager.myLoadedModelList.ConvertAll(x => x.uniqueID)) + " icons " + s.Manager.myModels_UISelector.myChildren.Length);
-            o.AppendLine(J(s.Manager.myLoadedModelList[1]));
-            o.AppendLine(s.Lines("click poserMainManager OnClickModelMenu_DeleteModel", "show", "click poserPopupController OnClickYes", "show"));
-            o.AppendLine("n " + s.Manager.myLoadedModelList.Count + " icons " + s.Manager.myModels_UISelector.myChildren.Length);
-            o.AppendLine(s.Lines("click poserMainManager UndoWork", "frames 1", "show"));
-            o.AppendLine("n " + s.Manager.myLoadedModelList.Count + " icons " + s.Manager.myModels_UISelector.myChildren.Length);
-            o.AppendLine(s.Lines("click poserMainManager OnClickModelMenu_ResetPose", "show", "click poserPopupController OnClickYes", "show"));
-            o.AppendLine(s.Lines("click poserMainManager UndoWork", "show"));
-            o.AppendLine(s.Lines("slider UISlider@sliderMoveY 0.9 30", "show", "click poserMainManager OnClickFindGround", "show"));
-            o.AppendLine(string.Join("\n", EngineHost.Exceptions) + string.Join("\n", s.Commands.HandlerExceptions));
+            poserModelController model = AddFigure(s, 0, 2);
+            s.Lines("click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_Symm");
+            Assert.Equal(70f, Z(model, "LeftArm"), 2);
+            Assert.Equal(60f, Z(model, "RightArm"), 2);
+            Assert.Equal(330f, X(model, "RightUpLeg"), 2);
+            s.Lines("click poserMainManager UndoWork");
+            Assert.Equal(300f, Z(model, "LeftArm"), 2);
+            Assert.Equal(330f, X(model, "LeftUpLeg"), 2);
+            s.AssertNoExceptions();
         }
-        File.WriteAllText("/tmp/ed/probe.txt", o.ToString());
+    }
+
+    // with slips PMC: the copy lost the glasses' colour (not in the figure's data) and kept the hair's only on the head
+    [Fact]
+    public void CopyAddsASecondFigureInTheSamePoseAndColoursAndUndoTakesItAway()
+    {
+        using (var s = Started())
+        {
+            poserModelController model = AddFigure(s, 0, 2);
+            s.Lines("click poserMainManager ChangeGlassesMaterial 2", "click poserMainManager ChangeHairMaterial 2",
+                "click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_CopyPaste");
+            Assert.Equal(2, s.Manager.myLoadedModelList.Count);
+            poserModelController copy = s.Manager.myLoadedModelList[1];
+            Assert.NotEqual(model.uniqueID, copy.uniqueID);
+            for (int i = 0; i < model.myJointsList.Count; i++)
+                Assert.True(Quaternion.Angle(model.myJointsList[i].transform.localRotation, copy.myJointsList[i].transform.localRotation) < 0.01f);
+            Assert.Equal(2, s.Manager.myModels_UISelector.myChildren.Length);
+            Assert.Equal(2, copy.materialIndex_Glasses);
+            Assert.Equal(2, copy.materialIndex_Hair);
+
+            s.Lines("click poserMainManager UndoWork", "frames 1");
+            Assert.Same(model, Assert.Single(s.Manager.myLoadedModelList));
+            Assert.Single(s.Manager.myModels_UISelector.myChildren);
+            s.AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void DeleteAfterTheConfirmPopupRemovesFigureAndIconAndUndoBringsItBack()
+    {
+        using (var s = Started())
+        {
+            int id = AddFigure(s, 0, 2).uniqueID;
+            s.Lines("click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_DeleteModel");
+            Assert.Single(s.Manager.myLoadedModelList);
+            s.Lines("click poserPopupController OnClickYes", "frames 1");
+            Assert.Empty(s.Manager.myLoadedModelList);
+            Assert.Empty(s.Manager.myModels_UISelector.myChildren);
+
+            s.Lines("click poserMainManager UndoWork", "frames 1");
+            poserModelController back = Assert.Single(s.Manager.myLoadedModelList);
+            Assert.Equal(id, back.uniqueID);
+            Assert.Equal(300f, Z(back, "LeftArm"), 2);
+            Assert.Equal(id, Assert.Single(s.Manager.myModels_UISelector.myChildren).uniqueID);
+            s.AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void ResetAfterTheConfirmPopupGoesBackToTheDefaultPoseAndUndoRestores()
+    {
+        using (var s = Started())
+        {
+            poserModelController model = AddFigure(s, 0, 2);
+            s.Lines("click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_ResetPose");
+            Assert.Equal(300f, Z(model, "LeftArm"), 2);
+            s.Lines("click poserPopupController OnClickYes");
+            foreach (GameObject joint in model.myJointsList)
+                Assert.True(Quaternion.Angle(Quaternion.identity, joint.transform.localRotation) < 0.01f, joint.name);
+            s.Lines("click poserMainManager UndoWork");
+            Assert.Equal(330f, X(model, "LeftUpLeg"), 2);
+            s.AssertNoExceptions();
+        }
+    }
+
+    // with slip .10: the redo of a drop took the manager's own turn instead of the figure's
+    [Fact]
+    public void FindGroundPutsTheFigureOnTheGroundAndRedoKeepsItsTurn()
+    {
+        using (var s = Started())
+        {
+            poserModelController model = AddFigure(s, 0, 2);
+            s.Lines("click PoserUISelectorController OnClickElement 0 " + model.uniqueID, "slider UISlider@sliderRotY 0.7 30",
+                "slider UISlider@sliderMoveY 0.9 30");
+            Vector3 lifted = model.transform.position;
+            Quaternion turned = model.transform.rotation;
+            Assert.True(lifted.y > 0.1f && Quaternion.Angle(Quaternion.identity, turned) > 5f);
+            s.Lines("click poserMainManager OnClickFindGround");
+            // the code's ground: the lowest pick box 0.13 below zero
+            Assert.Equal(0f, model.GetLowestParts(), 3);
+            Assert.True(model.transform.position.y < 0f);
+            s.Lines("click poserMainManager UndoWork");
+            Assert.Equal(lifted, model.transform.position);
+            s.Lines("click poserMainManager RedoWork");
+            Assert.True(Quaternion.Angle(turned, model.transform.rotation) < 0.01f);
+            s.AssertNoExceptions();
+        }
+    }
+
+    // slip .4: undoing a dress change while another figure is selected replaced the selected one
+    [Fact]
+    public void UndoneDressChangeRedressesItsOwnFigure()
+    {
+        using (var s = Started())
+        {
+            poserModelController male = AddFigure(s, 0, 2), female = AddFigure(s, 1, 0);
+            s.Lines("click PoserUISelectorController OnClickElement 0 " + male.uniqueID, "click PoserUISelectorController OnClickModelUnderWear",
+                "click PoserUISelectorController OnClickElement 0 " + female.uniqueID, "click poserMainManager UndoWork", "frames 1");
+            Assert.True(female != null);
+            poserModelController redressed = s.Manager.GetModelController(male.uniqueID);
+            Assert.Equal(1, redressed.EquipedDressID);
+            Assert.Equal(300f, Z(redressed, "LeftArm"), 2);
+            s.AssertNoExceptions();
+        }
+    }
+
+    // slips .2 (a vehicle's reset was recorded but never undone) and .3 (a copy took the next new vehicle's id)
+    [Fact]
+    public void VehicleResetIsUndoneAndItsCopyAndTheNextNewOneGetTheirOwnIds()
+    {
+        using (var s = Started())
+        {
+            AddVehicle(s);
+            Transform handle = s.Manager.myLoadedVehicleList[0].GetJointAtName("Handle").transform;
+            Vector3 p = Camera.main.WorldToViewportPoint(handle.GetComponentsInChildren<Collider>().First(c => c.name == "highlight_Handle").bounds.center);
+            s.Lines(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height), "slider UISlider@sliderRotY 0.8 30");
+            Quaternion turned = handle.localRotation;
+            s.Lines("click poserMainManager OnClickModelMenu_ResetPose");
+            Assert.True(Quaternion.Angle(turned, handle.localRotation) > 5f);
+            s.Lines("click poserMainManager UndoWork");
+            Assert.True(Quaternion.Angle(turned, handle.localRotation) < 0.01f);
+
+            s.Lines("click poserMainManager OnClickVehicleMenu_CopyPaste");
+            AddVehicle(s);
+            Assert.Equal(new[] { 0, 1, 2 }, s.Manager.myLoadedVehicleList.ConvertAll(v => v.uniqueID).OrderBy(i => i));
+            s.AssertNoExceptions();
+        }
     }
 }

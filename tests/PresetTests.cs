@@ -53,7 +53,7 @@ public class PresetTests
             s.Lines(Popup + "onClickClose");
             Assert.False(s.Manager.modelPosePopupManager.gameObject.activeSelf);
             Assert.Equal(steps + 1, s.Manager.myWorkHitoryList.Count);
-            Assert.Equal(Preset(s, 0, 5).myJointList[14], ObscuredPrefs.GetVector3("-1_0_model_mainjoint_14_rot", Vector3.zero));
+            Assert.True(Vector3.Distance(Preset(s, 0, 5).myJointList[14], ObscuredPrefs.GetVector3("-1_0_model_mainjoint_14_rot", Vector3.zero)) < 1e-4f);
 
             s.Lines("click poserMainManager UndoWork");
             AssertPose(null, model);
@@ -149,6 +149,7 @@ public class PresetTests
             poserModelController model = AddFigure(s);
             var author = model.gameObject.AddComponent<PoserModelPresetController>();
             author.Rot_Hip = model.RootHip;
+            s.Scene.Fill(author);
             author.Init();
             author.Init();
             Assert.Equal(model.myJointsList, author.myJoints);

@@ -1,0 +1,141 @@
+using System.Diagnostics;
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+// Jobs 27, 28 and 29: the finger editor's reset (its sliders and close are in PropTests), a dragon's wing editor
+// and its foot editor, from the start with typed lines through the example's scene.
+public class DragonEditorTests
+{
+    static readonly string[] toMainScreen =
+    {
+        "click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
+        "click PoserStartMenu OnClickStart", "frames 10",
+    };
+
+    // A dragon from its pack (downloaded first), selected by a tap on its head.
+    static PoserDragonController DragonSelected(PoserSession s)
+    {
+        s.Lines(toMainScreen);
+        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category2 OnClickThis",
+            "click PoserTapElementController@Item0 OnClickThis", "click poserPopupController OnClickYes");
+        Stopwatch watch = Stopwatch.StartNew();
+        while (s.Manager.popupManager.gameObject.activeSelf && watch.Elapsed.TotalSeconds < 20)
+            s.Lines("frames 1");
+        PoserDragonController dragon = Assert.Single(s.Manager.myLoadedDragonList);
+        Collider head = dragon.GetJointAtName("Dragon_Head").GetComponentInChildren<Collider>();
+        Vector3 p = Camera.main.WorldToViewportPoint(head.bounds.center);
+        s.Lines(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height));
+        Assert.Same(dragon, s.Manager.curSelectedDragon);
+        return dragon;
+    }
+
+    static bool Near(Quaternion a, Quaternion b) => Quaternion.Angle(a, b) < 0.01f;
+
+    [Fact]
+    public void WingSlidersTurnTheChosenJointMirrorCopiesToTheOtherWingAndUndoRedoStepThrough()
+    {
+        using (var s = new PoserSession())
+        {
+            s.Start();
+            PoserDragonController dragon = DragonSelected(s);
+            Transform tip = dragon.GetJointAtName("Wing_L_Finger_1").transform, mid = dragon.GetJointAtName("Wing_L_Finger_102").transform;
+            Transform otherTip = dragon.GetJointAtName("Wing_R_Finger_1").transform;
+            Quaternion rest = tip.localRotation, midRest = mid.localRotation, otherRest = otherTip.localRotation;
+            int steps = s.Manager.myWorkHitoryList.Count;
+
+            s.Lines("click poserMainManager OnClickOpenWingEdit 0", "slider UISlider@sliderX 0.8 30");
+            Assert.True(Quaternion.Angle(rest, tip.localRotation) > 1f);
+            Quaternion turned = tip.localRotation;
+            // the second joint of the same finger, its own undo step
+            s.Lines("click PoserTapElementController@WingJoint1 OnClickThis", "slider UISlider@sliderZ 0.3 30");
+            Assert.True(Quaternion.Angle(midRest, mid.localRotation) > 1f);
+            Assert.True(Near(turned, tip.localRotation));
+            Assert.Equal(steps + 2, s.Manager.myWorkHitoryList.Count);
+            s.Lines("click PoserWingEditManager Undo");
+            Assert.True(Near(midRest, mid.localRotation));
+            Assert.True(Near(turned, tip.localRotation));
+
+            // the mirror: the right wing's joint takes the left's angles, x and y negated, as one step
+            s.Lines("click PoserWingEditManager MirrorWings");
+            Vector3 e = tip.localEulerAngles;
+            Assert.True(Near(Quaternion.Euler(-e.x, -e.y, e.z), otherTip.localRotation));
+            s.Lines("click PoserWingEditManager Undo");
+            Assert.True(Near(otherRest, otherTip.localRotation));
+            s.Lines("click PoserWingEditManager Undo");
+            Assert.True(Near(rest, tip.localRotation));
+            s.Lines("click PoserWingEditManager Redo", "click PoserWingEditManager Redo");
+            Assert.True(Near(turned, tip.localRotation));
+            Assert.False(Near(otherRest, otherTip.localRotation));
+
+            s.Lines("click PoserWingEditManager OnClickClose");
+            Assert.False(s.Manager.wingEditManager.gameObject.activeSelf);
+            Assert.True(s.Manager.underMainMenu.activeSelf);
+            s.AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void FootSlidersTurnAToeAndItsClawEachReleaseIsAStepAndResetUndoesAsOne()
+    {
+        using (var s = new PoserSession())
+        {
+            s.Start();
+            PoserDragonController dragon = DragonSelected(s);
+            // the front left foot's second tab: toe L_Finger2 and its claw L_Finger21
+            Transform toe = dragon.GetJointAtName("L_Finger2").transform, claw = dragon.GetJointAtName("L_Finger21").transform;
+            Quaternion toeRest = toe.localRotation, clawRest = claw.localRotation;
+            int steps = s.Manager.myWorkHitoryList.Count;
+
+            s.Lines("click poserMainManager OpenDragonFootManager", "click PoserTapElementController@ToeGroup1 OnClickThis",
+                "slider UISlider@sliderToeX 0.8 30", "slider UISlider@sliderClaw 0.2 30");
+            Quaternion toeTurned = toe.localRotation, clawTurned = claw.localRotation;
+            Assert.True(Quaternion.Angle(toeRest, toeTurned) > 1f);
+            Assert.True(Quaternion.Angle(clawRest, clawTurned) > 1f);
+            Assert.Equal(steps + 2, s.Manager.myWorkHitoryList.Count);
+
+            // reset puts both back as one step; undo gives both their turned angles again
+            s.Lines("click DragonFootEditManager Reset");
+            Assert.True(Near(toeRest, toe.localRotation) && Near(clawRest, claw.localRotation));
+            Assert.Equal(steps + 3, s.Manager.myWorkHitoryList.Count);
+            s.Lines("click DragonFootEditManager Undo");
+            Assert.True(Near(toeTurned, toe.localRotation));
+            Assert.True(Near(clawTurned, claw.localRotation));
+
+            s.Lines("click DragonFootEditManager OnClickClose");
+            Assert.False(s.Manager.dragonFootEditManager.gameObject.activeSelf);
+            Assert.True(s.Manager.underMainMenu.activeSelf);
+            s.Lines("click poserMainManager UndoWork", "click poserMainManager UndoWork");
+            Assert.True(Near(toeRest, toe.localRotation) && Near(clawRest, claw.localRotation));
+            s.AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void FingerResetPutsTheHandBackToItsPose()
+    {
+        using (var s = new PoserSession())
+        {
+            s.Start();
+            s.Lines(toMainScreen);
+            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click poserLoadModelPopupController OnClickItem 0",
+                "click poserPopupStartPoseManager OnClickChild 0", "frames 2");
+            poserModelController model = Assert.Single(s.Manager.myLoadedModelList);
+            Vector3 p = Camera.main.WorldToViewportPoint(model.myLeftHandController.GetComponentInChildren<Collider>().bounds.center);
+            s.Lines(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height),
+                "click poserMainManager OnClickOpenHandPosePopup", "click PoserHandPoseAndPropPopupManager SelectItem 3");
+            // the middle finger's second joint (index 4), its tab and slider
+            Quaternion posed = model.myFingerList[4].transform.localRotation, thumb = model.myFingerList[12].transform.localRotation;
+            s.Lines("click PoserHandPoseAndPropPopupManager onClickEditFinger", "click PoserTapElementController@TabFinger_2 OnClickThis",
+                "slider UISlider@sliderX_2 0.9 10");
+            Assert.True(Quaternion.Angle(posed, model.myFingerList[4].transform.localRotation) > 1f);
+            Assert.True(Near(thumb, model.myFingerList[12].transform.localRotation));
+
+            s.Lines("click PoserFingerEditManager ResetFinger");
+            Assert.True(Near(posed, model.myFingerList[4].transform.localRotation));
+            Assert.Equal(3, model.curLeftHandPose);
+            Assert.False(model.bEdited_LeftHand);
+            s.AssertNoExceptions();
+        }
+    }
+}

@@ -1,0 +1,228 @@
+using System.Globalization;
+using System.Linq;
+using Obi;
+using UnityEngine;
+using Xunit;
+
+// Jobs 15, 16, 32-35: the object list and its toggles, folders, colours and display modes, eyes, the skirt
+// cloth, extra equipment; from the start with typed lines.
+public class LooksTests
+{
+    const string MM = "click poserMainManager ", List = "click PoserUISelectorController ", Skirt = "click UISkirtGroupManager ";
+
+    static PoserSession Started(params string[] packs)
+    {
+        var s = new PoserSession();
+        Directory.CreateDirectory(s.DataDir);
+        foreach (string pack in packs)
+            File.Copy(Path.Combine(System.AppContext.BaseDirectory, "AssetBundles", pack), Path.Combine(s.DataDir, pack));
+        s.Start();
+        s.Lines("click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
+            "click PoserStartMenu OnClickStart", "frames 10");
+        return s;
+    }
+
+    // the model selector's category (0 figures, 1 horses, 3 vehicles) and item
+    static void Load(PoserSession s, int category, int item) => s.Lines(MM + "OnClickMainMenuButton 0",
+        "click PoserTapElementController@Category" + category + " OnClickThis", "click PoserTapElementController@Item" + item + " OnClickThis");
+
+    static poserModelController Add(PoserSession s, int figure)
+    {
+        Load(s, 0, figure);
+        s.Lines("click StartPoseElementController@StartPose0 OnClickThis");
+        return s.Manager.myLoadedModelList.Last();
+    }
+
+    // a click (or a double click) on the object's icon in the list
+    static void Icon(PoserSession s, int category, int id, bool twice = false)
+    {
+        poserTabElementController icon = s.Manager.myModels_UISelector.myChildren.Single(i => i.Category == category && i.uniqueID == id);
+        if (twice)
+            icon.OnDoubleClick();
+        else
+            icon.OnClick();
+        s.Lines("frames 1");
+    }
+
+    // a tab of the open colour popup, then its colour button
+    static void Pick(PoserSession s, int tab, int button)
+    {
+        s.Lines("click PoserTapElementController@ColorTab" + tab + " OnClickThis");
+        s.Manager.myColorPopup_skin.pickerGrid.transform.GetChild(button).GetComponent<PoserColorPick>().OnClickColorPick();
+        s.Lines("frames 1");
+    }
+
+    static string At(Vector3 world)
+    {
+        Vector3 p = Camera.main.WorldToViewportPoint(world);
+        return string.Format(CultureInfo.InvariantCulture, "{0} {1}", p.x * Screen.width, p.y * Screen.height);
+    }
+
+    [Fact]
+    public void SkinColourFromThePopupIsOneUndoStepAndDisplayModesCycle()
+    {
+        using (var s = Started())
+        {
+            poserModelController model = Add(s, 0);
+            int steps = s.Manager.myWorkHitoryList.Count;
+            s.Lines(MM + "OpenColorPopup_Skin");
+            Pick(s, 0, 2);
+            Assert.Equal(s.Manager.bodyMaterials[2].color, model.bodyRenderer.material.color);
+            Assert.Equal(steps + 1, s.Manager.myWorkHitoryList.Count);
+            s.Lines(MM + "UndoWork");
+            Assert.Equal(s.Manager.bodyMaterials[0].color, model.bodyRenderer.material.color);
+            foreach (int mode in new[] { 1, 2, 0 })
+            {
+                s.Lines(MM + "OnClickChangeMaterial");
+                Assert.Equal(mode == 2, model.bodyRendererBox.gameObject.activeSelf);
+                Assert.Equal("Img_PoserUI_Icon_ChangeMaterial0" + (mode + 1), s.Manager.materialIcon.spriteName);
+            }
+            s.AssertNoExceptions();
+        }
+    }
+
+    // The undo steps of eye direction, eye colour and hand-prop colour go to the figure they were made on.
+    [Fact]
+    public void EyeDirectionAndColoursAreUndoneOnTheirFigureWhileAnotherIsSelected()
+    {
+        using (var s = Started())
+        {
+            poserModelController a = Add(s, 0), b = Add(s, 1);
+            Vector3 offset = a.myHeadController.rePositionSplitHeadPos;
+            s.Lines(MM + "SetCurrentModel_EyeDir 0 2 true", MM + "OpenColorPopup_Skin");
+            Assert.Equal(s.Manager.GetEyeTransform(0, 0, 2).transform.localPosition + offset, a.leftEye.transform.localPosition);
+            Pick(s, 6, 1);
+            Assert.Same(s.Manager.GetEyeMaterial(1), a.rightEye.GetComponent<MeshRenderer>().sharedMaterial);
+            Pick(s, 2, 3);
+            Assert.Equal(3, a.curMaterialHandProp(0));
+
+            Icon(s, 0, b.uniqueID);
+            s.Lines(MM + "UndoWork", MM + "UndoWork", MM + "UndoWork");
+            Assert.Equal(0, a.curMaterialHandProp(0));
+            Assert.Same(s.Manager.GetEyeMaterial(0), a.rightEye.GetComponent<MeshRenderer>().sharedMaterial);
+            Assert.Equal(s.Manager.GetEyeTransform(0, 0, 4).transform.localPosition + offset, a.leftEye.transform.localPosition);
+            Assert.Equal(0, b.curMaterialHandProp(0));
+            s.AssertNoExceptions();
+        }
+    }
+
+    // Also: a hidden figure stays hidden after the animation layer, and a selected vehicle can be hidden.
+    [Fact]
+    public void ListNamesHidesFocusesUndressesAndOpensTheSubMenu()
+    {
+        using (var s = Started("humananimation", "bicyclepack"))
+        {
+            poserModelController a = Add(s, 0), b = Add(s, 1);
+            PoserUISelectorController list = s.Manager.myModels_UISelector;
+            Assert.Equal("Figure 1", list.labelSelectModelName.text);
+            s.Lines(List + "OnClickVisibleModel");
+            Assert.False(a.gameObject.activeSelf);
+            Icon(s, 0, b.uniqueID);
+            Assert.Equal("Figure 2", list.labelSelectModelName.text);
+            s.Lines(MM + "OnClickOpenAnimationPopup", "click PoserAnimationManager OnClickCancel");
+            Assert.False(a.gameObject.activeSelf);
+            Icon(s, 0, a.uniqueID);
+            s.Lines(List + "OnClickVisibleModel");
+            Assert.True(a.gameObject.activeSelf);
+
+            Icon(s, 0, b.uniqueID);
+            s.Lines("slider UISlider@sliderMoveX 0.9 30");
+            Assert.NotEqual(b.transform.position, s.Manager.gestureCameraConroller.OrbitTarget.position);
+            Icon(s, 0, b.uniqueID, true);
+            Assert.Equal(b.transform.position, s.Manager.gestureCameraConroller.OrbitTarget.position);
+            s.Lines(List + "OnClickModelUnderWear", "frames 1");
+            Assert.Equal(0, s.Manager.GetModelController(b.uniqueID).EquipedDressID);
+            s.Lines(MM + "OnClickOpenModelMenu");
+            Assert.True(s.Manager.modelSubMenuManager.menuForModel.activeSelf);
+
+            Load(s, 3, 0);
+            PoserVehicleController vehicle = Assert.Single(s.Manager.myLoadedVehicleList);
+            Icon(s, 4, vehicle.uniqueID);
+            s.Lines(List + "OnClickVisibleModel");
+            Assert.False(vehicle.gameObject.activeSelf);
+            s.AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void FolderHoldsTheGroupedFigureWhereItStoodAndItsIconCarriesItsId()
+    {
+        using (var s = Started())
+        {
+            poserModelController model = Add(s, 0);
+            Icon(s, 0, model.uniqueID);
+            s.Lines("slider UISlider@sliderMoveX 0.9 30");
+            Vector3 place = model.transform.position;
+            s.Lines(MM + "OnClickCreateFolder", MM + "OnClickGroup_Model", "frames 1");
+            PoserFolderController folder = Assert.Single(s.Manager.myLoadedFolderList);
+            Assert.Same(folder.transform, model.transform.parent);
+            Assert.Equal(place, model.transform.position);
+            Assert.Contains(s.Manager.myModels_UISelector.myChildren, i => i.Category == 100 && i.uniqueID == folder.UniqueID);
+            s.AssertNoExceptions();
+        }
+    }
+
+    // The hem falls and flares while the skirt's physics is on, holds still while paused and follows a drag.
+    [Fact]
+    public void SkirtClothFallsPausesFollowsADragAndResets()
+    {
+        using (var s = Started())
+        {
+            poserModelController girl = Add(s, 13);
+            ObiCloth cloth = girl.mySkirtCloth;
+            Vector3 hem = cloth.positions[4];
+            s.Lines(List + "OnClickSkirtPhysics", "frames 5");
+            Assert.True(s.Manager.uiSkirtGroup.myButtons[2].activeSelf);
+            Assert.True(cloth.positions[4].y < hem.y && cloth.positions[4].x > hem.x);
+
+            s.Lines(Skirt + "OnClickPause");
+            Vector3 held = cloth.positions[4];
+            s.Lines("frames 5");
+            Assert.Equal(held, cloth.positions[4]);
+            s.Lines(Skirt + "OnClickPause", "frames 1");
+            Assert.NotEqual(held, cloth.positions[4]);
+
+            // the hem's left is pulled to the right; the camera stays
+            s.Lines(Skirt + "OnClickDragMode");
+            Vector3 left = cloth.transform.TransformPoint(cloth.positions[6]), camera = Camera.main.transform.position;
+            s.Lines("drag " + At(left) + " " + At(left + new Vector3(0.4f, 0f, 0f)) + " 10");
+            Assert.True(cloth.transform.TransformPoint(cloth.positions[6]).x > left.x + 0.05f);
+            Assert.Equal(camera, Camera.main.transform.position);
+
+            s.Lines(Skirt + "OnClickPause", Skirt + "OnClickReset", "frames 2");
+            Assert.Equal(hem, girl.mySkirtCloth.positions[4]);
+            Assert.True(cloth == null);
+
+            // the leg's cloth collider has its baked mesh; its kinematic body takes the figure's speed
+            PoserObiController leg = girl.obiColliders[0];
+            Assert.Same(leg.GetComponent<MeshCollider>(), leg.myObiCollider.SourceCollider);
+            girl.transform.position += new Vector3(0.1f, 0f, 0f);
+            s.Lines("frames 1");
+            Assert.True(leg.GetComponent<Rigidbody>().velocity.x > 0f);
+            s.AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void ExtraEquipmentStepsOnTheFigureAndTheHorseArmourComesOff()
+    {
+        using (var s = Started("horsepack"))
+        {
+            poserModelController girl = Add(s, 13);
+            s.Lines(List + "OnClickEquip1", List + "OnClickEquip2", List + "OnClickEquip2");
+            Assert.False(girl.ExtendEquips[0].activeSelf);
+            Assert.True(girl.ExtendEquips[1].activeSelf);
+            Assert.False(girl.ExtendEquips2[1].activeSelf);
+            Assert.Equal("0", s.Manager.myModels_UISelector.toggleEquip2.labelStep.text);
+
+            Load(s, 1, 0);
+            poserHorseController horse = Assert.Single(s.Manager.myLoadedHorseList);
+            Icon(s, 2, horse.uniqueID);
+            s.Lines(List + "OnClickAnimalEquip");
+            Assert.False(horse.groupEquipBody[0].activeSelf);
+            s.Lines(List + "OnClickAnimalEquip");
+            Assert.True(horse.isEquip());
+            s.AssertNoExceptions();
+        }
+    }
+}
