@@ -68,8 +68,9 @@ public class Commands
         switch (w[0].ToLowerInvariant())
         {
             case "tap":
-                Touch(TouchPhase.Began, Num(w[1]), Num(w[2]));
-                Touch(TouchPhase.Ended, Num(w[1]), Num(w[2]));
+                Vector2 at = w.Length == 2 ? OnScreen(w[1]) : new Vector2(Num(w[1]), Num(w[2]));
+                Touch(TouchPhase.Began, at.x, at.y);
+                Touch(TouchPhase.Ended, at.x, at.y);
                 break;
             case "touch":
                 Touch((TouchPhase)Enum.Parse(typeof(TouchPhase), w[1], true), Num(w[2]), Num(w[3]));
@@ -173,6 +174,18 @@ public class Commands
     }
 
     // The active component of that type (and object name, after '@') in the scene.
+    // where the active collider of that name (a pick box such as highlight_LeftHand) shows on the screen
+    static Vector2 OnScreen(string name)
+    {
+        foreach (Collider c in PoserScene.All(typeof(Collider)))
+            if (c.name == name && c.gameObject.activeInHierarchy)
+            {
+                Vector3 p = Camera.main.WorldToViewportPoint(c.bounds.center);
+                return new Vector2(p.x * Screen.width, p.y * Screen.height);
+            }
+        throw new ArgumentException("no active collider " + name);
+    }
+
     static Component Find(string spec)
     {
         string[] p = spec.Split('@');

@@ -46,6 +46,9 @@ public static class PoserStart
         Run();
         commands.Run("show");
         commands.RunAll(Console.In);
+        // Leaving the app: the pause message, then the prefs written, as the engine does on quit.
+        EngineHost.ApplicationPause(true);
+        ObscuredPrefs.Save();
         server?.Stop();
         return 0;
     }
