@@ -173,8 +173,7 @@ public class Commands
         EngineHost.Step();
     }
 
-    // The active component of that type (and object name, after '@') in the scene.
-    // where the active collider of that name (a pick box such as highlight_LeftHand) shows on the screen
+    // Where the active collider of that name (a pick box such as highlight_LeftHand) shows on the screen.
     static Vector2 OnScreen(string name)
     {
         foreach (Collider c in PoserScene.All(typeof(Collider)))
@@ -186,6 +185,7 @@ public class Commands
         throw new ArgumentException("no active collider " + name);
     }
 
+    // The active component of that type (and object name, after '@') in the scene.
     static Component Find(string spec)
     {
         string[] p = spec.Split('@');

@@ -46,7 +46,6 @@ public partial class PoserScene
     partial void ConfigureFigures();
     partial void ConfigureProps();
     partial void ConfigureMenus();
-    partial void ConfigureServices();
     partial void ConfigureCommerce();
     partial void ConfigureAnimation();
     partial void ConfigureDlc();
@@ -56,6 +55,7 @@ public partial class PoserScene
     partial void ConfigureLooks();
     partial void ConfigureDragonEditors();
     partial void ConfigureShell();
+    partial void ConfigureCostumes();
 
     public PoserScene Build()
     {
@@ -102,7 +102,6 @@ public partial class PoserScene
         ConfigureFigures();
         ConfigureProps();
         ConfigureMenus();
-        ConfigureServices();
         ConfigureCommerce();
         ConfigureAnimation();
         ConfigureDlc();
@@ -112,6 +111,7 @@ public partial class PoserScene
         ConfigureLooks();
         ConfigureDragonEditors();
         ConfigureShell();
+        ConfigureCostumes();
         foreach (Action<PoserScene> configure in Configurators)
             configure(this);
 

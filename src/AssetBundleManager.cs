@@ -157,13 +157,10 @@ public class AssetBundleManager : MonoBehaviour
         return Path.Combine(Application.persistentDataPath, assetBundleNames[(int)_index]);
     }
 
-    // the DLC server is the game server's /dlc route (POSER_SERVER_URL)
+    // the DLC server is the game server's /dlc route
     private string GetDownloadURL(DLCAssetIndex _index)
     {
-        string strURI = System.Environment.GetEnvironmentVariable("POSER_SERVER_URL");
-        if (string.IsNullOrEmpty(strURI)) strURI = "http://203.0.113.10:6060";
-
-        return string.Format("{0}/dlc/{1}", strURI, assetBundleNames[(int)_index]);
+        return string.Format("{0}/dlc/{1}", PoserPacketManager.GetServerUri(), assetBundleNames[(int)_index]);
     }
 
     private AssetBundle GetLoaded(DLCAssetIndex _index)

@@ -1,8 +1,3 @@
 public enum GroupItemType
 {
-    eModel,
-    eProp,
-    eHorse,
-    eDragon,
-    eVehicle,
 }

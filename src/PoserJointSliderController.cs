@@ -54,7 +54,6 @@ public class PoserJointSliderController : MonoBehaviour
     public float curSubForceValue;
     public Vector3 curSubForceUp = Vector3.up;
     public Vector3 curDefaultValue;
-    public Vector3 curDefaultValue2;
 
     // where the next undo entry starts from
     public Vector3 prevPos;
@@ -68,25 +67,7 @@ public class PoserJointSliderController : MonoBehaviour
 
     public void SetHideAll()
     {
-        curTargetType = TARGET_NONE;
-        curUniqueID = -1;
-        curTarget = null;
-        curJoint = null;
-        curSubJoint = null;
-        curMirrorJoint = null;
-        curMirrorSubJoint = null;
-        isGlobalPropMode = false;
-        isChanged = false;
-        HideGuides();
-        CenterSliders();
-        if (labelTitle != null)
-        {
-            labelTitle.text = string.Empty;
-        }
-        if (groupSliders != null)
-        {
-            groupSliders.SetActive(false);
-        }
+        SetTarget(TARGET_NONE, -1, null, null, string.Empty);
     }
 
     public bool isJointMode()
@@ -192,7 +173,6 @@ public class PoserJointSliderController : MonoBehaviour
         Show(TARGET_LIGHT, 0, _light, null, string.Empty);
         curMirrorJoint = _backLight;
         curDefaultValue = _defaultRot;
-        curDefaultValue2 = _defaultValue;
     }
 
     public void SetDataForCamera(string _name, GameObject _camera, Vector3 _defaultRot)
@@ -232,6 +212,22 @@ public class PoserJointSliderController : MonoBehaviour
 
     private void Show(int _type, int _uniqueID, GameObject _target, GameObject _joint, string _name)
     {
+        SetTarget(_type, _uniqueID, _target, _joint, _name);
+        gameObject.SetActive(true);
+        // joints only turn, except stirrups and vehicle parts that slide; hands, head and feet scale
+        bool isMove = (!isJointMode() || isMoveJoint()) && _type != TARGET_LIGHT;
+        bool isScale = _type != TARGET_LIGHT && _type != TARGET_CAMERA && _type != TARGET_DRAGON_JOINT && _type != TARGET_VEHICLE_JOINT
+            && (_type != TARGET_MODEL_JOINT || isScaleJoint(_joint));
+        ShowSlider(sliderMoveX, isMove);
+        ShowSlider(sliderMoveY, isMove);
+        ShowSlider(sliderMoveZ, isMove);
+        ShowSlider(sliderScale, isScale);
+        RefreshOldValue_WorkHistory();
+    }
+
+    // the sliders centred and shown while there is a target
+    private void SetTarget(int _type, int _uniqueID, GameObject _target, GameObject _joint, string _name)
+    {
         curTargetType = _type;
         curUniqueID = _uniqueID;
         curTarget = _target;
@@ -247,20 +243,10 @@ public class PoserJointSliderController : MonoBehaviour
         {
             labelTitle.text = _name;
         }
-        gameObject.SetActive(true);
         if (groupSliders != null)
         {
-            groupSliders.SetActive(true);
+            groupSliders.SetActive(_type != TARGET_NONE);
         }
-        // joints only turn, except stirrups and vehicle parts that slide; hands, head and feet scale
-        bool isMove = (!isJointMode() || isMoveJoint()) && _type != TARGET_LIGHT;
-        bool isScale = _type != TARGET_LIGHT && _type != TARGET_CAMERA && _type != TARGET_DRAGON_JOINT && _type != TARGET_VEHICLE_JOINT
-            && (_type != TARGET_MODEL_JOINT || isScaleJoint(_joint));
-        ShowSlider(sliderMoveX, isMove);
-        ShowSlider(sliderMoveY, isMove);
-        ShowSlider(sliderMoveZ, isMove);
-        ShowSlider(sliderScale, isScale);
-        RefreshOldValue_WorkHistory();
     }
 
     void Update()

@@ -16,10 +16,16 @@ public class PoserPacketManager
         return www;
     }
 
-    static string GetUri(PID pid)
+    // the game server: the setting POSER_SERVER_URL, else the app's own address
+    public static string GetServerUri()
     {
         string strURI = System.Environment.GetEnvironmentVariable("POSER_SERVER_URL");
-        if (string.IsNullOrEmpty(strURI)) strURI = "http://203.0.113.10:6060";
+        return string.IsNullOrEmpty(strURI) ? "http://203.0.113.10:6060" : strURI;
+    }
+
+    static string GetUri(PID pid)
+    {
+        string strURI = GetServerUri();
 
         string webUri = string.Empty;
 

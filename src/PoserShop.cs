@@ -67,11 +67,6 @@ public class PoserShop : MonoBehaviour
         PoserBillingManager.instance.Purchase(productIDs[_index]);
     }
 
-    public void OnClickRestore()
-    {
-        poserMainManager.instance.onClickRestore();
-    }
-
     // redraws what is bought after a purchase or a restore
     public void Refresh()
     {

@@ -6,7 +6,6 @@ using UnityEngine;
 public class PoserStartMenu : MonoBehaviour
 {
     public UISprite loginSprite;
-    public bool isLoggedIn = false;
 
     public void Open()
     {
@@ -16,7 +15,6 @@ public class PoserStartMenu : MonoBehaviour
     // the sign-in button shows whether an account is connected
     public void UpdateLoginSprite(bool _bLoggedIn)
     {
-        isLoggedIn = _bLoggedIn;
         if (loginSprite != null)
         {
             loginSprite.enabled = _bLoggedIn;

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class StartPoseElementController : MonoBehaviour
 {
-    public int modelID;
     public int myIndex;
 
     private poserPopupStartPoseManager myParent;
@@ -13,7 +12,6 @@ public class StartPoseElementController : MonoBehaviour
     public void Init(poserPopupStartPoseManager _parent, int _modelID, int _index)
     {
         myParent = _parent;
-        modelID = _modelID;
         myIndex = _index;
     }
 

@@ -8,7 +8,6 @@ using UnityEngine;
 /// </summary>
 public class poserHeadPropPopupManager : MonoBehaviour
 {
-    public const int TAB_HAIR = 0;
     public const int TAB_GLASSES = 1;
     public const int TAB_HAIRACCE = 2;
 

@@ -61,7 +61,7 @@ public class poserLoadModelPopupController : MonoBehaviour
                 continue;
             }
             PoserTapElementController tab = AddElement(gridCategory, prefabCategory, i);
-            tab.Init(gameObject, GetCategoryName(i), i, i == curCategory, PoserTapElementController.TYPE_MODEL_CATEGORY);
+            tab.Init(gameObject, string.Empty, i, i == curCategory, PoserTapElementController.TYPE_MODEL_CATEGORY);
             myCategoryList.Add(tab);
         }
         gridCategory.Reposition();
@@ -105,12 +105,6 @@ public class poserLoadModelPopupController : MonoBehaviour
             default:
                 return 0;
         }
-    }
-
-    // the tabs show icons; a category may add a caption here
-    public string GetCategoryName(int _category)
-    {
-        return string.Empty;
     }
 
     public string GetItemName(int _category, int _index)

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 #if UNITY_IOS
+using UnityEngine.iOS;
 #endif
 
 

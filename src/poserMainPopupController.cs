@@ -15,15 +15,12 @@ public class poserMainPopupController : MonoBehaviour
     // option toggles by id: 0 reverse drag, 1 anti-aliasing, 2 shadow, 3 UI size
     public PoserOptionToggleController[] optionToggles = new PoserOptionToggleController[0];
 
-    public int curPage = -1;
-
     // a slider moved since the options were last kept
     private bool isOptionChanged = false;
 
     public void OpenPopup(int _index)
     {
         gameObject.SetActive(true);
-        curPage = _index;
         for (int i = 0; i < myPages.Length; i++)
         {
             if (myPages[i] != null)

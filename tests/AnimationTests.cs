@@ -1,22 +1,10 @@
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 // Job 36: the animation preview, from the start with typed lines through the example's scene.
 public class AnimationTests
 {
-    static PoserSession Started()
-    {
-        var s = new PoserSession();
-        s.Start();
-        s.Lines("click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-            "click PoserStartMenu OnClickStart", "frames 10");
-        return s;
-    }
-
     static Quaternion[] Pose(poserModelController model) => model.myJointsList.Select(j => j.transform.localRotation).ToArray();
 
     static void AssertPose(Quaternion[] expected, poserModelController model)
@@ -32,22 +20,15 @@ public class AnimationTests
     [Fact]
     public void AcceptedClipTurnsTheJointsWithOneUndoStepAndCancelLeavesThemAsBefore()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click poserLoadModelPopupController OnClickItem 0",
-                "click poserPopupStartPoseManager OnClickChild 0", "frames 2");
-            poserModelController model = Assert.Single(s.Manager.myLoadedModelList);
+            poserModelController model = s.AddFigure();
             Quaternion[] before = Pose(model);
             int steps = s.Manager.myWorkHitoryList.Count;
 
             // the human animation pack comes first, from the DLC route of the game-server stand-in
-            s.Lines("click poserMainManager OnClickOpenAnimationPopup", "click poserPopupController OnClickYes");
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!s.Manager.groupLayer3.activeSelf && watch.Elapsed.TotalSeconds < 20)
-            {
-                Thread.Sleep(10);
-                s.Lines("frames 1");
-            }
+            s.Lines("click poserMainManager OnClickOpenAnimationPopup");
+            s.Download();
             Assert.True(s.Manager.myAnimPopup.gameObject.activeInHierarchy);
             Assert.False(s.Manager.groupLayer1.activeSelf);
 
@@ -79,15 +60,11 @@ public class AnimationTests
     [Fact]
     public void HorseClipNeedsOnlyTheHorsePackAndClosingShowsTheVehicleAgain()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started("horsepack", "bicyclepack"))
         {
-            Directory.CreateDirectory(s.DataDir);
-            foreach (string pack in new[] { "horsepack", "bicyclepack" })
-                File.Copy(Path.Combine(System.AppContext.BaseDirectory, "AssetBundles", pack), Path.Combine(s.DataDir, pack));
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category3 OnClickThis",
-                "click PoserTapElementController@Item0 OnClickThis", "click poserMainManager OnClickMainMenuButton 0",
-                "click PoserTapElementController@Category1 OnClickThis", "click PoserTapElementController@Item0 OnClickThis",
-                "click PoserUISelectorController OnClickElement 2 0", "click poserMainManager OnClickOpenAnimationPopup");
+            s.Pick(3, 0);
+            s.Pick(1, 0);
+            s.Lines("click PoserUISelectorController OnClickElement 2 0", "click poserMainManager OnClickOpenAnimationPopup");
             poserHorseController horse = Assert.Single(s.Manager.myLoadedHorseList);
             PoserVehicleController vehicle = Assert.Single(s.Manager.myLoadedVehicleList);
             Assert.True(s.Manager.groupLayer3.activeSelf);

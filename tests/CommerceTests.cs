@@ -19,12 +19,6 @@ public class CommerceTests : IDisposable
         Environment.SetEnvironmentVariable("POSER_ACCOUNT", oldAccount);
     }
 
-    static readonly string[] toMainScreen =
-    {
-        "click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-        "click PoserStartMenu OnClickStart", "frames 10",
-    };
-
     static string NewAccount() => "user-" + Guid.NewGuid().ToString("N") + "@example.com";
 
     // The start menu's login button: the account popup, then its Google button.
@@ -123,10 +117,8 @@ public class CommerceTests : IDisposable
     public void ShopListsTheProductsAndOnlyAPaidAnswerUnlocksThePro()
     {
         Environment.SetEnvironmentVariable("POSER_ACCOUNT", NewAccount());
-        using (var s = new PoserSession())
+        using (var s = PoserSession.Started())
         {
-            s.Start();
-            s.Lines(toMainScreen);
             string shown = s.Lines("click poserMainManager OnClickMainMenuButton 2", "show");
             Assert.Contains("panel myShop", shown);
             foreach (string id in PoserShop.productIDs)
@@ -170,10 +162,8 @@ public class CommerceTests : IDisposable
     public void RestoreWithTheUnpaidStoreFindsNothingAndChangesNothing()
     {
         Environment.SetEnvironmentVariable("POSER_ACCOUNT", NewAccount());
-        using (var s = new PoserSession())
+        using (var s = PoserSession.Started())
         {
-            s.Start();
-            s.Lines(toMainScreen);
             SignIn(s);
             Assert.True(s.Manager.userAccountManager.isConnected);
             string prefs = File.ReadAllText(Directory.GetFiles(s.DataDir, "*", SearchOption.AllDirectories).Single());
@@ -187,26 +177,12 @@ public class CommerceTests : IDisposable
         }
     }
 
-    // The first figure with the first start pose, then a tap on its left hand.
-    static poserModelController FigureWithLeftHandSelected(PoserSession s)
-    {
-        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click poserLoadModelPopupController OnClickItem 0",
-            "click poserPopupStartPoseManager OnClickChild 0", "frames 2");
-        poserModelController model = Assert.Single(s.Manager.myLoadedModelList);
-        Vector3 p = Camera.main.WorldToViewportPoint(model.myLeftHandController.GetComponentInChildren<Collider>().bounds.center);
-        s.Lines(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height));
-        Assert.Equal(0, s.Manager.curSelectedHandSide);
-        return model;
-    }
-
     [Fact]
-    public void LockedHandPoseOpensForAWhileOnlyAfterAFinishedRewardedAd()
+    public void LockedHandPoseAndShoesOpenForAWhileOnlyAfterAFinishedRewardedAd()
     {
-        using (var s = new PoserSession())
+        using (var s = PoserSession.Started())
         {
-            s.Start();
-            s.Lines(toMainScreen);
-            poserModelController model = FigureWithLeftHandSelected(s);
+            poserModelController model = s.FigureWithLeftHandSelected();
             PoserHandPoseAndPropPopupManager popup = s.Manager.handPoseAndPropPopupManager;
 
             // the ad is asked for, but nobody watched it
@@ -227,6 +203,17 @@ public class CommerceTests : IDisposable
             // pro-only poses stay shut
             s.Lines("click PoserHandPoseAndPropPopupManager SelectItem 10");
             Assert.Equal(5, model.curLeftHandPose);
+
+            // the same free time opens a locked pair of shoes (never a pro-only one) until it runs out, in long fixed steps
+            s.Lines("click PoserHandPoseAndPropPopupManager onClickClose", "click poserMainManager OnClickShoe",
+                "click poserShoePropPopupManager SelectItem 2", "click poserShoePropPopupManager SelectItem 9");
+            Assert.Equal(2, model.myShoeIndex);
+            Time.fixedDeltaTime = 100f;
+            EngineHost.RunFrames(25, 100f);
+            Time.fixedDeltaTime = 0.02f;
+            Assert.True(s.Manager.FreeModeRemainTime_ShoeProp() <= 0f);
+            s.Lines("click poserShoePropPopupManager SelectItem 1", "click poserShoePropPopupManager SelectItem 2");
+            Assert.Equal(1, model.myShoeIndex);
             s.AssertNoExceptions();
         }
     }

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.Globalization;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -8,58 +7,18 @@ using Xunit;
 // game-server stand-in's /dlc route first; a horse's joint turned through the joint panel, with undo.
 public class DlcTests
 {
-    static readonly string[] toMainScreen =
-    {
-        "click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-        "click PoserStartMenu OnClickStart", "frames 10",
-    };
-
-    static PoserSession Started()
-    {
-        var s = new PoserSession();
-        s.Start();
-        s.Lines(toMainScreen);
-        return s;
-    }
-
-    // main menu button 0, the selector's category (1 horse, 2 dragon, 3 vehicle), its item
-    static void Pick(PoserSession s, int category, int item)
-    {
-        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category" + category + " OnClickThis",
-            "click PoserTapElementController@Item" + item + " OnClickThis");
-    }
-
-    // Yes on the download popup, then frames while it stays open (the download runs beside the frames)
-    static void Download(PoserSession s)
-    {
-        s.Lines("click poserPopupController OnClickYes");
-        Stopwatch watch = Stopwatch.StartNew();
-        while (s.Manager.popupManager.gameObject.activeSelf && watch.Elapsed.TotalSeconds < 20)
-            s.Lines("frames 1");
-    }
-
-    static string TapOn(Transform joint, string highlight)
-    {
-        Collider box = null;
-        for (int i = 0; i < joint.childCount; i++)
-            if (joint.GetChild(i).name == highlight)
-                box = joint.GetChild(i).GetComponent<Collider>();
-        Vector3 p = Camera.main.WorldToViewportPoint(box.bounds.center);
-        return string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height);
-    }
-
     [Fact]
     public void HorseWithItsPackMissingIsDownloadedAddedAndPosedWithUndo()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            Pick(s, 1, 0);
+            s.Pick(1, 0);
             poserPopupController popup = s.Manager.popupManager;
             Assert.True(popup.gameObject.activeSelf);
             Assert.Equal("Download horsepack? (1 MB)", popup.labelDesc.text);
             Assert.Empty(s.Manager.myLoadedHorseList);
 
-            Download(s);
+            s.Download();
             Assert.False(popup.gameObject.activeSelf);
             Assert.True(File.Exists(Path.Combine(s.DataDir, "horsepack")));
             poserHorseController horse = Assert.Single(s.Manager.myLoadedHorseList);
@@ -68,7 +27,7 @@ public class DlcTests
 
             // a tap on its right thigh selects the joint; the panel's slider turns it; undo turns it back
             Transform thigh = horse.GetJointAtName("horse_Thigh_right").transform;
-            s.Lines(TapOn(thigh, "highlight_Thigh_right"));
+            s.Lines("tap highlight_Thigh_right");
             Assert.Same(horse, s.Manager.curSelectedHorse);
             Assert.Equal("horse_Thigh_right", horse.GetSelectedJointName());
             Quaternion rest = thigh.localRotation;
@@ -83,10 +42,10 @@ public class DlcTests
     [Fact]
     public void DragonAndVehicleComeFromTheirPacksWhichStayAfterARestartAndArePickedByATap()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            Pick(s, 2, 0);
-            Download(s);
+            s.Pick(2, 0);
+            s.Download();
             PoserDragonController dragon = Assert.Single(s.Manager.myLoadedDragonList);
             Assert.Equal(106, dragon.myJointList.Count);
             // undo takes it away, redo builds it again from the pack with the same id
@@ -95,8 +54,8 @@ public class DlcTests
             s.Lines("click poserMainManager RedoWork");
             Assert.Equal(dragon.uniqueID, Assert.Single(s.Manager.myLoadedDragonList).uniqueID);
 
-            Pick(s, 3, 1);
-            Download(s);
+            s.Pick(3, 1);
+            s.Download();
             PoserVehicleController vehicle = Assert.Single(s.Manager.myLoadedVehicleList);
             Assert.Equal(2, vehicle.bikeID);
             Assert.Equal("prefab_vehicle_02(Clone)", vehicle.name);
@@ -104,20 +63,19 @@ public class DlcTests
             s.AssertNoExceptions();
 
             // the packs are in the data folder: after a restart no download is asked for
-            s.Start();
-            s.Lines(toMainScreen);
-            Pick(s, 2, 0);
-            Pick(s, 3, 0);
+            s.StartToMainScreen();
+            s.Pick(2, 0);
+            s.Pick(3, 0);
             Assert.False(s.Manager.popupManager.gameObject.activeSelf);
             dragon = Assert.Single(s.Manager.myLoadedDragonList);
             vehicle = Assert.Single(s.Manager.myLoadedVehicleList);
             Assert.Equal(1, vehicle.bikeID);
 
             // both are picked by a tap on a joint
-            s.Lines(TapOn(dragon.GetJointAtName("Dragon_Head").transform, "highlight_Dragon_Head"));
+            s.Lines("tap highlight_Dragon_Head");
             Assert.Same(dragon, s.Manager.curSelectedDragon);
             Assert.Equal("Dragon_Head", dragon.GetSelectedJointName());
-            s.Lines(TapOn(vehicle.GetJointAtName("Wheel_Rear").transform, "highlight_Wheel_Rear"));
+            s.Lines("tap highlight_Wheel_Rear");
             Assert.Same(vehicle, s.Manager.curSelectedVehicle);
             Assert.Equal("Wheel_Rear", vehicle.GetSelectedJointName());
             s.AssertNoExceptions();
@@ -132,9 +90,9 @@ public class DlcTests
         Environment.SetEnvironmentVariable("POSER_SERVER_URL", server.Start());
         try
         {
-            using (var s = Started())
+            using (var s = PoserSession.Started())
             {
-                Pick(s, 1, 0);
+                s.Pick(1, 0);
                 s.Lines("click poserPopupController OnClickYes");
                 AssetBundleManager bundles = s.Manager.myAssetBundleManager;
                 Stopwatch watch = Stopwatch.StartNew();

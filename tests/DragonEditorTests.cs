@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -7,25 +5,12 @@ using Xunit;
 // and its foot editor, from the start with typed lines through the example's scene.
 public class DragonEditorTests
 {
-    static readonly string[] toMainScreen =
-    {
-        "click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-        "click PoserStartMenu OnClickStart", "frames 10",
-    };
-
     // A dragon from its pack (downloaded first), selected by a tap on its head.
     static PoserDragonController DragonSelected(PoserSession s)
     {
-        s.Lines(toMainScreen);
-        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category2 OnClickThis",
-            "click PoserTapElementController@Item0 OnClickThis", "click poserPopupController OnClickYes");
-        Stopwatch watch = Stopwatch.StartNew();
-        while (s.Manager.popupManager.gameObject.activeSelf && watch.Elapsed.TotalSeconds < 20)
-            s.Lines("frames 1");
+        s.AddFromPack(2, 0);
+        s.Lines("tap highlight_Dragon_Head");
         PoserDragonController dragon = Assert.Single(s.Manager.myLoadedDragonList);
-        Collider head = dragon.GetJointAtName("Dragon_Head").GetComponentInChildren<Collider>();
-        Vector3 p = Camera.main.WorldToViewportPoint(head.bounds.center);
-        s.Lines(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height));
         Assert.Same(dragon, s.Manager.curSelectedDragon);
         return dragon;
     }
@@ -35,9 +20,8 @@ public class DragonEditorTests
     [Fact]
     public void WingSlidersTurnTheChosenJointMirrorCopiesToTheOtherWingAndUndoRedoStepThrough()
     {
-        using (var s = new PoserSession())
+        using (var s = PoserSession.Started())
         {
-            s.Start();
             PoserDragonController dragon = DragonSelected(s);
             Transform tip = dragon.GetJointAtName("Wing_L_Finger_1").transform, mid = dragon.GetJointAtName("Wing_L_Finger_102").transform;
             Transform otherTip = dragon.GetJointAtName("Wing_R_Finger_1").transform;
@@ -78,9 +62,8 @@ public class DragonEditorTests
     [Fact]
     public void FootSlidersTurnAToeAndItsClawEachReleaseIsAStepAndResetUndoesAsOne()
     {
-        using (var s = new PoserSession())
+        using (var s = PoserSession.Started())
         {
-            s.Start();
             PoserDragonController dragon = DragonSelected(s);
             // the front left foot's second tab: toe L_Finger2 and its claw L_Finger21
             Transform toe = dragon.GetJointAtName("L_Finger2").transform, claw = dragon.GetJointAtName("L_Finger21").transform;
@@ -114,16 +97,10 @@ public class DragonEditorTests
     [Fact]
     public void FingerResetPutsTheHandBackToItsPose()
     {
-        using (var s = new PoserSession())
+        using (var s = PoserSession.Started())
         {
-            s.Start();
-            s.Lines(toMainScreen);
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click poserLoadModelPopupController OnClickItem 0",
-                "click poserPopupStartPoseManager OnClickChild 0", "frames 2");
-            poserModelController model = Assert.Single(s.Manager.myLoadedModelList);
-            Vector3 p = Camera.main.WorldToViewportPoint(model.myLeftHandController.GetComponentInChildren<Collider>().bounds.center);
-            s.Lines(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height),
-                "click poserMainManager OnClickOpenHandPosePopup", "click PoserHandPoseAndPropPopupManager SelectItem 3");
+            poserModelController model = s.FigureWithLeftHandSelected();
+            s.Lines("click poserMainManager OnClickOpenHandPosePopup", "click PoserHandPoseAndPropPopupManager SelectItem 3");
             // the middle finger's second joint (index 4), its tab and slider
             Quaternion posed = model.myFingerList[4].transform.localRotation, thumb = model.myFingerList[12].transform.localRotation;
             s.Lines("click PoserHandPoseAndPropPopupManager onClickEditFinger", "click PoserTapElementController@TabFinger_2 OnClickThis",

@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -7,44 +5,16 @@ using Xunit;
 // popup), drop onto the ground, with undo; then the slips mended on these paths.
 public class EditingTests
 {
-    static PoserSession Started()
-    {
-        var s = new PoserSession();
-        s.Start();
-        s.Lines("click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-            "click PoserStartMenu OnClickStart", "frames 10");
-        return s;
-    }
-
-    // figure 0 male, 1 female; start pose 2: left arm -60, right arm -70, left thigh -30 and more
-    static poserModelController AddFigure(PoserSession s, int figure, int pose)
-    {
-        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Item" + figure + " OnClickThis",
-            "click StartPoseElementController@StartPose" + pose + " OnClickThis");
-        return s.Manager.myLoadedModelList[s.Manager.myLoadedModelList.Count - 1];
-    }
-
-    // a vehicle, downloading its pack the first time
-    static void AddVehicle(PoserSession s)
-    {
-        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category3 OnClickThis",
-            "click PoserTapElementController@Item0 OnClickThis");
-        if (!s.Manager.popupManager.gameObject.activeSelf)
-            return;
-        s.Lines("click poserPopupController OnClickYes");
-        for (var w = Stopwatch.StartNew(); s.Manager.popupManager.gameObject.activeSelf && w.Elapsed.TotalSeconds < 20;)
-            s.Lines("frames 1");
-    }
-
+    // start pose 2: left arm -60, right arm -70, left thigh -30 and more
     static float Z(poserModelController m, string joint) => m.GetJointAtName("Rot_" + joint).transform.localEulerAngles.z;
     static float X(poserModelController m, string joint) => m.GetJointAtName("Rot_" + joint).transform.localEulerAngles.x;
 
     [Fact]
     public void DressToggleSwapsTheFigureKeepingItsPoseAndUndoDressesItAgain()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s, 1, 2);
+            s.AddFigure(1, 2);
             s.Lines("click poserMainManager OnClickOpenModelMenu", "click PoserUISelectorController OnClickModelUnderWear", "frames 1");
             poserModelController undressed = Assert.Single(s.Manager.myLoadedModelList);
             Assert.Equal(0, undressed.EquipedDressID);
@@ -61,9 +31,9 @@ public class EditingTests
     [Fact]
     public void MirrorSwapsLeftAndRightAndUndoSwapsBack()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s, 0, 2);
+            poserModelController model = s.AddFigure(0, 2);
             s.Lines("click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_Symm");
             Assert.Equal(70f, Z(model, "LeftArm"), 2);
             Assert.Equal(60f, Z(model, "RightArm"), 2);
@@ -79,9 +49,9 @@ public class EditingTests
     [Fact]
     public void CopyAddsASecondFigureInTheSamePoseAndColoursAndUndoTakesItAway()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s, 0, 2);
+            poserModelController model = s.AddFigure(0, 2);
             s.Lines("click poserMainManager ChangeGlassesMaterial 2", "click poserMainManager ChangeHairMaterial 2",
                 "click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_CopyPaste");
             Assert.Equal(2, s.Manager.myLoadedModelList.Count);
@@ -103,9 +73,9 @@ public class EditingTests
     [Fact]
     public void DeleteAfterTheConfirmPopupRemovesFigureAndIconAndUndoBringsItBack()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            int id = AddFigure(s, 0, 2).uniqueID;
+            int id = s.AddFigure(0, 2).uniqueID;
             s.Lines("click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_DeleteModel");
             Assert.Single(s.Manager.myLoadedModelList);
             s.Lines("click poserPopupController OnClickYes", "frames 1");
@@ -124,9 +94,9 @@ public class EditingTests
     [Fact]
     public void ResetAfterTheConfirmPopupGoesBackToTheDefaultPoseAndUndoRestores()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s, 0, 2);
+            poserModelController model = s.AddFigure(0, 2);
             s.Lines("click poserMainManager OnClickOpenModelMenu", "click poserMainManager OnClickModelMenu_ResetPose");
             Assert.Equal(300f, Z(model, "LeftArm"), 2);
             s.Lines("click poserPopupController OnClickYes");
@@ -142,9 +112,9 @@ public class EditingTests
     [Fact]
     public void FindGroundPutsTheFigureOnTheGroundAndRedoKeepsItsTurn()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s, 0, 2);
+            poserModelController model = s.AddFigure(0, 2);
             s.Lines("click PoserUISelectorController OnClickElement 0 " + model.uniqueID, "slider UISlider@sliderRotY 0.7 30",
                 "slider UISlider@sliderMoveY 0.9 30");
             Vector3 lifted = model.transform.position;
@@ -166,9 +136,9 @@ public class EditingTests
     [Fact]
     public void UndoneDressChangeRedressesItsOwnFigure()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController male = AddFigure(s, 0, 2), female = AddFigure(s, 1, 0);
+            poserModelController male = s.AddFigure(0, 2), female = s.AddFigure(1, 0);
             s.Lines("click PoserUISelectorController OnClickElement 0 " + male.uniqueID, "click PoserUISelectorController OnClickModelUnderWear",
                 "click PoserUISelectorController OnClickElement 0 " + female.uniqueID, "click poserMainManager UndoWork", "frames 1");
             Assert.True(female != null);
@@ -183,12 +153,11 @@ public class EditingTests
     [Fact]
     public void VehicleResetIsUndoneAndItsCopyAndTheNextNewOneGetTheirOwnIds()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            AddVehicle(s);
+            s.AddFromPack(3, 0);
             Transform handle = s.Manager.myLoadedVehicleList[0].GetJointAtName("Handle").transform;
-            Vector3 p = Camera.main.WorldToViewportPoint(handle.GetComponentsInChildren<Collider>().First(c => c.name == "highlight_Handle").bounds.center);
-            s.Lines(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height), "slider UISlider@sliderRotY 0.8 30");
+            s.Lines("tap highlight_Handle", "slider UISlider@sliderRotY 0.8 30");
             Quaternion turned = handle.localRotation;
             s.Lines("click poserMainManager OnClickModelMenu_ResetPose");
             Assert.True(Quaternion.Angle(turned, handle.localRotation) > 5f);
@@ -196,7 +165,7 @@ public class EditingTests
             Assert.True(Quaternion.Angle(turned, handle.localRotation) < 0.01f);
 
             s.Lines("click poserMainManager OnClickVehicleMenu_CopyPaste");
-            AddVehicle(s);
+            s.AddFromPack(3, 0);
             Assert.Equal(new[] { 0, 1, 2 }, s.Manager.myLoadedVehicleList.ConvertAll(v => v.uniqueID).OrderBy(i => i));
             s.AssertNoExceptions();
         }

@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -6,42 +5,7 @@ using Xunit;
 // move the figure with the joint panel's sliders, undo and redo; from the start with typed lines.
 public class FigureTests
 {
-    static readonly string[] toMainScreen =
-    {
-        "click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-        "click PoserStartMenu OnClickStart", "frames 10",
-    };
-
-    static PoserSession Started()
-    {
-        var s = new PoserSession();
-        s.Start();
-        s.Lines(toMainScreen);
-        return s;
-    }
-
-    // main menu button 0, the figure's button, the start pose's button
-    static poserModelController AddFigure(PoserSession s, int figure, int startPose)
-    {
-        int count = s.Manager.myLoadedModelList.Count;
-        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Item" + figure + " OnClickThis",
-            "click StartPoseElementController@StartPose" + startPose + " OnClickThis");
-        Assert.Equal(count + 1, s.Manager.myLoadedModelList.Count);
-        return s.Manager.myLoadedModelList[count];
-    }
-
     static Transform Joint(poserModelController model, string name) => model.GetJointAtName(name).transform;
-
-    // a tap where the joint's pick box shows on the screen
-    static string TapOn(Transform joint)
-    {
-        Collider box = null;
-        for (int i = 0; i < joint.childCount; i++)
-            if (joint.GetChild(i).name == "highlight_" + joint.name.Substring(4))
-                box = joint.GetChild(i).GetComponent<Collider>();
-        Vector3 p = Camera.main.WorldToViewportPoint(box.bounds.center);
-        return string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height);
-    }
 
     // the same turn, to a tenth of a degree (repeated turns leave a rotation a little off unit length)
     static void AssertTurn(Quaternion expected, Quaternion actual) =>
@@ -58,9 +22,9 @@ public class FigureTests
     [Fact]
     public void AddedFigureTakesTheStartPoseGetsAnIconAndUndoTakesItBack()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s, 1, 2);
+            poserModelController model = s.AddFigure(1, 2);
             Assert.Equal(1, model.modelID);
             Assert.Equal("Female_Standard(Clone)", model.name);
             RenewalPoserPresetController pose = s.Manager.StartPoseCategory[1].GetComponent<poserBodyPresetGorupController>()
@@ -92,11 +56,11 @@ public class FigureTests
     [Fact]
     public void TappedJointTurnsWhileTheSliderIsHeldAsOneUndoStep()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s, 0, 0);
+            poserModelController model = s.AddFigure();
             Transform hand = Joint(model, "Rot_LeftHand"), twist = model.GetSubJointAtName("Rot_LeftHandTwist").transform;
-            s.Lines(TapOn(hand));
+            s.Lines("tap highlight_LeftHand");
             PoserJointSliderController panel = s.Manager.mainJointController;
             Assert.Same(hand.gameObject, panel.curJoint);
             Assert.Same(twist.gameObject, panel.curSubJoint);
@@ -127,17 +91,17 @@ public class FigureTests
     [Fact]
     public void EmptyTapAndPanelActionWithNothingSelectedChangeNothingButTell()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             PoserJointSliderController panel = s.Manager.mainJointController;
             s.Lines("click PoserJointSliderController OnClickResetJoint");
             Assert.Equal(s.Manager.GetXmlString(1), s.Manager.toastMessageController.labelMessage.text);
             Assert.Empty(s.Manager.myWorkHitoryList);
 
-            poserModelController model = AddFigure(s, 0, 1);
+            poserModelController model = s.AddFigure(0, 1);
             Transform arm = Joint(model, "Rot_LeftArm");
             Quaternion pose = arm.localRotation;
-            s.Lines(TapOn(arm));
+            s.Lines("tap highlight_LeftArm");
             Assert.True(panel.groupSliders.activeSelf);
             int steps = s.Manager.myWorkHitoryList.Count;
 
@@ -156,9 +120,9 @@ public class FigureTests
     [Fact]
     public void IconSelectsTheFigureWhoseSliderMoveIsOneUndoStep()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController first = AddFigure(s, 0, 0), second = AddFigure(s, 1, 0);
+            poserModelController first = s.AddFigure(), second = s.AddFigure(1, 0);
             Assert.Same(first, s.Manager.curSelectedModel);
             s.Manager.myModels_UISelector.myChildren[1].OnClick();
             s.Lines("frames 1");
@@ -182,10 +146,10 @@ public class FigureTests
     [Fact]
     public void ChangedFigureKeepsItsPlaceAndPoseAndUndoingAnotherKeepsTheNameTag()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            int id = AddFigure(s, 0, 1).uniqueID;
-            AddFigure(s, 1, 0);
+            int id = s.AddFigure(0, 1).uniqueID;
+            s.AddFigure(1, 0);
             s.Lines("click poserMainManager UndoWork", "frames 1");
             PoserUISelectorController list = s.Manager.myModels_UISelector;
             Assert.Equal(id, list.GetSElectedUniqueID());
@@ -213,10 +177,10 @@ public class FigureTests
     [Fact]
     public void UnpaidUserGetsThreeFiguresThenTheSelectorTells()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             for (int i = 0; i < 3; i++)
-                AddFigure(s, i % 2, 0);
+                s.AddFigure(i % 2, 0);
             s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Item0 OnClickThis");
             Assert.Equal(3, s.Manager.myLoadedModelList.Count);
             Assert.Equal(s.Manager.GetXmlString(116), s.Manager.toastMessageController.labelMessage.text);
@@ -229,7 +193,7 @@ public class FigureTests
     [Fact]
     public void LightTurnedWithTheSliderIsOneUndoStep()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             Transform light = s.Manager.lightDirection.transform;
             Quaternion before = light.localRotation;

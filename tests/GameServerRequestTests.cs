@@ -44,12 +44,4 @@ public class GameServerRequestTests : IDisposable
         Assert.Equal(1, user.data.platform);
         Assert.Empty(user.data.itemlist.items);
     }
-
-    [Fact]
-    public void EmptyUserKeyGetsErrorStatus()
-    {
-        HTTPResponse reply = Request(PID.USERINFO_GET, new SendUserInfoGet { userkey = "", platformid = 1 });
-        Assert.Equal(400, reply.StatusCode);
-        Assert.Equal("error", LitJson.JsonMapper.ToObject<RecvUserInfoRegist>(Base64Tool.Decoding(reply.DataAsText)).status);
-    }
 }

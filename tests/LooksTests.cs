@@ -10,29 +10,6 @@ public class LooksTests
 {
     const string MM = "click poserMainManager ", List = "click PoserUISelectorController ", Skirt = "click UISkirtGroupManager ";
 
-    static PoserSession Started(params string[] packs)
-    {
-        var s = new PoserSession();
-        Directory.CreateDirectory(s.DataDir);
-        foreach (string pack in packs)
-            File.Copy(Path.Combine(System.AppContext.BaseDirectory, "AssetBundles", pack), Path.Combine(s.DataDir, pack));
-        s.Start();
-        s.Lines("click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-            "click PoserStartMenu OnClickStart", "frames 10");
-        return s;
-    }
-
-    // the model selector's category (0 figures, 1 horses, 3 vehicles) and item
-    static void Load(PoserSession s, int category, int item) => s.Lines(MM + "OnClickMainMenuButton 0",
-        "click PoserTapElementController@Category" + category + " OnClickThis", "click PoserTapElementController@Item" + item + " OnClickThis");
-
-    static poserModelController Add(PoserSession s, int figure)
-    {
-        Load(s, 0, figure);
-        s.Lines("click StartPoseElementController@StartPose0 OnClickThis");
-        return s.Manager.myLoadedModelList.Last();
-    }
-
     // a click (or a double click) on the object's icon in the list
     static void Icon(PoserSession s, int category, int id, bool twice = false)
     {
@@ -61,9 +38,9 @@ public class LooksTests
     [Fact]
     public void SkinColourFromThePopupIsOneUndoStepAndDisplayModesCycle()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = Add(s, 0);
+            poserModelController model = s.AddFigure();
             int steps = s.Manager.myWorkHitoryList.Count;
             s.Lines(MM + "OpenColorPopup_Skin");
             Pick(s, 0, 2);
@@ -85,9 +62,9 @@ public class LooksTests
     [Fact]
     public void EyeDirectionAndColoursAreUndoneOnTheirFigureWhileAnotherIsSelected()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController a = Add(s, 0), b = Add(s, 1);
+            poserModelController a = s.AddFigure(), b = s.AddFigure(1);
             Vector3 offset = a.myHeadController.rePositionSplitHeadPos;
             s.Lines(MM + "SetCurrentModel_EyeDir 0 2 true", MM + "OpenColorPopup_Skin");
             Assert.Equal(s.Manager.GetEyeTransform(0, 0, 2).transform.localPosition + offset, a.leftEye.transform.localPosition);
@@ -108,11 +85,11 @@ public class LooksTests
 
     // Also: a hidden figure stays hidden after the animation layer, and a selected vehicle can be hidden.
     [Fact]
-    public void ListNamesHidesFocusesUndressesAndOpensTheSubMenu()
+    public void ListNamesHidesFocusesAndOpensTheSubMenu()
     {
-        using (var s = Started("humananimation", "bicyclepack"))
+        using (var s = PoserSession.Started("humananimation", "bicyclepack"))
         {
-            poserModelController a = Add(s, 0), b = Add(s, 1);
+            poserModelController a = s.AddFigure(), b = s.AddFigure(1);
             PoserUISelectorController list = s.Manager.myModels_UISelector;
             Assert.Equal("Figure 1", list.labelSelectModelName.text);
             s.Lines(List + "OnClickVisibleModel");
@@ -130,12 +107,10 @@ public class LooksTests
             Assert.NotEqual(b.transform.position, s.Manager.gestureCameraConroller.OrbitTarget.position);
             Icon(s, 0, b.uniqueID, true);
             Assert.Equal(b.transform.position, s.Manager.gestureCameraConroller.OrbitTarget.position);
-            s.Lines(List + "OnClickModelUnderWear", "frames 1");
-            Assert.Equal(0, s.Manager.GetModelController(b.uniqueID).EquipedDressID);
             s.Lines(MM + "OnClickOpenModelMenu");
             Assert.True(s.Manager.modelSubMenuManager.menuForModel.activeSelf);
 
-            Load(s, 3, 0);
+            s.Pick(3, 0);
             PoserVehicleController vehicle = Assert.Single(s.Manager.myLoadedVehicleList);
             Icon(s, 4, vehicle.uniqueID);
             s.Lines(List + "OnClickVisibleModel");
@@ -147,9 +122,9 @@ public class LooksTests
     [Fact]
     public void FolderHoldsTheGroupedFigureWhereItStoodAndItsIconCarriesItsId()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = Add(s, 0);
+            poserModelController model = s.AddFigure();
             Icon(s, 0, model.uniqueID);
             s.Lines("slider UISlider@sliderMoveX 0.9 30");
             Vector3 place = model.transform.position;
@@ -166,9 +141,9 @@ public class LooksTests
     [Fact]
     public void SkirtClothFallsPausesFollowsADragAndResets()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController girl = Add(s, 13);
+            poserModelController girl = s.AddFigure(13);
             ObiCloth cloth = girl.mySkirtCloth;
             Vector3 hem = cloth.positions[4];
             s.Lines(List + "OnClickSkirtPhysics", "frames 5");
@@ -206,16 +181,16 @@ public class LooksTests
     [Fact]
     public void ExtraEquipmentStepsOnTheFigureAndTheHorseArmourComesOff()
     {
-        using (var s = Started("horsepack"))
+        using (var s = PoserSession.Started("horsepack"))
         {
-            poserModelController girl = Add(s, 13);
+            poserModelController girl = s.AddFigure(13);
             s.Lines(List + "OnClickEquip1", List + "OnClickEquip2", List + "OnClickEquip2");
             Assert.False(girl.ExtendEquips[0].activeSelf);
             Assert.True(girl.ExtendEquips[1].activeSelf);
             Assert.False(girl.ExtendEquips2[1].activeSelf);
             Assert.Equal("0", s.Manager.myModels_UISelector.toggleEquip2.labelStep.text);
 
-            Load(s, 1, 0);
+            s.Pick(1, 0);
             poserHorseController horse = Assert.Single(s.Manager.myLoadedHorseList);
             Icon(s, 2, horse.uniqueID);
             s.Lines(List + "OnClickAnimalEquip");

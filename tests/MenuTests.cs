@@ -6,33 +6,20 @@ using Xunit;
 // each from the start with typed lines through the example's scene.
 public class MenuTests
 {
-    static readonly string[] toMainScreen =
-    {
-        "click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-        "click PoserStartMenu OnClickStart", "frames 10",
-    };
-
-    static PoserSession Started()
-    {
-        QualitySettings.antiAliasing = 0;
-        var s = new PoserSession();
-        s.Start();
-        s.Lines(toMainScreen);
-        return s;
-    }
-
     static UILabel Title(PoserSession s, string page) => s.Manager.mainPopupManager.gameObject.GetComponentsInChildren<PoserFixedString>(true)
         .Single(f => f.transform.parent.name == page).myLabel;
 
     [Fact]
     public void OptionsAndLanguageSetInTheMenuSurviveARestart()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            s.Lines("click poserMainManager OnClickOpenMenu", "click poserMainPopupController OpenPopup 1",
+            Assert.Equal(30f, Camera.main.fieldOfView);
+            Assert.False(s.Manager.myOptionData.bHasShadow);
+            s.Lines("click poserMainManager SetFov 45", "click poserMainManager OnClickOpenMenu", "click poserMainPopupController OpenPopup 1",
                 "slider PoserOptionSliderController@SliderPower 0.5",
                 "click PoserOptionToggleController@ToggleAntiAlias OnClickThis", "click PoserOptionToggleController@ToggleAntiAlias OnClickThis",
-                "click PoserOptionToggleController@ToggleUISize OnClickThis");
+                "click PoserOptionToggleController@ToggleShadow OnClickThis", "click PoserOptionToggleController@ToggleUISize OnClickThis");
             Assert.Equal(4, QualitySettings.antiAliasing);
             Assert.Equal(960, s.Manager.rotaionChecker.DPICurrent);
             Assert.Equal("Options", Title(s, "PageOptions").text);
@@ -46,13 +33,12 @@ public class MenuTests
             s.Lines("click poserMainPopupController CloseButton");
             s.AssertNoExceptions();
 
-            // a new process: the engine's quality settings start over
-            QualitySettings.antiAliasing = 0;
-            s.Start();
-            s.Lines("click PoserStartMenu OnClickStart", "frames 10");
+            s.StartToMainScreen();
             Assert.Equal(6.5f, s.Manager.myOptionData.sliderPower, 3);
             Assert.Equal(4, QualitySettings.antiAliasing);
             Assert.Equal(960, s.Manager.rotaionChecker.DPICurrent);
+            Assert.Equal(45f, Camera.main.fieldOfView);
+            Assert.True(s.Manager.myOptionData.bHasShadow);
             Assert.Equal(poserLanguage.Japanese, s.Manager.myOptionData.curLanguage);
             s.Lines("click poserMainManager OnClickOpenMenu");
             Assert.Equal("メニュー", Title(s, "PageMenu").text);
@@ -66,7 +52,7 @@ public class MenuTests
     [Fact]
     public void CameraLayerAntiAliasingIsForTheShotAndLeavingItRestoresTheKeptStep()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             s.Lines("click poserMainManager OnClickOpenMenu", "click poserMainPopupController OpenPopup 1",
                 "click PoserOptionToggleController@ToggleAntiAlias OnClickThis", "click PoserOptionToggleController@ToggleAntiAlias OnClickThis",
@@ -86,13 +72,11 @@ public class MenuTests
     [Fact]
     public void NewProjectAsksFirstThenEmptiesTheSceneAndTheHistory()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click poserLoadModelPopupController OnClickItem 0",
-                "click poserPopupStartPoseManager OnClickChild 0",
-                "click poserMainManager OnClickOpenObjectMode", "click PoserMainPropPopupManager OnClickTap 1",
+            poserModelController model = s.AddFigure();
+            s.Lines("click poserMainManager OnClickOpenObjectMode", "click PoserMainPropPopupManager OnClickTap 1",
                 "click PoserMainPropPopupManager SelectItem 1");
-            poserModelController model = Assert.Single(s.Manager.myLoadedModelList);
             Assert.Single(s.Manager.myLoadedPropList);
             Assert.NotEmpty(s.Manager.myWorkHitoryList);
 
@@ -116,11 +100,10 @@ public class MenuTests
     [Fact]
     public void ExitSavesTheWorkAndReturnsToTheStartMenu()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click poserLoadModelPopupController OnClickItem 0",
-                "click poserPopupStartPoseManager OnClickChild 0",
-                "click poserMainManager OnClickOpenMenu", "click poserMainManager onClickExitApplication",
+            s.AddFigure();
+            s.Lines("click poserMainManager OnClickOpenMenu", "click poserMainManager onClickExitApplication",
                 "click poserPopupController OnClickYes");
             Assert.True(s.Manager.startMenu.gameObject.activeSelf);
             Assert.False(s.Manager.mainPopupManager.gameObject.activeSelf);

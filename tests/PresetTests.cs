@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -8,23 +7,6 @@ using Xunit;
 public class PresetTests
 {
     const string Popup = "click poserModelPresetLoadPopupManager ";
-
-    static PoserSession Started()
-    {
-        var s = new PoserSession();
-        s.Start();
-        s.Lines("click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-            "click PoserStartMenu OnClickStart", "frames 10");
-        return s;
-    }
-
-    static poserModelController AddFigure(PoserSession s)
-    {
-        int count = s.Manager.myLoadedModelList.Count;
-        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Item0 OnClickThis",
-            "click StartPoseElementController@StartPose0 OnClickThis");
-        return s.Manager.myLoadedModelList[count];
-    }
 
     static RenewalPoserPresetController Preset(PoserSession s, int tab, int index) => s.Manager.BodyPresetCategory[tab]
         .GetComponent<poserBodyPresetGorupController>().myChildrenPose[index].GetComponent<RenewalPoserPresetController>();
@@ -41,9 +23,9 @@ public class PresetTests
     [Fact]
     public void PickedFigurePresetIsAcceptedAsOneUndoStepAndAutosaved()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s);
+            poserModelController model = s.AddFigure();
             int steps = s.Manager.myWorkHitoryList.Count;
             s.Lines("click poserMainManager OnClickOpenModelPresetPopup", Popup + "SelectItem 2", Popup + "SelectItem 5");
             AssertPose(Preset(s, 0, 5), model);
@@ -67,9 +49,9 @@ public class PresetTests
     [Fact]
     public void UnpaidUserIsRefusedProOnlyPresetsAndLockedOnesUntilAnAdIsWatched()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s);
+            poserModelController model = s.AddFigure();
             int steps = s.Manager.myWorkHitoryList.Count;
             s.Lines("click poserMainManager OnClickOpenModelPresetPopup", Popup + "SelectItem 14");
             AssertPose(null, model);
@@ -93,13 +75,9 @@ public class PresetTests
     [Fact]
     public void HorsePresetTurnsItsJointsAndStirrupsAndUndoPutsThemBack()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category1 OnClickThis",
-                "click PoserTapElementController@Item0 OnClickThis", "click poserPopupController OnClickYes");
-            Stopwatch watch = Stopwatch.StartNew();
-            while (s.Manager.popupManager.gameObject.activeSelf && watch.Elapsed.TotalSeconds < 20)
-                s.Lines("frames 1");
+            s.AddFromPack(1, 0);
             poserHorseController horse = Assert.Single(s.Manager.myLoadedHorseList);
             Transform stirrup = horse.GetStirrupJoint(0).transform;
             Vector3 rest = stirrup.localPosition;
@@ -124,9 +102,9 @@ public class PresetTests
     [Fact]
     public void PromotionViewAppliesThePresetsInTurnOverAndOver()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s);
+            poserModelController model = s.AddFigure();
             var promotion = model.gameObject.AddComponent<Promotion_Model_Preset_Controller>();
             promotion._targetPresetCategory = 2;
             s.Manager.isPromotionDebug = true;
@@ -144,9 +122,9 @@ public class PresetTests
     [Fact]
     public void PresetAuthoringCollectsTheFigureJointsInTheModelsOrderAgainAndAgain()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = AddFigure(s);
+            poserModelController model = s.AddFigure();
             var author = model.gameObject.AddComponent<PoserModelPresetController>();
             author.Rot_Hip = model.RootHip;
             s.Scene.Fill(author);

@@ -1,6 +1,3 @@
-using System.Diagnostics;
-using System.Globalization;
-using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -10,20 +7,7 @@ using Shots = AlmostEngine.Screenshot.ScreenshotManager;
 // from the start with typed lines through the example's scene.
 public class ProjectTests
 {
-    static readonly string[] toMainScreen =
-    {
-        "click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-        "click PoserStartMenu OnClickStart", "frames 10",
-    };
     const string Yes = "click poserPopupController OnClickYes", Prop = "click PoserMainPropPopupManager SelectItem 1";
-
-    static PoserSession Started(PoserSession s = null)
-    {
-        s = s ?? new PoserSession();
-        s.Start();
-        s.Lines(toMainScreen);
-        return s;
-    }
 
     static string Slot(int slot) => "click poserSaveSlotElementController@Slot" + slot + " OnClickSelected";
 
@@ -33,25 +17,16 @@ public class ProjectTests
     static void LoadFrom(PoserSession s, int slot) => s.Lines("click poserMainManager OnClickLoadProject", Slot(slot),
         "click PoserSaveLoadPopupManager OnClickLoadSelectedSlot", Yes);
 
-    // a tap on the joint's pick box
-    static string TapOn(Transform joint, string box)
-    {
-        Vector3 p = Camera.main.WorldToViewportPoint(joint.GetComponentsInChildren<Collider>().First(x => x.name == box).bounds.center);
-        return string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height);
-    }
-
     static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, expected + " vs " + actual);
 
     [Fact]
     public void SavedFigureAndPropComeBackAfterARestart()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Item1 OnClickThis",
-                "click StartPoseElementController@StartPose2 OnClickThis", "click poserTabElementController OnClick",
-                "slider UISlider@sliderMoveX 0.9 30");
-            poserModelController model = s.Manager.myLoadedModelList[0];
-            s.Lines(TapOn(model.GetJointAtName("Rot_LeftForeArm").transform, "highlight_LeftForeArm"), "slider UISlider@sliderRotZ 0.2 30",
+            poserModelController model = s.AddFigure(1, 2);
+            s.Lines("click poserTabElementController OnClick", "slider UISlider@sliderMoveX 0.9 30",
+                "tap highlight_LeftForeArm", "slider UISlider@sliderRotZ 0.2 30",
                 "click poserMainManager OnClickOpenObjectMode", "click PoserMainPropPopupManager OnClickTap 1", Prop);
             Vector3[] joints = model.myJointsList.Select(j => j.transform.localEulerAngles).ToArray();
             Vector3 place = model.transform.position, propPlace = s.Manager.myLoadedPropList[0].transform.position;
@@ -59,7 +34,7 @@ public class ProjectTests
             SaveTo(s, 0);
             Assert.Equal(170, s.Manager.mySaveLoadPopup.myChildren[0].myThumbnail.mainTexture.width);
 
-            Started(s);
+            s.StartToMainScreen();
             Assert.Empty(s.Manager.myLoadedModelList);
             LoadFrom(s, 0);
             model = Assert.Single(s.Manager.myLoadedModelList);
@@ -78,7 +53,7 @@ public class ProjectTests
     [Fact]
     public void CameraItsTargetAndTheLightComeBackWithTheScene()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             s.Lines("click poserMainManager OnClickOpenObjectMode", Prop, "click poserTabElementController OnDoubleClick",
                 "drag 100 300 300 350", "click poserMainManager OnClickControlLight", "slider UISlider@sliderRotY 0.8 30");
@@ -88,7 +63,7 @@ public class ProjectTests
             Assert.NotEqual(Vector3.zero, pivot);
             SaveTo(s, 2);
 
-            Started(s);
+            s.StartToMainScreen();
             LoadFrom(s, 2);
             Near(at, Camera.main.transform.position);
             Near(looking, Camera.main.transform.eulerAngles);
@@ -98,41 +73,26 @@ public class ProjectTests
         }
     }
 
-    // the selector's category (1 horse, 2 dragon, 3 vehicle) and item, its pack downloaded
-    static void AddFromPack(PoserSession s, int category, int item)
-    {
-        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click PoserTapElementController@Category" + category + " OnClickThis",
-            "click PoserTapElementController@Item" + item + " OnClickThis");
-        Download(s);
-    }
-
-    static void Download(PoserSession s)
-    {
-        s.Lines(Yes);
-        for (var watch = Stopwatch.StartNew(); s.Manager.popupManager.gameObject.activeSelf && watch.Elapsed.TotalSeconds < 20;)
-            s.Lines("frames 1");
-    }
-
     [Fact]
     public void HorseDragonAndVehicleComeBackAndTheHorseKeepsBothStirrups()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            AddFromPack(s, 1, 0);
+            s.AddFromPack(1, 0);
             poserHorseController horse = Assert.Single(s.Manager.myLoadedHorseList);
-            s.Lines(TapOn(horse.GetStirrupJoint(1).transform, "highlight_StirrUp_right"), "slider UISlider@sliderScale 0.9 30");
+            s.Lines("tap highlight_StirrUp_right", "slider UISlider@sliderScale 0.9 30");
             Vector3 right = horse.GetStirrupScale(1);
             Assert.NotEqual(Vector3.one, right);
-            AddFromPack(s, 2, 0);
-            AddFromPack(s, 3, 1);
+            s.AddFromPack(2, 0);
+            s.AddFromPack(3, 1);
             SaveTo(s, 1);
 
             // without the horse pack (as on another device) the load downloads it first
             File.Delete(Path.Combine(s.DataDir, "horsepack"));
-            Started(s);
+            s.StartToMainScreen();
             LoadFrom(s, 1);
             Assert.Equal("Download horsepack? (1 MB)", s.Manager.popupManager.labelDesc.text);
-            Download(s);
+            s.Download();
             horse = Assert.Single(s.Manager.myLoadedHorseList);
             Assert.Single(s.Manager.myLoadedDragonList);
             Assert.Equal(2, Assert.Single(s.Manager.myLoadedVehicleList).bikeID);
@@ -145,7 +105,7 @@ public class ProjectTests
     [Fact]
     public void SavingOverAsksDeletedSlotIsEmptyAndSlotsAboveThreeOfferNoSaveUnpaid()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             PoserSaveLoadPopupManager popup = s.Manager.mySaveLoadPopup;
             s.Lines("click poserMainManager OnClickOpenObjectMode", Prop);
@@ -177,7 +137,7 @@ public class ProjectTests
             s.Start();
             EngineHost.ApplicationPause(true);
             Assert.Equal(0, ObscuredPrefs.GetInt("-1_SaveVersion", 0));
-            s.Lines(toMainScreen);
+            s.StartToMainScreen();
             s.Lines("click poserMainManager OnClickOpenObjectMode", Prop);
             EngineHost.ApplicationPause(true);
             Assert.Equal(110, ObscuredPrefs.GetInt("-1_SaveVersion", 0));
@@ -199,7 +159,7 @@ public class ProjectTests
     [InlineData("OnclickTakeScreenShotNormal", "denied", 0)]
     public void ScreenshotWritesAPngWithTheUIHiddenThenBack(string button, string permission, int colorType)
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             bool hidden = false;
             Shots.UpdateDelegate seen = () => hidden = !s.Manager.groupLayer2.activeSelf;
@@ -225,7 +185,7 @@ public class ProjectTests
     [Fact]
     public void ShareSheetAndTwitterGetTheScreenAndTheText()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             s.Lines("click poserMainManager NativeShare", "click poserMainManager TwitterShare");
             foreach (string kind in new[] { "sheet", "twitter" })

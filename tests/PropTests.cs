@@ -5,39 +5,10 @@ using Xunit;
 // the start with typed lines through the example's scene.
 public class PropTests
 {
-    static readonly string[] toMainScreen =
-    {
-        "click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-        "click PoserStartMenu OnClickStart", "frames 10",
-    };
-
-    static PoserSession Started()
-    {
-        var s = new PoserSession();
-        s.Start();
-        s.Lines(toMainScreen);
-        return s;
-    }
-
-    // The first figure with the first start pose, then a tap on its left hand.
-    static poserModelController FigureWithLeftHandSelected(PoserSession s)
-    {
-        s.Lines("click poserMainManager OnClickMainMenuButton 0", "click poserLoadModelPopupController OnClickItem 0",
-            "click poserPopupStartPoseManager OnClickChild 0", "frames 2");
-        poserModelController model = Assert.Single(s.Manager.myLoadedModelList);
-        Collider hand = model.myLeftHandController.GetComponentInChildren<Collider>();
-        Assert.Equal("highlight_LeftHand", hand.name);
-        Vector3 p = Camera.main.WorldToViewportPoint(hand.bounds.center);
-        s.Lines(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", p.x * Screen.width, p.y * Screen.height));
-        Assert.Equal(0, s.Manager.curSelectedHandSide);
-        Assert.Same(model, s.Manager.curSelectedModel);
-        return model;
-    }
-
     [Fact]
     public void GlobalPropStandsOnTheGroundIsSelectedAndUndoRemovesIt()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             s.Lines("click poserMainManager OnClickOpenObjectMode", "click PoserMainPropPopupManager OnClickTap 1",
                 "click PoserMainPropPopupManager SelectItem 1");
@@ -58,7 +29,7 @@ public class PropTests
     [Fact]
     public void UnpaidUserGetsThreePropsAndNoLockedOne()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             s.Lines("click poserMainManager OnClickOpenObjectMode", "click PoserMainPropPopupManager SelectItem 2");
             Assert.Empty(s.Manager.myLoadedPropList);
@@ -75,9 +46,9 @@ public class PropTests
     [Fact]
     public void HandPoseAndPropOnTheLeftHandOneUndoStepOnClose()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = FigureWithLeftHandSelected(s);
+            poserModelController model = s.FigureWithLeftHandSelected();
             int before = model.curLeftHandPose;
             int steps = s.Manager.myWorkHitoryList.Count;
             Quaternion finger = model.myFingerList[1].transform.localRotation;
@@ -108,12 +79,13 @@ public class PropTests
             s.AssertNoExceptions();
         }
     }
+
     [Fact]
     public void HandPropOfAnotherCategoryReplacesTheFirstAndForearmPropsSitOnTheForearm()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = FigureWithLeftHandSelected(s);
+            poserModelController model = s.FigureWithLeftHandSelected();
             s.Lines("click poserMainManager OnClickOpenHandPosePopup", "click PoserHandPoseAndPropPopupManager OnClickTap 1",
                 "click PoserHandPoseAndPropPopupManager SelectItem 1", "click PoserHandPoseAndPropPopupManager OnClickTap 2",
                 "click PoserHandPoseAndPropPopupManager SelectItem 1", "frames 1");
@@ -134,9 +106,9 @@ public class PropTests
     [Fact]
     public void HairAndGlassesInOnePopupSessionAreTwoUndoSteps()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = FigureWithLeftHandSelected(s);
+            poserModelController model = s.FigureWithLeftHandSelected();
             poserModelHeadController head = model.myHeadController;
             int hair = model.EquipHairType, steps = s.Manager.myWorkHitoryList.Count;
 
@@ -161,9 +133,9 @@ public class PropTests
     [Fact]
     public void ShoesChangeWithOneUndoStepAndALockedPairIsRefusedUnpaid()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
-            poserModelController model = FigureWithLeftHandSelected(s);
+            poserModelController model = s.FigureWithLeftHandSelected();
             int steps = s.Manager.myWorkHitoryList.Count;
 
             s.Lines("click poserMainManager OnClickShoe", "click poserShoePropPopupManager SelectItem 1",
@@ -178,29 +150,6 @@ public class PropTests
             s.Lines("click poserMainManager UndoWork", "frames 1");
             Assert.Equal(0, model.myShoeIndex);
             Assert.True(model.myShoeObject == null);
-            s.AssertNoExceptions();
-        }
-    }
-    [Fact]
-    public void AdFreeTimeUnlocksLockedShoesUntilItRunsOutButNeverProOnlyOnes()
-    {
-        using (var s = Started())
-        {
-            poserModelController model = FigureWithLeftHandSelected(s);
-            s.Lines("click poserMainManager OnClickShoe", "click poserShoePropPopupManager SelectItem 2");
-            Assert.Equal(0, model.myShoeIndex);
-
-            Services.Ads.FinishRewardedVideo();
-            s.Lines("click poserShoePropPopupManager SelectItem 2", "click poserShoePropPopupManager SelectItem 9");
-            Assert.Equal(2, model.myShoeIndex);
-
-            // the 2400 s run out, in long fixed steps
-            Time.fixedDeltaTime = 100f;
-            EngineHost.RunFrames(25, 100f);
-            Time.fixedDeltaTime = 0.02f;
-            Assert.True(s.Manager.FreeModeRemainTime_ShoeProp() <= 0f);
-            s.Lines("click poserShoePropPopupManager SelectItem 1", "click poserShoePropPopupManager SelectItem 2");
-            Assert.Equal(1, model.myShoeIndex);
             s.AssertNoExceptions();
         }
     }

@@ -1,6 +1,3 @@
-using System.Diagnostics;
-using System.Globalization;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -16,19 +13,10 @@ public class ShellTests : IDisposable
         Environment.SetEnvironmentVariable("POSER_ACCOUNT", oldAccount);
     }
 
-    static PoserSession Started()
-    {
-        var s = new PoserSession();
-        s.Start();
-        s.Lines("click PoserPrivacyPolicyPopup OnClickCheckAgree", "click PoserPrivacyPolicyPopup OnClickAgree",
-            "click PoserStartMenu OnClickStart", "frames 90");
-        return s;
-    }
-
     [Fact]
     public void EscapeClosesTheTopPopupOrOpensTheMenu()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             poserMainManager m = s.Manager;
             GameObject menu = m.mainPopupManager.gameObject;
@@ -46,10 +34,8 @@ public class ShellTests : IDisposable
             Assert.False(menu.activeSelf);
 
             s.Lines("click PoserButtonController@Button_AddFigure OnClickThis", "click poserLoadModelPopupController OnClickItem 0",
-                "click poserPopupStartPoseManager OnClickChild 0", "frames 2");
-            poserModelController model = Assert.Single(m.myLoadedModelList);
-            Vector3 hand = Camera.main.WorldToViewportPoint(model.myLeftHandController.GetComponentInChildren<Collider>().bounds.center);
-            s.Lines(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", hand.x * Screen.width, hand.y * Screen.height));
+                "click poserPopupStartPoseManager OnClickChild 0", "frames 2", "tap highlight_LeftHand");
+            Assert.Single(m.myLoadedModelList);
             Assert.Equal(0, m.curSelectedHandSide);
             var popups = new (string open, Component popup)[]
             {
@@ -69,13 +55,8 @@ public class ShellTests : IDisposable
             }
 
             // the animation layer: the clip list goes back to the play controls, they leave the layer
-            s.Lines("click poserMainManager OnClickOpenAnimationPopup", "click poserPopupController OnClickYes");
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!m.groupLayer3.activeSelf && watch.Elapsed.TotalSeconds < 20)
-            {
-                Thread.Sleep(10);
-                s.Lines("frames 1");
-            }
+            s.Lines("click poserMainManager OnClickOpenAnimationPopup");
+            s.Download();
             PoserAnimationManager layer = m.groupLayer3.GetComponent<PoserAnimationManager>();
             Assert.True(layer.clipPanel.gameObject.activeSelf);
             s.Lines("key escape");
@@ -101,7 +82,7 @@ public class ShellTests : IDisposable
     [Fact]
     public void ScreenRotationTurnsTheScreenAndTheLayoutAndBackAgain()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             PoserRotationChecker c = s.Manager.rotaionChecker;
             // portrait: 720 units wide, 1280 high; the unpaid user's banner lifts the bottom by 120
@@ -130,7 +111,7 @@ public class ShellTests : IDisposable
     public void APurchaseTakesTheBannerAndItsMarginAway()
     {
         Environment.SetEnvironmentVariable("POSER_ACCOUNT", "shell-" + Guid.NewGuid().ToString("N") + "@example.com");
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             PoserRotationChecker c = s.Manager.rotaionChecker;
             AssertBottomLeft(c, -170f, -570f, 120);
@@ -146,8 +127,7 @@ public class ShellTests : IDisposable
                 "click poserMainManager OnClickScreenRotate", "click poserMainManager OnClickScreenRotate", "frames 90");
             AssertBottomLeft(c, -170f, -570f, 0);
             Assert.False(Services.Ads.BannerShown);
-            s.Start();
-            s.Lines("click PoserStartMenu OnClickStart", "frames 90");
+            s.StartToMainScreen();
             AssertBottomLeft(s.Manager.rotaionChecker, -170f, -570f, 0);
             Assert.False(Services.Ads.BannerShown);
             s.AssertNoExceptions();
@@ -157,7 +137,7 @@ public class ShellTests : IDisposable
     [Fact]
     public void LabelOverTheLightFollowsItWhenTheCameraTurns()
     {
-        using (var s = Started())
+        using (var s = PoserSession.Started())
         {
             Transform label = Assert.IsType<PoserBillboardButton>(PoserScene.All(typeof(PoserBillboardButton)).Single()).transform;
             Transform light = s.Manager.lightDirection.transform;

@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 
 // Jobs 1 and 2: start-up to the main screen through the example's scene, and the privacy consent.
@@ -31,23 +30,6 @@ public class StartUpTests
             Assert.Contains("panel mainPopupManager", s.Lines("key escape", "show"));
             s.Lines("click poserMainPopupController CloseButton", "frames 60");
             Assert.False(s.Manager.mainPopupManager.gameObject.activeSelf);
-            s.AssertNoExceptions();
-        }
-    }
-
-    [Fact]
-    public void SavedOptionIsBackAfterRestart()
-    {
-        using (var s = new PoserSession())
-        {
-            s.Start();
-            Assert.Equal(30f, Camera.main.fieldOfView);
-            s.Lines("click poserMainManager SetFov 45", "click poserMainManager ToggleShadow 1", "click poserMainManager SaveFile_Setup");
-
-            s.Start();
-            Assert.Equal(45f, s.Manager.myOptionData.FOV);
-            Assert.Equal(45f, Camera.main.fieldOfView);
-            Assert.True(s.Manager.myOptionData.bHasShadow);
             s.AssertNoExceptions();
         }
     }

@@ -15,7 +15,6 @@ namespace BestHTTP
     {
         public int StatusCode { get; internal set; }
         public byte[] Data { get; internal set; }
-        public bool IsSuccess => StatusCode >= 200 && StatusCode < 300;
         public string DataAsText => Data == null ? null : Encoding.UTF8.GetString(Data);
     }
 

@@ -28,12 +28,6 @@ namespace UnityEngine
                 PlayerLoop.Step(dt);
         }
 
-        public static void SetScreen(int width, int height)
-        {
-            Screen.s_Width = width;
-            Screen.s_Height = height;
-        }
-
         // Input for the next frame.
         public static void SetTouches(params Touch[] touches) => Input.s_Touches = (Touch[])touches.Clone();
 

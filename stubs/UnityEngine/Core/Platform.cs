@@ -18,7 +18,6 @@ namespace UnityEngine
 
         // Inside FixedUpdate these give the fixed step and the fixed clock, as the engine does.
         public static float deltaTime => inFixed ? fixedDeltaTime : s_Delta;
-        public static float time => (float)(inFixed ? s_FixedTime : s_Time);
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount => s_Frame;
@@ -90,8 +89,6 @@ namespace UnityEngine
 
         public static int width => s_Width;
         public static int height => s_Height;
-
-        public static Resolution currentResolution => new Resolution { width = s_Width, height = s_Height, refreshRate = 60 };
 
         // Setting a fixed orientation turns the screen (width and height swap when needed); under
         // AutoRotation the orientation read back is the one the screen's shape shows.

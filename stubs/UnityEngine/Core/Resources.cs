@@ -37,8 +37,6 @@ namespace UnityEngine
             this.data = data;
         }
 
-        public byte[] bytes => (byte[])data.Clone();
-
         // The bytes as text (UTF-8 unless a byte-order mark says otherwise; the mark is dropped).
         public string text
         {
@@ -147,16 +145,6 @@ namespace UnityEngine
             o = PrefabLoader.LoadBundleAsset(this, key, assets[key]);
             loaded[key] = o;
             return o;
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            if (unloadAllLoadedObjects)
-                foreach (Object o in loaded.Values)
-                    if (o != null)
-                        o.m_Destroyed = true;
-            loaded.Clear();
-            m_Destroyed = true;
         }
     }
 }

@@ -10,11 +10,6 @@ namespace UnityEngine
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
-        public Vector3 size
-        {
-            get => extents * 2f;
-            set => extents = value * 0.5f;
-        }
         public Vector3 min
         {
             get => center - extents;
@@ -33,11 +28,6 @@ namespace UnityEngine
         }
 
         public void Encapsulate(Vector3 point) => SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-        public void Encapsulate(Bounds b)
-        {
-            Encapsulate(b.min);
-            Encapsulate(b.max);
-        }
 
         public bool Contains(Vector3 p)
         {
@@ -67,7 +57,6 @@ namespace UnityEngine
             distance = tMin;
             return true;
         }
-        public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
 
         public override string ToString() => $"Center: {center}, Extents: {extents}";
     }

@@ -48,7 +48,6 @@ namespace UnityEngine
             if (n < 1e-10f) return identity;
             return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
         }
-        public Quaternion normalized => Normalize(this);
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {

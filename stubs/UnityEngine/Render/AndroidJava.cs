@@ -1,12 +1,11 @@
 // Stand-in for UnityEngine (Unity is not here): AndroidJavaObject/AndroidJavaClass, the bridge to Java on an
 // Android device. There is none here: they answer as a device with no other apps installed, so a launch
 // intent asked for any package is null.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         // Packages installed on the stand-in device besides this app: none.
         static readonly HashSet<string> installedPackages = new HashSet<string>();
@@ -20,8 +19,6 @@ namespace UnityEngine
 
         public T Call<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
 
-        public void Call(string methodName, params object[] args) { }
-
         T Answer<T>(string member, object[] args)
         {
             if (typeof(T) != typeof(AndroidJavaObject)) return default;
@@ -33,8 +30,6 @@ namespace UnityEngine
             }
             return (T)(object)new AndroidJavaObject(className + "." + member);
         }
-
-        public void Dispose() { }
 
         public override string ToString() => className;
     }

@@ -15,8 +15,6 @@ namespace UnityEngine
             set { verts = value == null ? new Vector3[0] : (Vector3[])value.Clone(); RecalculateBounds(); }
         }
 
-        public int vertexCount => verts.Length;
-
         public void RecalculateBounds()
         {
             if (verts.Length == 0) { bounds = default; return; }

@@ -20,7 +20,6 @@ namespace UnityEngine
     // Handheld devices' native busy indicator: there is none here.
     public static class Handheld
     {
-        public static void StartActivityIndicator() { }
         public static void StopActivityIndicator() { }
     }
 
@@ -30,11 +29,8 @@ namespace UnityEngine
         static readonly Display mainDisplay = new Display();
 
         public static Display main => mainDisplay;
-        public static Display[] displays => new[] { mainDisplay };
 
         public int systemWidth => Screen.width;
         public int systemHeight => Screen.height;
-        public int renderingWidth => Screen.width;
-        public int renderingHeight => Screen.height;
     }
 }

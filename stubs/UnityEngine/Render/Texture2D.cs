@@ -53,8 +53,6 @@ namespace UnityEngine
             if (miplevel != 0) throw new ArgumentOutOfRangeException(nameof(miplevel), "Only mip level 0 is kept");
         }
 
-        public Color GetPixel(int x, int y) => At(Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1));
-
         public void SetPixel(int x, int y, Color c)
         {
             if (x >= 0 && x < w && y >= 0 && y < h) Put(y * w + x, c);
@@ -67,7 +65,6 @@ namespace UnityEngine
             for (int i = 0; i < r.Length; i++) r[i] = At(i);
             return r;
         }
-        public Color[] GetPixels() => GetPixels(0);
 
         public void SetPixels(Color[] colors, int miplevel)
         {
@@ -75,7 +72,6 @@ namespace UnityEngine
             if (colors == null || colors.Length != w * h) throw new ArgumentException("SetPixels needs width*height colours");
             for (int i = 0; i < colors.Length; i++) Put(i, colors[i]);
         }
-        public void SetPixels(Color[] colors) => SetPixels(colors, 0);
 
         // Bilinear sample at normalized (u, v), pixel centres at (i + 0.5) / size, wrapping around (repeat).
         public Color GetPixelBilinear(float u, float v)
@@ -98,7 +94,6 @@ namespace UnityEngine
 
         // Uploads to the graphics card in the engine; the buffer here is already what is drawn.
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
 
         // Copies the part of the current frame in source (screen pixels, origin bottom-left) to (destX, destY).
         // The frame is blank: the main camera's clear colour when it has one, else opaque black.
@@ -115,7 +110,6 @@ namespace UnityEngine
                     SetPixel(dx, dy, clear);
                 }
         }
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) => ReadPixels(source, destX, destY);
 
         static Color FrameClearColor() => Color.black;
 
@@ -132,7 +126,6 @@ namespace UnityEngine
             this.data = rgba;
             return true;
         }
-        public bool LoadImage(byte[] data, bool markNonReadable) => LoadImage(data);
     }
 
     // PNG reading and writing for Texture2D: rows are stored top first, the buffer bottom first.
