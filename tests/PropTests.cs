@@ -120,6 +120,14 @@ public class PropTests
             Assert.Equal("prefab_Glasses_01(Clone)", head.myFaceAcce1.name);
             Assert.Equal(steps + 2, s.Manager.myWorkHitoryList.Count);
 
+            // this hair swings: the list's hair-physics toggle stops and starts it
+            Behaviour swing = head.myHair.GetComponent<poserHairStyleController>().physicsComponents[0];
+            Assert.True(swing.enabled);
+            s.Lines("click PoserUISelectorController OnClickPhysicsHair");
+            Assert.False(swing.enabled);
+            s.Lines("click PoserUISelectorController OnClickPhysicsHair");
+            Assert.True(swing.enabled);
+
             s.Lines("click poserMainManager UndoWork", "frames 1");
             Assert.Equal(0, model.EquipAcceType);
             Assert.Null(head.myFaceAcce1);
