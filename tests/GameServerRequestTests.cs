@@ -29,7 +29,7 @@ public class GameServerRequestTests : IDisposable
     }
 
     [Fact]
-    public void RegisteredUserIsReadBackWithNoItems()
+    public void RegisteredUserIsReadBackWithNoItemsAndAnEmptyKeyIsRefused()
     {
         HTTPResponse regist = Request(PID.USERINFO_REGIST, new SendUerInfoRegist { userkey = "tester@example.com", platformid = 1 });
         Assert.Equal(200, regist.StatusCode);
@@ -43,5 +43,10 @@ public class GameServerRequestTests : IDisposable
         Assert.Equal(registed.data, user.data.userid);
         Assert.Equal(1, user.data.platform);
         Assert.Empty(user.data.itemlist.items);
+
+        // an empty user key gets the error status
+        HTTPResponse empty = Request(PID.USERINFO_GET, new SendUserInfoGet { userkey = "", platformid = 1 });
+        Assert.Equal(400, empty.StatusCode);
+        Assert.Equal("error", LitJson.JsonMapper.ToObject<RecvUserInfoRegist>(Base64Tool.Decoding(empty.DataAsText)).status);
     }
 }
