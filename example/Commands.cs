@@ -22,6 +22,8 @@ public class Commands
     // Exceptions thrown by clicked handlers (the player loop's are in EngineHost.Exceptions).
     public readonly List<Exception> HandlerExceptions = new List<Exception>();
     public bool Quit { get; private set; }
+    // `frames N` takes N sixtieths of a second, as on a device (the start); tests run them at once
+    public bool RealTime;
 
     public Commands(TextWriter output = null)
     {
@@ -93,7 +95,15 @@ public class Commands
                 EngineHost.Step();
                 break;
             case "frames":
-                EngineHost.RunFrames(int.Parse(w[1], inv));
+                int frames = int.Parse(w[1], inv);
+                if (!RealTime)
+                    EngineHost.RunFrames(frames);
+                // as a device runs them, 60 a second, so a download beside them gets its time
+                for (int i = 0; RealTime && i < frames; i++)
+                {
+                    EngineHost.Step();
+                    System.Threading.Thread.Sleep(16);
+                }
                 break;
             case "show":
                 output.Write(Show());

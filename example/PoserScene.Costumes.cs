@@ -6,7 +6,7 @@
 //
 // Typed lines: `click poserMainManager OnClickMainMenuButton 0`, `click PoserTapElementController@Item18
 // OnClickThis`; while the pack is missing the download popup opens: `click poserPopupController OnClickYes`,
-// `frames 30` until it closes; then the same item again and `click StartPoseElementController@StartPose1 OnClickThis`.
+// `frames 120` until it closes; then the same item again and `click StartPoseElementController@StartPose1 OnClickThis`.
 using UnityEngine;
 
 public partial class PoserScene

@@ -5,9 +5,10 @@
 // Typed lines: add a figure with `click poserMainManager OnClickMainMenuButton 0`, `click PoserTapElementController@Item0
 // OnClickThis` (or `click poserLoadModelPopupController OnClickItem 0`), `click StartPoseElementController@StartPose1
 // OnClickThis`; tap a joint (the first figure, focused, on the default 1080x1920 screen: head `tap 540 1165`, left
-// hand `tap 446 1133`, empty space `tap 60 1800`); hold a slider with `slider UISlider@sliderRotY 0.2 30` (30 frames,
-// then let go; sliderRotX/Y/Z, sliderMoveX/Y/Z, sliderScale); `click PoserJointSliderController OnClickResetJoint`
-// or `OnClickMirrorJoint`; `click poserMainManager UndoWork` / `RedoWork`.
+// hand `tap 446 1133` in the rest pose (StartPose0), in any pose `tap highlight_LeftHand`, empty space `tap 60 1800`);
+// hold a slider with `slider UISlider@sliderRotY 0.2 30` (30 frames, then let go; sliderRotX/Y/Z, sliderMoveX/Y/Z,
+// sliderScale); `click PoserJointSliderController OnClickResetJoint` or `OnClickMirrorJoint`; `click poserMainManager
+// UndoWork` / `RedoWork`.
 using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -43,8 +44,11 @@ public partial class PoserScene
         ModelSelector(m.myPopupUI_ModelSelector);
         StartPosePopup(m.StartPoseManager);
         JointPanel(m.mainJointController);
-        // the object list's name tag shows the selected figure's name from the string table
+        // the object list, a panel of its own (`show` lists its name tag); the name tag, in the selection's
+        // group, shows the selected figure's name from the string table
+        Panel(m.myModels_UISelector.gameObject, 1);
         UILabel nameTag = m.myModels_UISelector.labelSelectModelName;
+        nameTag.transform.parent = m.myModels_UISelector.curSelectInfo.transform;
         if (nameTag.GetComponent<PoserFixedString>() == null)
             Add<PoserFixedString>(nameTag.gameObject).myLabel = nameTag;
         if (m.myModels_UISelector.prefabElement.GetComponent<poserTabElementController>() == null)
@@ -183,6 +187,7 @@ public partial class PoserScene
         {
             icon.spriteIcon = Add<UISprite>(go);
             icon.focusSprite = mark;
+            mark.SetActive(false);
         }
         return go;
     }

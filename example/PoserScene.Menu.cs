@@ -60,8 +60,9 @@ public partial class PoserScene
         }
         popup.myPages = new[] { menu, options, languages };
 
-        // the notice popup's title
+        // the notice popup's title; it opens from the menu, over it
         Fixed(Child("Title", m.myInGameNoticePopup.gameObject), 4);
+        m.myInGameNoticePopup.GetComponent<UIPanel>().depth = 11;
 
         // the camera layer shows the field-of-view and fish-eye sliders and the toggles' marks
         Component[] cameraLayer = { m.sliderLayer2_FOV, m.sliderLayer2_FishEYE, m.SpriteFishEyeToggle, m.fishEyeLabel, m.fishEyeValue, m.SpriteLayer2ShadowToggle };

@@ -58,6 +58,11 @@ public partial class PoserScene
             b.spriteIcon = Add<UISprite>(Child("Icon", b.gameObject));
         }
 
+        // the control mode's label in the main layer, from the string table (10 camera, 9 figure)
+        m.labelControlModeCurrent.transform.parent = m.groupLayer1.transform;
+        Add<PoserFixedString>(m.labelControlModeCurrent.gameObject).myLabel = m.labelControlModeCurrent;
+        m.labelControlModeCurrent.GetComponent<PoserFixedString>().index = 10;
+
         foreach (GameObject bg in new[] { m.popupsBG, m.popupsBG2 })
             Add<PoserBGMaker>(bg).bgSprite = Add<UISprite>(bg);
 

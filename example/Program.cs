@@ -42,7 +42,7 @@ public static class PoserStart
         Settings();
         Console.WriteLine("Poser example: data in " + Application.persistentDataPath + ", game server at "
             + Environment.GetEnvironmentVariable("POSER_SERVER_URL"));
-        var commands = new Commands(Console.Out);
+        var commands = new Commands(Console.Out) { RealTime = true };
         Run();
         commands.Run("show");
         commands.RunAll(Console.In);

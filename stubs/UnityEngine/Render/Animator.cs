@@ -3,7 +3,10 @@
 // An enabled Animator on an active object plays the state set by Play once a frame, after Update and the
 // coroutines (PlayerLoop.Step): each joint gets the Euler angles between its two keys around the clip time
 // (linear); past the last key a clip holds it, or starts over if it loops. Missing joints are skipped.
+// Playing another state first puts back the joints the last one turned (write defaults); the defaults are
+// taken again once the Animator has been off.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -13,6 +16,7 @@ namespace UnityEngine
         RuntimeAnimatorController m_Controller;
         AnimationClip m_Clip;
         float m_Time;
+        readonly Dictionary<Transform, Quaternion> m_Defaults = new Dictionary<Transform, Quaternion>();
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -27,6 +31,8 @@ namespace UnityEngine
         {
             m_Clip = null;
             m_Time = 0f;
+            foreach (KeyValuePair<Transform, Quaternion> d in m_Defaults)
+                d.Key.localRotation = d.Value;
             if (m_Controller?.animationClips == null)
                 return;
             foreach (AnimationClip c in m_Controller.animationClips)
@@ -40,7 +46,9 @@ namespace UnityEngine
         {
             foreach (GameObject go in PlayerLoop.live.ToArray())
                 foreach (Component c in go.m_Components.ToArray())
-                    if (c is Animator a && a.enabled && !a.m_Destroyed && a.m_Clip != null && go.activeInHierarchy)
+                    if (c is Animator off && !off.enabled)
+                        off.m_Defaults.Clear();
+                    else if (c is Animator a && a.enabled && !a.m_Destroyed && a.m_Clip != null && go.activeInHierarchy)
                         a.Evaluate(dt);
         }
 
@@ -54,6 +62,8 @@ namespace UnityEngine
                 Transform joint = Find(track.Key);
                 if (joint == null)
                     continue;
+                if (!m_Defaults.ContainsKey(joint))
+                    m_Defaults[joint] = joint.localRotation;
                 AnimationClip.Key a = track.LastOrDefault(k => k.time <= t) ?? track.First();
                 AnimationClip.Key b = track.FirstOrDefault(k => k.time >= t) ?? a;
                 float w = b.time > a.time ? (t - a.time) / (b.time - a.time) : 0f;
