@@ -13,6 +13,11 @@ public class Commands
 {
     static readonly CultureInfo inv = CultureInfo.InvariantCulture;
     const BindingFlags anyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    // The callbacks that the store, the ads and the game server answer into, and the steps that write the
+    // purchase record or free time: no button reaches them, nor any of PoserBillingManager.
+    static readonly string[] notButtons = { "poserMainManager.SuccessPurchase", "poserMainManager.SuccessPurchaseDLC",
+        "poserMainManager.SuccessPurchaseSet", "poserMainManager.SuccessRewardAds", "poserMainManager.SetPurchaseUser",
+        "PoserRotationChecker.SetPurchaseUser", "PoserAds.RemoveAds", "PoserUserAccountManager.ForcedUpdateItems" };
     static readonly string[] spawned = { "poserModelController", "poserPropController", "poserHorseController", "PoserDragonController", "PoserVehicleController" };
 
     readonly TextWriter output;
@@ -139,13 +144,15 @@ public class Commands
         EngineHost.Step();
     }
 
-    // click <Type>[@object] <Method> [args]: the handler an NGUI button would call, then a frame.
+    // click <Type>[@object] <Method> [args]: the public handler an NGUI button would call, then a frame.
     void Click(string[] w)
     {
         Component target = Find(w[1]);
         object[] args = w.Skip(3).ToArray<object>();
-        MethodInfo m = target.GetType().GetMethods(anyInstance)
+        MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(x => x.Name == w[2] && x.GetParameters().Length == args.Length);
+        if (target is PoserBillingManager || notButtons.Contains(target.GetType().Name + "." + w[2]))
+            throw new ArgumentException(target.GetType().Name + "." + w[2] + " is no button: refused");
         if (m == null)
             throw new ArgumentException(target.GetType().Name + " has no " + w[2] + " taking " + args.Length + " argument(s)");
         ParameterInfo[] ps = m.GetParameters();

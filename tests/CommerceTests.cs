@@ -159,6 +159,24 @@ public class CommerceTests : IDisposable
     }
 
     [Fact]
+    public void TypedLinesReachNoPurchaseOrRewardCallback()
+    {
+        using (var s = PoserSession.Started())
+        {
+            poserModelController model = s.AddFigure();
+            string refused = s.Lines("click PoserBillingManager SuccessPurchase ez_pro_horse", "click poserMainManager SuccessPurchaseSet 101 true",
+                "click poserMainManager SuccessPurchaseDLC 3 true", "click poserMainManager StartVideoAds rewardMovieAds_MainPresetAndProps",
+                "click poserMainManager SuccessRewardAds");
+            Assert.Equal(4, refused.Split("refused").Length - 1);
+            Assert.DoesNotContain("Cert_", File.ReadAllText(Directory.GetFiles(s.DataDir, "*", SearchOption.AllDirectories).Single()));
+            Assert.True(s.Manager.FreeModeRemainTime_MainPresetAndProps() <= 0f);
+            s.Lines("click poserMainManager OnClickOpenModelPresetPopup", "click poserModelPresetLoadPopupManager SelectItem 8");
+            Assert.Equal(Vector3.zero, model.myJointsList[14].transform.localEulerAngles);
+            s.AssertNoExceptions();
+        }
+    }
+
+    [Fact]
     public void RestoreWithTheUnpaidStoreFindsNothingAndChangesNothing()
     {
         Environment.SetEnvironmentVariable("POSER_ACCOUNT", NewAccount());
