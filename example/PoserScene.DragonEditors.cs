@@ -5,7 +5,7 @@
 //   wings: `click poserMainManager OnClickOpenWingEdit 0` (0 left, 1 right), `click PoserTapElementController@WingGroup1
 //     OnClickThis`, `... @WingJoint2 OnClickThis`, `slider UISlider@sliderX 0.8 30` (also sliderY, sliderZ),
 //     `click PoserWingEditManager MirrorWings`, `... Undo`, `... Redo`, `... Reset`, `... OnClickClose`;
-//   feet: `click poserMainManager OpenDragonFootManager` (front left foot: curDragonFootType/Side are never set),
+//   feet: a leg joint tapped (`tap highlight_R_Thigh`), `click poserMainManager OnClickOpenDragonFootEdit` (that leg's foot),
 //     `click PoserTapElementController@ToeGroup1 OnClickThis`, `slider UISlider@sliderToeX 0.8 30` (also sliderToeY,
 //     sliderToeZ, sliderClaw), `click DragonFootEditManager Mirror`, `... Reset`, `... Undo`, `... OnClickClose`.
 using UnityEngine;

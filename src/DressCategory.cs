@@ -1,4 +1,4 @@
 public enum DressCategory
 {
-    Nude = 0,
+    Nude = 1,
 }

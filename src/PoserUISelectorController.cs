@@ -123,6 +123,10 @@ public class PoserUISelectorController : MonoBehaviour {
     /// each branch then re-enables only the toggles that apply.
     /// </summary>
     public void ShowName(int _category, int _uniqueID) {
+        // A folder (100) has no name tag of its own.
+        if (_category == 100) {
+            return;
+        }
         HideAllButton();
 
         if (curSelectInfo.activeSelf == false) {
@@ -208,6 +212,7 @@ public class PoserUISelectorController : MonoBehaviour {
             bool isVisible = poserMainManager.instance.GetHorseVisibleStatus(_uniqueID);
             toggleButtonVisible.SetToggle_Force(isVisible);
             toggleEquipAnimals.gameObject.SetActive(true);
+            toggleEquipAnimals.SetToggle_Force(poserMainManager.instance.GetHorseController(_uniqueID).isEquip());
         } else if (_category == 3) {
             toggleSkirtPhysics.gameObject.SetActive(false);
             spriteNameTagIcon.spriteName = "Img_PoserUI_Icon_Objects_Animals";
@@ -387,6 +392,8 @@ public class PoserUISelectorController : MonoBehaviour {
             case 4:
                 poserMainManager.instance.SetSelectVehicle(_uniqueID, false, true);
                 break;
+            case 100:
+                break;
             default:
                 poserMainManager.instance.SetSelectProp(_uniqueID, false, true);
                 break;
@@ -439,6 +446,8 @@ public class PoserUISelectorController : MonoBehaviour {
                 break;
             case 4:
                 poserMainManager.instance.SetSelectVehicle(_uniqueID, true, true);
+                break;
+            case 100:
                 break;
             default:
                 poserMainManager.instance.SetSelectProp(_uniqueID, true, true);

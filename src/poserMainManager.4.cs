@@ -424,6 +424,7 @@ public partial class poserMainManager : MonoBehaviour
 
         curSelectedModel.gameObject.GetComponent<DigitalRubyShared.FingersPanRotateScaleScript>().isLockMover = false;
         myModels_UISelector.RefreshModelType(prevID, _modelIndex);
+        myModels_UISelector.ShowName(0, prevID);
         cursorController.SetCursor(curSelectedModel.gameObject);
         // History is written only after the swap succeeds, keyed by the unique ID the new model
         // kept.

@@ -65,13 +65,15 @@ public class DragonEditorTests
         using (var s = PoserSession.Started())
         {
             PoserDragonController dragon = DragonSelected(s);
-            // the front left foot's second tab: toe L_Finger2 and its claw L_Finger21
-            Transform toe = dragon.GetJointAtName("L_Finger2").transform, claw = dragon.GetJointAtName("L_Finger21").transform;
+            // the right hind leg's foot, its second tab: toe R_Toe1 and its claw R_Toe11
+            Transform toe = dragon.GetJointAtName("R_Toe1").transform, claw = dragon.GetJointAtName("R_Toe11").transform;
             Quaternion toeRest = toe.localRotation, clawRest = claw.localRotation;
             int steps = s.Manager.myWorkHitoryList.Count;
 
-            s.Lines("click poserMainManager OpenDragonFootManager", "click PoserTapElementController@ToeGroup1 OnClickThis",
-                "slider UISlider@sliderToeX 0.8 30", "slider UISlider@sliderClaw 0.2 30");
+            s.Lines("tap highlight_R_Thigh", "click poserMainManager OnClickOpenDragonFootEdit");
+            Assert.Contains("labelTitle: Foot(Right)", s.Lines("show"));
+            s.Lines("click PoserTapElementController@ToeGroup1 OnClickThis", "slider UISlider@sliderToeX 0.8 30", "slider UISlider@sliderClaw 0.2 30");
+            Assert.True(Near(Quaternion.Euler(343.82f, 0, 0), toe.localRotation));
             Quaternion toeTurned = toe.localRotation, clawTurned = claw.localRotation;
             Assert.True(Quaternion.Angle(toeRest, toeTurned) > 1f);
             Assert.True(Quaternion.Angle(clawRest, clawTurned) > 1f);
@@ -90,6 +92,14 @@ public class DragonEditorTests
             Assert.True(s.Manager.underMainMenu.activeSelf);
             s.Lines("click poserMainManager UndoWork", "click poserMainManager UndoWork");
             Assert.True(Near(toeRest, toe.localRotation) && Near(clawRest, claw.localRotation));
+
+            // the right front leg opens the _Finger foot
+            Transform finger = dragon.GetJointAtName("R_Finger2").transform;
+            Quaternion fingerRest = finger.localRotation;
+            s.Lines("tap highlight_R_UpperArm", "click poserMainManager OnClickOpenDragonFootEdit");
+            Assert.Contains("labelTitle: Foot(Right)", s.Lines("show"));
+            s.Lines("click PoserTapElementController@ToeGroup1 OnClickThis", "slider UISlider@sliderToeX 0.8 30");
+            Assert.True(Quaternion.Angle(fingerRest, finger.localRotation) > 1f);
             s.AssertNoExceptions();
         }
     }

@@ -163,6 +163,7 @@ public class FigureTests
             Assert.Same(changed, s.Manager.curSelectedModel);
             AssertTurn(new Vector3(0f, 0f, 70f), Joint(changed, "Rot_LeftArm").localRotation);
             Assert.Equal(1, Assert.Single(list.myChildren).Type);
+            Assert.Equal("Figure 2", list.labelSelectModelName.text);
 
             // back to the first body with its colours: the hair's, and the glasses' own
             s.Lines("click poserMainManager UndoWork", "frames 1");

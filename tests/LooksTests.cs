@@ -54,6 +54,13 @@ public class LooksTests
                 Assert.Equal(mode == 2, model.bodyRendererBox.gameObject.activeSelf);
                 Assert.Equal("Img_PoserUI_Icon_ChangeMaterial0" + (mode + 1), s.Manager.materialIcon.spriteName);
             }
+
+            // undressed, the figure stays so in skin colour 1; colour 2 dresses it first
+            s.Lines(List + "OnClickModelUnderWear", MM + "OpenColorPopup_Skin");
+            Pick(s, 0, 1);
+            Assert.False(s.Manager.GetModelDressStatus(model.uniqueID));
+            Pick(s, 0, 2);
+            Assert.True(s.Manager.GetModelDressStatus(model.uniqueID));
             s.AssertNoExceptions();
         }
     }
@@ -133,6 +140,14 @@ public class LooksTests
             Assert.Same(folder.transform, model.transform.parent);
             Assert.Equal(place, model.transform.position);
             Assert.Contains(s.Manager.myModels_UISelector.myChildren, i => i.Category == 100 && i.uniqueID == folder.UniqueID);
+
+            // the folder's icon is marked and selects nothing, not the prop with its number
+            s.Lines(MM + "OnClickOpenObjectMode", "click PoserMainPropPopupManager SelectItem 1");
+            Icon(s, 0, model.uniqueID);
+            Icon(s, 100, folder.UniqueID);
+            Assert.Null(s.Manager.curSelectedProp);
+            Assert.Equal(100, s.Manager.myModels_UISelector.GetSelectedCategory());
+            Assert.Equal("Figure 1", s.Manager.myModels_UISelector.labelSelectModelName.text);
             s.AssertNoExceptions();
         }
     }
@@ -197,6 +212,14 @@ public class LooksTests
             Assert.False(horse.groupEquipBody[0].activeSelf);
             s.Lines(List + "OnClickAnimalEquip");
             Assert.True(horse.isEquip());
+
+            // the toggle shows the selected horse's own armour: off on the first, one click takes the second's off
+            s.Lines(List + "OnClickAnimalEquip");
+            s.Pick(1, 0);
+            poserHorseController second = s.Manager.myLoadedHorseList[1];
+            Icon(s, 2, second.uniqueID);
+            s.Lines(List + "OnClickAnimalEquip");
+            Assert.False(second.isEquip());
             s.AssertNoExceptions();
         }
     }
