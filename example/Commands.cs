@@ -172,7 +172,7 @@ public class Commands
     }
 
     // slider <Type>[@object] <value> [frames]: the slider (the UISlider/UIProgressBar itself, or the one a
-    // script holds) takes the value, the script's change handler runs, it is held for the frames, then let go.
+    // script holds) takes the value (its onChange runs), it is held for the frames, then let go.
     void Slide(string[] w)
     {
         Component target = Find(w[1]);
@@ -182,9 +182,6 @@ public class Commands
         if (bar == null)
             throw new ArgumentException(w[1] + " holds no slider");
         bar.value = Num(w[2]);
-        MethodInfo handler = bar == target ? null : target.GetType().GetMethods(anyInstance)
-            .FirstOrDefault(m => m.GetParameters().Length == 0 && (m.Name.StartsWith("OnValueChange") || m.Name.StartsWith("OnSlider")));
-        handler?.Invoke(target, null);
         EngineHost.RunFrames(w.Length > 3 ? int.Parse(w[3], inv) : 1);
         EngineHost.MouseButtonUp(0);
         EngineHost.Step();

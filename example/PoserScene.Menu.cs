@@ -69,6 +69,10 @@ public partial class PoserScene
         foreach (Component c in cameraLayer)
             c.transform.parent = m.groupLayer2.transform;
         m.fishEyeLabel.text = "Fish-eye";
+
+        // each option slider's change runs its script's handler
+        foreach (PoserOptionSliderController s in new[] { popup.optionSliders[0], popup.optionSliders[1], m.sliderLayer2_FOV, m.sliderLayer2_FishEYE })
+            s.slider.onChange.Add(new EventDelegate(s.OnValueChange));
     }
 
     // a page of the main popup with its title from the string table

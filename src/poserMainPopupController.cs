@@ -44,7 +44,15 @@ public class poserMainPopupController : MonoBehaviour
         {
             if (Input.GetKeyUp(KeyCode.Escape))
             {
-                CloseButton();
+                // the notice opens over the menu and closes first
+                if (poserMainManager.instance.myInGameNoticePopup.gameObject.activeSelf)
+                {
+                    poserMainManager.instance.myInGameNoticePopup.OnClickClose();
+                }
+                else
+                {
+                    CloseButton();
+                }
             }
         }
     }

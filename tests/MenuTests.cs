@@ -62,6 +62,9 @@ public class MenuTests
             s.Lines("slider PoserOptionSliderController@sliderLayer2_FOV 0.5", "click poserMainManager SetLayer2ToggleAntiAlias");
             Assert.Equal(42.5f, Camera.main.fieldOfView, 3);
             Assert.Equal(0, QualitySettings.antiAliasing);
+            // the reset's value reaches the slider's label through its change
+            s.Lines("click poserMainManager OnClickResetFOV_Layer2");
+            Assert.Equal("30.00", s.Manager.sliderLayer2_FOV.labelValue.text);
 
             s.Lines("click poserMainManager OnClickCancelCameraMode");
             Assert.Equal(4, QualitySettings.antiAliasing);

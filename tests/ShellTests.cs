@@ -32,6 +32,12 @@ public class ShellTests : IDisposable
             Assert.True(menu.activeSelf);
             s.Lines("key escape");
             Assert.False(menu.activeSelf);
+            // so does the notice opened from the menu
+            s.Lines("key escape", "click poserMainManager OpenNoticePopup", "key escape");
+            Assert.False(m.myInGameNoticePopup.gameObject.activeSelf);
+            Assert.True(menu.activeSelf);
+            s.Lines("key escape");
+            Assert.False(menu.activeSelf);
 
             s.Lines("click PoserButtonController@Button_AddFigure OnClickThis", "click poserLoadModelPopupController OnClickItem 0",
                 "click poserPopupStartPoseManager OnClickChild 0", "frames 2", "tap highlight_LeftHand");
