@@ -90,6 +90,8 @@ namespace UnityEngine
         public static int width => s_Width;
         public static int height => s_Height;
 
+        public static Resolution currentResolution => new Resolution { width = s_Width, height = s_Height, refreshRate = 60 };
+
         // Setting a fixed orientation turns the screen (width and height swap when needed); under
         // AutoRotation the orientation read back is the one the screen's shape shows.
         public static ScreenOrientation orientation
