@@ -5,29 +5,21 @@ using UnityEngine;
 public class UIGrid : UIWidgetContainer
 {
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    /// <summary>Cells per row; 0 puts every child on one row.</summary>
-    public int maxPerLine = 0;
 
     /// <summary>
-    /// Active children in child order: left to right from the grid's origin, a new row
-    /// cellHeight lower after every maxPerLine children. Inactive children keep their place.
+    /// Active children in child order, left to right on one row from the grid's origin.
+    /// Inactive children keep their place.
     /// </summary>
     public virtual void Reposition()
     {
         int x = 0;
-        int y = 0;
         for (int i = 0; i < transform.childCount; ++i)
         {
             Transform t = transform.GetChild(i);
             if (!t.gameObject.activeSelf)
                 continue;
-            t.localPosition = new Vector3(x * cellWidth, -y * cellHeight, t.localPosition.z);
-            if (++x >= maxPerLine && maxPerLine > 0)
-            {
-                x = 0;
-                ++y;
-            }
+            t.localPosition = new Vector3(x * cellWidth, 0f, t.localPosition.z);
+            ++x;
         }
     }
 }
