@@ -103,7 +103,7 @@ public class Commands
                 int frames = int.Parse(w[1], inv);
                 if (!RealTime)
                     EngineHost.RunFrames(frames);
-                // as a device runs them, 60 a second, so a download beside them gets its time
+                // as a device runs them, 60 a second
                 for (int i = 0; RealTime && i < frames; i++)
                 {
                     EngineHost.Step();

@@ -4,7 +4,7 @@
 // Typed lines: add a horse with `click poserMainManager OnClickMainMenuButton 0`, `click
 // PoserTapElementController@Category1 OnClickThis` (2 dragons, 3 vehicles), `click PoserTapElementController@Item0
 // OnClickThis`; while its pack is missing the download popup opens: `click poserPopupController OnClickYes`, then
-// `frames 120` (again while the download runs, a second or so) until the popup has closed and the horse stands there.
+// `frames 1`: the popup has closed and the horse stands there.
 public partial class PoserScene
 {
     partial void ConfigureDlc()

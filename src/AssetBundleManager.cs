@@ -1,8 +1,6 @@
+using BestHTTP;
 using System.Collections;
 using System.IO;
-using System.Net.Http;
-using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 
 /// <summary>
@@ -11,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class AssetBundleManager : MonoBehaviour
 {
-    // by DLCAssetIndex
+    // The bundle names, by DLCAssetIndex.
     public string[] assetBundleNames = new string[]
     {
         "humananimation",
@@ -23,28 +21,29 @@ public class AssetBundleManager : MonoBehaviour
         "collaboration1",
         "armorpack1",
     };
-    // sizes shown in the download popup, by DLCAssetIndex
+    // The sizes shown in the download popup, by DLCAssetIndex.
     public int[] assetFileSize = new int[8];
 
-    // 0..1 while a download runs
+    // From 0 to 1 while a download runs.
     public float curDownloadProgress = 0f;
     public bool isSuccessDownload = false;
     public DLCAssetIndex curDownloadIndex = DLCAssetIndex.eNone;
 
     private AssetBundle[] loadedBundles = new AssetBundle[8];
 
-    private static readonly HttpClient httpClient = new HttpClient();
-    private CancellationTokenSource downloadCancel;
-    // written by the download task, read by the frame loop
-    private long receivedBytes;
-    private long totalBytes;
+    // The request of the running download, and its answer once the callback has come.
+    private HTTPRequest downloadRequest;
+    private HTTPResponse downloadResponse;
+    private bool isDownloadAnswered;
 
     public bool isDownloadedAsset(DLCAssetIndex _index)
     {
         return GetLoaded(_index) != null || File.Exists(GetBundlePath(_index));
     }
 
-    // the downloaded pack, opened once; null when it is not downloaded
+    /// <summary>
+    /// The downloaded pack, opened once; null when it is not downloaded.
+    /// </summary>
     public AssetBundle LoadAsset(DLCAssetIndex _index)
     {
         AssetBundle bundle = GetLoaded(_index);
@@ -61,93 +60,77 @@ public class AssetBundleManager : MonoBehaviour
         StopDownload();
 
         curDownloadIndex = _index;
-        downloadCancel = new CancellationTokenSource();
-        StartCoroutine(DownloadPack(_index, downloadCancel));
+        StartCoroutine(DownloadPack(_index));
     }
 
     public void StopDownload()
     {
-        if (downloadCancel != null)
-        {
-            downloadCancel.Cancel();
-            downloadCancel = null;
-        }
+        downloadRequest = null;
         curDownloadIndex = DLCAssetIndex.eNone;
         curDownloadProgress = 0f;
         isSuccessDownload = false;
     }
 
-    // the popup has taken the finished download
+    /// <summary>
+    /// The popup has taken the finished download.
+    /// </summary>
     public void workDone()
     {
-        downloadCancel = null;
+        downloadRequest = null;
         curDownloadIndex = DLCAssetIndex.eNone;
         curDownloadProgress = 0f;
         isSuccessDownload = false;
     }
 
-    // the download runs on a task; each frame copies its progress until it ends
-    private IEnumerator DownloadPack(DLCAssetIndex _index, CancellationTokenSource _cancel)
+    // Sends the request, then waits a frame at a time for its callback; a stopped download ends here.
+    private IEnumerator DownloadPack(DLCAssetIndex _index)
     {
-        string path = GetBundlePath(_index);
         string url = GetDownloadURL(_index);
-        Interlocked.Exchange(ref receivedBytes, 0);
-        Interlocked.Exchange(ref totalBytes, 0);
+        HTTPRequest request = new HTTPRequest(new System.Uri(url), HTTPMethods.Get, OnRecvDownload);
+        downloadRequest = request;
+        downloadResponse = null;
+        isDownloadAnswered = false;
         curDownloadProgress = 0f;
         isSuccessDownload = false;
+        request.Send();
 
-        Task task = Task.Run(() => Download(url, path, _cancel.Token));
-        while (task.IsCompleted == false)
+        while (downloadRequest == request && isDownloadAnswered == false)
         {
-            if (_cancel.IsCancellationRequested)
-            {
-                yield break;
-            }
-            long total = Interlocked.Read(ref totalBytes);
-            if (total > 0)
-            {
-                curDownloadProgress = (float)Interlocked.Read(ref receivedBytes) / total;
-            }
             yield return null;
         }
-
-        if (_cancel.IsCancellationRequested)
+        if (downloadRequest != request)
         {
             yield break;
         }
-        if (task.Status == TaskStatus.RanToCompletion)
+
+        if (downloadResponse != null && downloadResponse.IsSuccess)
         {
+            SavePack(GetBundlePath(_index), downloadResponse.Data);
             curDownloadProgress = 1f;
             isSuccessDownload = true;
         }
         else
         {
-            string reason = task.Exception != null ? task.Exception.GetBaseException().Message : "timed out";
+            string reason = downloadResponse != null ? "status " + downloadResponse.StatusCode : "no answer";
             Debug.LogError("DLC download failed: " + url + " (" + reason + ")");
             curDownloadIndex = DLCAssetIndex.eNone;
         }
     }
 
-    // writes beside the pack first, so a broken download never counts as downloaded
-    private async Task Download(string _url, string _path, CancellationToken _cancel)
+    private void OnRecvDownload(HTTPRequest _request, HTTPResponse _response)
+    {
+        if (_request == downloadRequest)
+        {
+            downloadResponse = _response;
+            isDownloadAnswered = true;
+        }
+    }
+
+    // Writes beside the pack first, so a broken download never counts as downloaded.
+    private void SavePack(string _path, byte[] _data)
     {
         string partPath = _path + ".part";
-        using (HttpResponseMessage response = await httpClient.GetAsync(_url, HttpCompletionOption.ResponseHeadersRead, _cancel))
-        {
-            response.EnsureSuccessStatusCode();
-            Interlocked.Exchange(ref totalBytes, response.Content.Headers.ContentLength ?? 0);
-            using (Stream source = await response.Content.ReadAsStreamAsync())
-            using (FileStream target = File.Create(partPath))
-            {
-                byte[] buffer = new byte[16384];
-                int read;
-                while ((read = await source.ReadAsync(buffer, 0, buffer.Length, _cancel)) > 0)
-                {
-                    await target.WriteAsync(buffer, 0, read, _cancel);
-                    Interlocked.Add(ref receivedBytes, read);
-                }
-            }
-        }
+        File.WriteAllBytes(partPath, _data);
         File.Copy(partPath, _path, true);
         File.Delete(partPath);
     }
@@ -157,7 +140,7 @@ public class AssetBundleManager : MonoBehaviour
         return Path.Combine(Application.persistentDataPath, assetBundleNames[(int)_index]);
     }
 
-    // the DLC server is the game server's /dlc route
+    // The DLC server is the game server's /dlc route.
     private string GetDownloadURL(DLCAssetIndex _index)
     {
         return string.Format("{0}/dlc/{1}", PoserPacketManager.GetServerUri(), assetBundleNames[(int)_index]);

@@ -14,6 +14,7 @@ namespace BestHTTP
     public class HTTPResponse
     {
         public int StatusCode { get; internal set; }
+        public bool IsSuccess => (StatusCode >= 200 && StatusCode < 300) || StatusCode == 304;
         public byte[] Data { get; internal set; }
         public string DataAsText => Data == null ? null : Encoding.UTF8.GetString(Data);
     }
