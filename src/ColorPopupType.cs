@@ -1,4 +1,6 @@
-// the types PoserColorPickPopup.OpenPopup branches on
+/// <summary>
+/// The types PoserColorPickPopup.OpenPopup branches on.
+/// </summary>
 public enum ColorPopupType
 {
     Color_Skin = 1,

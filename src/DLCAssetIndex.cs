@@ -1,4 +1,6 @@
-// index into AssetBundleManager.assetBundleNames and myDownloadedBundle
+/// <summary>
+/// The index into AssetBundleManager.assetBundleNames and myDownloadedBundle.
+/// </summary>
 public enum DLCAssetIndex
 {
     eHumanAnimation = 0,

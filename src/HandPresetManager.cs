@@ -29,7 +29,7 @@ public class HandPresetManager : MonoBehaviour
         return myHandPoses.Count;
     }
 
-    // a list filled in the Inspector is kept; otherwise the direct children, in sibling order
+    // A list filled in the Inspector is kept; otherwise the direct children are taken, in sibling order.
     private void CollectPoses()
     {
         if (myHandPoses.Count > 0)

@@ -7,7 +7,7 @@ using UnityEngine;
 public class MaterialLoader : MonoBehaviour
 {
     public DLCAssetIndex packName = DLCAssetIndex.eNone;
-    // asset names in the bundle, one for each material slot
+    // The asset names in the bundle, one for each material slot.
     public string[] materialNames = new string[0];
     public Material[] materialData;
 
@@ -42,7 +42,7 @@ public class MaterialLoader : MonoBehaviour
         return materialData[_index];
     }
 
-    // one slot for each name, keeping materials already set
+    // Makes one slot for each name, keeping materials already set.
     private void EnsureSlots()
     {
         if (materialData == null)

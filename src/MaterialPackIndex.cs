@@ -1,4 +1,6 @@
-// position in poserMainManager.myMaterialPack
+/// <summary>
+/// The position in poserMainManager.myMaterialPack.
+/// </summary>
 public enum MaterialPackIndex
 {
     eMaterialSchoolGirl,

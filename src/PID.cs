@@ -1,4 +1,6 @@
-// The six game-server requests PoserPacketManager.GetUri switches on
+/// <summary>
+/// The six game-server requests PoserPacketManager.GetUri switches on.
+/// </summary>
 public enum PID
 {
     USERINFO_REGIST,

@@ -1,4 +1,6 @@
-// the store's product ids
+/// <summary>
+/// The store's product ids.
+/// </summary>
 public static class PRODUCTS_ID
 {
     public const string Product_FANTASY1 = "product_fantasy1";

@@ -1,4 +1,6 @@
-// popup ids that OnPopupMessageYes switches on
+/// <summary>
+/// The popup ids that OnPopupMessageYes switches on.
+/// </summary>
 public static class PopupManageMent_Type
 {
     public const int p2_DeleteSelectedCharacter = 2;

@@ -8,7 +8,9 @@ public class PoserAds : MonoBehaviour
 {
     public bool isRemovedAds = false;
 
-    // after a purchase: no more banner or interstitial
+    /// <summary>
+    /// After a purchase there is no more banner or interstitial.
+    /// </summary>
     public void RemoveAds()
     {
         isRemovedAds = true;
@@ -46,7 +48,9 @@ public class PoserAds : MonoBehaviour
         }
     }
 
-    // a video watched to the end grants the reward the manager asked for
+    /// <summary>
+    /// A video watched to the end grants the reward the manager asked for.
+    /// </summary>
     public void ShowRewardVideo()
     {
         Services.Ads.ShowRewardedVideo(OnRewardVideoClosed);

@@ -11,13 +11,13 @@ public class PoserAnimationGroupController : MonoBehaviour
     public string iconName;
     public List<PoserAnimController> myChildrenPose = new List<PoserAnimController>();
 
-    // name of the animator controller asset in the bundle (part of its path is enough)
+    // The name of the animator controller asset in the bundle (part of its path is enough).
     public string animatorName;
     public RuntimeAnimatorController anim;
 
     void Awake()
     {
-        // a list filled in the Inspector is kept; otherwise the direct children, in sibling order
+        // A list filled in the Inspector is kept; otherwise the direct children are taken, in sibling order.
         if (myChildrenPose.Count == 0)
         {
             for (int i = 0; i < transform.childCount; i++)

@@ -14,7 +14,9 @@ public class PoserAnimationManager : MonoBehaviour
     public string curAnimName = string.Empty;
     public bool isPlaying = false;
 
-    // _modelType picks the clip set, as PoserAnimationPresetPopup.OpenPopup takes it
+    /// <summary>
+    /// The _modelType picks the clip set, as PoserAnimationPresetPopup.OpenPopup takes it.
+    /// </summary>
     public void ShowClipPanel(bool _bShow, int _modelType)
     {
         if (clipPanel == null)
@@ -41,7 +43,7 @@ public class PoserAnimationManager : MonoBehaviour
 
     void Update()
     {
-        // Escape on the play controls leaves the layer as Cancel does; the clip list closes itself
+        // Escape on the play controls leaves the layer as Cancel does; the clip list closes itself.
         if (controlPanel != null && controlPanel.activeSelf)
         {
             if (Input.GetKeyUp(KeyCode.Escape))
@@ -71,7 +73,7 @@ public class PoserAnimationManager : MonoBehaviour
         }
     }
 
-    // the control panel's buttons: keep the pose reached, or go back to the pose before
+    // The control panel's buttons keep the pose reached, or go back to the pose before.
     public void OnClickAccept()
     {
         isPlaying = false;

@@ -21,7 +21,9 @@ public class PoserBillingManager : MonoBehaviour
         instance = this;
     }
 
-    // the record's index of a product: 1..6 a DLC pack, 101 and 102 the sets; 0 unknown
+    /// <summary>
+    /// The record's index of a product: 1..6 for a DLC pack, 101 and 102 for the sets, 0 when unknown.
+    /// </summary>
     public static int GetProductIndex(string _productID)
     {
         switch (_productID)
@@ -39,7 +41,9 @@ public class PoserBillingManager : MonoBehaviour
         return 0;
     }
 
-    // whether the purchase record holds the product
+    /// <summary>
+    /// Whether the purchase record holds the product.
+    /// </summary>
     public bool IsBought(string _productID)
     {
         poserCertificationInfo _cert = poserMainManager.instance.myOfflineCertification;
@@ -87,7 +91,9 @@ public class PoserBillingManager : MonoBehaviour
         });
     }
 
-    // gives back what the store says the account bought before
+    /// <summary>
+    /// Gives back what the store says the account bought before.
+    /// </summary>
     public void Restore()
     {
         string[] _owned = Services.Billing.Owned();
@@ -112,7 +118,7 @@ public class PoserBillingManager : MonoBehaviour
         poserMainManager.instance.selectAccountPopup.OpenAccountPopup((_panel != null) ? _panel.depth + 1 : 1);
     }
 
-    // a bought receipt for the product (and payload) asked for goes to the server, then to the record
+    // A bought receipt for the product (and payload) asked for goes to the server, then to the record.
     void CheckReceipt(string _receiptJson, string _productID, string _payload)
     {
         GoogleReceipt _receipt;
@@ -139,7 +145,7 @@ public class PoserBillingManager : MonoBehaviour
         _check.payload = _receipt.developerPayload;
         PoserPacketManager.Connect(PID.GOOGLEPAY_CHECKPAYLOAD, _check, delegate (HTTPRequest _request, HTTPResponse _response)
         {
-            // "error" (or no answer): the server does not know the payload
+            // An "error" (or no answer) means the server does not know the payload.
             RecvGooglepayCheckpayload _recv = PoserUserAccountManager.ReadReply<RecvGooglepayCheckpayload>(_response);
             if (_recv != null && _recv.status != "error")
             {
@@ -159,8 +165,8 @@ public class PoserBillingManager : MonoBehaviour
         _send.platformid = _account.platformID;
         PoserPacketManager.Connect(PID.GOOGLEPAY_REQUESTITEM, _send, delegate (HTTPRequest _request, HTTPResponse _response)
         {
-            // the server takes the receipt ("ok") or keeps no record of it ("unpaid"); the receipt
-            // decides the purchase, "error" refuses it
+            // The server takes the receipt ("ok") or keeps no record of it ("unpaid"); the receipt
+            // decides the purchase, and "error" refuses it.
             RecvGooglepayRequestItem _recv = PoserUserAccountManager.ReadReply<RecvGooglepayRequestItem>(_response);
             if (_recv != null && _recv.status != "error")
             {
@@ -171,7 +177,7 @@ public class PoserBillingManager : MonoBehaviour
 
     void SuccessPurchase(string _productID)
     {
-        // the receipt passed the server's checks: the record is certified
+        // The receipt passed the server's checks, so the record is certified.
         poserCertificationInfo _cert = poserMainManager.instance.myOfflineCertification;
         if (_cert.isSuccessCertification == false)
         {

@@ -29,7 +29,7 @@ public class PoserCursorController : MonoBehaviour
     {
         if (target == null)
         {
-            // the target was destroyed without SetCursor(null)
+            // The target was destroyed without SetCursor(null).
             if (cursorMark != null && cursorMark.activeSelf)
             {
                 cursorMark.SetActive(false);

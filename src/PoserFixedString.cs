@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class PoserFixedString : MonoBehaviour
 {
-    // every live label, so PoserUILabels can redraw them all on a language change
+    // Every live label, so PoserUILabels can redraw them all on a language change.
     public static List<PoserFixedString> allStrings = new List<PoserFixedString>();
 
-    // the string table index; -1 leaves the label's own text
+    // The string table index; -1 leaves the label's own text.
     public int index = -1;
 
     public UILabel myLabel;
@@ -49,7 +49,7 @@ public class PoserFixedString : MonoBehaviour
 
     public void ChangeLanguage(poserLanguage _language)
     {
-        // before the manager has read the table there is nothing to show
+        // Before the manager has read the table there is nothing to show.
         if (index < 0 || poserMainManager.instance == null || poserMainManager.instance.dbStringAll == null)
         {
             return;

@@ -16,15 +16,15 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
     public UILabel labelPurchase;
     public UILabel labelWatchAds;
 
-    // tab 0's name, then one entry a prop tab: its name, the category SetEquipProp takes
-    // (0 basic, 1 fantasy pack, 2 modern), its icon name and how many props it has
+    // Tab 0's name, then one entry a prop tab: its name, the category SetEquipProp takes
+    // (0 basic, 1 fantasy pack, 2 modern), its icon name and how many props it has.
     public string[] tabNames = new string[0];
     public int[] propCategory = new int[0];
     public string[] propIconNames = new string[0];
     public int[] propCount = new int[0];
 
     public poserModelController curModel;
-    // 0 left, 1 right
+    // 0 is left and 1 is right.
     public int curHandSide;
     public int curSelectedTap = 0;
     public int curSelectedIndex = -1;
@@ -43,7 +43,7 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
 
     void Update()
     {
-        // the pack download popup over this one takes Escape itself
+        // The pack download popup over this one takes Escape itself.
         if (Input.GetKeyUp(KeyCode.Escape) && !poserMainManager.instance.popupManager.gameObject.activeSelf)
         {
             onClickClose();
@@ -111,7 +111,9 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
         OnClickTap(curSelectedTap);
     }
 
-    // shown again, e.g. after the finger editor closes
+    /// <summary>
+    /// Shows the popup again, e.g. after the finger editor closes.
+    /// </summary>
     public void setVisible()
     {
         gameObject.SetActive(true);
@@ -128,10 +130,12 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
         RefreshList();
     }
 
-    // builds the slots of the current tab again
+    /// <summary>
+    /// Builds the slots of the current tab again.
+    /// </summary>
     public void RefreshList()
     {
-        // nothing to list before the popup was opened for a hand (e.g. after a purchase elsewhere)
+        // There is nothing to list before the popup was opened for a hand (e.g. after a purchase elsewhere).
         if (curModel == null)
         {
             return;
@@ -161,7 +165,7 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
             myPoseList.Add(slot);
         }
 
-        // the hand's pose, or its prop when it is of this tab's category (slot 0 when empty)
+        // The hand's pose, or its prop when it is of this tab's category (slot 0 when empty).
         int selected = GetCurHandPose();
         if (curSelectedTap != 0)
         {
@@ -190,7 +194,7 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
         }
         if (curSelectedTap == 0)
         {
-            // the marks are made again first: free time may have run out since they were drawn
+            // The marks are made again first, as free time may have run out since they were drawn.
             bool isLock = IsLock(_index);
             bool isProOnly = IsProOnly(_index);
             myPoseList[_index].Refresh(isLock, isProOnly);
@@ -205,7 +209,7 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
             return;
         }
 
-        // the fantasy props come in their pack: a missing pack is offered for download first
+        // The fantasy props come in their pack, so a missing pack is offered for download first.
         int category = propCategory[curSelectedTap - 1];
         if (category == 1 && _index > 0 && !poserMainManager.instance.CheckDLCState(DLCAssetIndex.eFantasyPack, false))
         {
@@ -228,7 +232,9 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
             RefreshList();
     }
 
-    // hides this popup while the finger editor works on the hand's current pose
+    /// <summary>
+    /// Hides this popup while the finger editor works on the hand's current pose.
+    /// </summary>
     public void onClickEditFinger()
     {
         gameObject.SetActive(false);

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class PoserJointSliderController : MonoBehaviour
 {
-    // kinds of target
+    // The kinds of target.
     public const int TARGET_NONE = 0;
     public const int TARGET_MODEL = 1;
     public const int TARGET_MODEL_JOINT = 2;
@@ -27,7 +27,7 @@ public class PoserJointSliderController : MonoBehaviour
     public GameObject SubAxisGuide;
     public UILabel labelTitle;
 
-    // the sliders; hidden while nothing is selected
+    // The sliders, hidden while nothing is selected.
     public GameObject groupSliders;
     public UISlider sliderRotX;
     public UISlider sliderRotY;
@@ -37,7 +37,7 @@ public class PoserJointSliderController : MonoBehaviour
     public UISlider sliderMoveZ;
     public UISlider sliderScale;
 
-    // units and share of scale a second with a slider at its end
+    // Units and share of scale a second with a slider at its end.
     public float moveSpeed = 0.5f;
     public float scaleSpeed = 0.5f;
     public float axisScale = 0.25f;
@@ -55,14 +55,14 @@ public class PoserJointSliderController : MonoBehaviour
     public Vector3 curSubForceUp = Vector3.up;
     public Vector3 curDefaultValue;
 
-    // where the next undo entry starts from
+    // Where the next undo entry starts from.
     public Vector3 prevPos;
     public Quaternion prevMainValue = Quaternion.identity;
     public Quaternion prevSubValue = Quaternion.identity;
     public Vector3 prevScale = Vector3.one;
     public Vector3 prevEuler;
 
-    // a slider moved since the last release
+    // True when a slider moved since the last release.
     private bool isChanged = false;
 
     public void SetHideAll()
@@ -113,7 +113,9 @@ public class PoserJointSliderController : MonoBehaviour
         prevSubValue = _sub;
     }
 
-    // after an undo or redo: the next entry starts from what the target is now
+    /// <summary>
+    /// After an undo or redo the next entry starts from what the target is now.
+    /// </summary>
     public void RefreshOldValue_WorkHistory()
     {
         Transform t = GetMoved();
@@ -128,7 +130,9 @@ public class PoserJointSliderController : MonoBehaviour
         prevSubValue = curSubJoint != null ? curSubJoint.transform.localRotation : Quaternion.identity;
     }
 
-    // after the object was moved from outside (dropped onto the ground)
+    /// <summary>
+    /// Called after the object was moved from outside (dropped onto the ground).
+    /// </summary>
     public void SetOldPosition()
     {
         if (curTarget != null)
@@ -214,7 +218,7 @@ public class PoserJointSliderController : MonoBehaviour
     {
         SetTarget(_type, _uniqueID, _target, _joint, _name);
         gameObject.SetActive(true);
-        // joints only turn, except stirrups and vehicle parts that slide; hands, head and feet scale
+        // Joints only turn, except stirrups and vehicle parts that slide; hands, head and feet scale.
         bool isMove = (!isJointMode() || isMoveJoint()) && _type != TARGET_LIGHT;
         bool isScale = _type != TARGET_LIGHT && _type != TARGET_CAMERA && _type != TARGET_DRAGON_JOINT && _type != TARGET_VEHICLE_JOINT
             && (_type != TARGET_MODEL_JOINT || isScaleJoint(_joint));
@@ -225,7 +229,7 @@ public class PoserJointSliderController : MonoBehaviour
         RefreshOldValue_WorkHistory();
     }
 
-    // the sliders centred and shown while there is a target
+    // The sliders are centred and shown while there is a target.
     private void SetTarget(int _type, int _uniqueID, GameObject _target, GameObject _joint, string _name)
     {
         curTargetType = _type;
@@ -258,7 +262,7 @@ public class PoserJointSliderController : MonoBehaviour
         Transform t = GetMoved();
         if (t == null)
         {
-            // the target went away without SetHideAll
+            // The target went away without SetHideAll.
             SetHideAll();
             return;
         }
@@ -279,7 +283,7 @@ public class PoserJointSliderController : MonoBehaviour
             BeginChange();
             if (curTargetType == TARGET_CAMERA)
             {
-                // the camera moves along its own axes
+                // The camera moves along its own axes.
                 t.position += t.rotation * move;
             }
             else if (isLocalMode())
@@ -303,7 +307,7 @@ public class PoserJointSliderController : MonoBehaviour
         }
     }
 
-    // degrees a second: left of centre turns one way, right the other, faster towards the ends
+    // Degrees a second: left of centre turns one way, right the other, faster towards the ends.
     private float TurnSpeed(UISlider _slider)
     {
         float offset = Offset(_slider);
@@ -315,7 +319,7 @@ public class PoserJointSliderController : MonoBehaviour
         return offset < 0f ? val : -val;
     }
 
-    // -1 .. 1 from the centre of a shown slider
+    // From -1 to 1 from the centre of a shown slider.
     private float Offset(UISlider _slider)
     {
         if (_slider == null || !_slider.gameObject.activeInHierarchy || _slider.value == 0.5f)
@@ -336,7 +340,7 @@ public class PoserJointSliderController : MonoBehaviour
         {
             _t.Rotate(_axis, _angle, Space.Self);
             ShowGuide(AxisGuide, _t);
-            // a twist joint takes its share of a turn about its own axis
+            // A twist joint takes its share of a turn about its own axis.
             if (curSubJoint != null && curSubForceValue != 0f && _axis == curSubForceUp)
             {
                 curSubJoint.transform.Rotate(_axis, _angle * curSubForceValue, Space.Self);
@@ -350,7 +354,7 @@ public class PoserJointSliderController : MonoBehaviour
         return true;
     }
 
-    // the first change after a release: the step starts from here
+    // The first change after a release: the step starts from here.
     private void BeginChange()
     {
         if (isChanged)
@@ -365,7 +369,7 @@ public class PoserJointSliderController : MonoBehaviour
         }
     }
 
-    // the sliders spring back and what changed since the hold began becomes one undo step
+    // The sliders spring back and what changed since the hold began becomes one undo step.
     private void Release()
     {
         CenterSliders();
@@ -516,7 +520,9 @@ public class PoserJointSliderController : MonoBehaviour
         }
     }
 
-    // the reset button: the joint back to its rest pose, the light and the camera to their start
+    /// <summary>
+    /// The reset button puts the joint back to its rest pose, the light and the camera to their start.
+    /// </summary>
     public void OnClickResetJoint()
     {
         if (!CheckTarget())
@@ -557,7 +563,9 @@ public class PoserJointSliderController : MonoBehaviour
         Release();
     }
 
-    // the mirror button: the joint's twin on the other side takes its mirrored turn
+    /// <summary>
+    /// The mirror button: the joint's twin on the other side takes its mirrored turn.
+    /// </summary>
     public void OnClickMirrorJoint()
     {
         if (!CheckTarget())
@@ -598,13 +606,13 @@ public class PoserJointSliderController : MonoBehaviour
         curTarget.GetComponent<poserModelController>().RefreshHighlightMesh();
     }
 
-    // the same turn seen in the mirror across the left/right plane
+    // The same turn seen in the mirror across the left/right plane.
     private Quaternion Mirror(Quaternion _q)
     {
         return new Quaternion(_q.x, -_q.y, -_q.z, _q.w);
     }
 
-    // an action with nothing selected only tells so
+    // An action with nothing selected only tells so.
     private bool CheckTarget()
     {
         if (curTargetType != TARGET_NONE && GetMoved() != null)
@@ -616,7 +624,7 @@ public class PoserJointSliderController : MonoBehaviour
         return false;
     }
 
-    // what the sliders change: the joint, else the object
+    // What the sliders change: the joint, else the object.
     private Transform GetMoved()
     {
         if (isJointMode())
@@ -626,7 +634,7 @@ public class PoserJointSliderController : MonoBehaviour
         return curTarget != null ? curTarget.transform : null;
     }
 
-    // joints, hand props, the light and the camera keep local values; whole objects world values
+    // Joints, hand props, the light and the camera keep local values; whole objects keep world values.
     private bool isLocalMode()
     {
         return isJointMode() || curTargetType >= TARGET_HAND_PROP;
@@ -688,7 +696,7 @@ public class PoserJointSliderController : MonoBehaviour
         _guide.transform.localScale = new Vector3(axisScale, axisScale, axisScale);
     }
 
-    // back under the panel, so a removed joint does not take the guides with it
+    // The guides go back under the panel, so a removed joint does not take them with it.
     private void HideGuides()
     {
         GameObject[] guides = { AxisGuide, SubAxisGuide };
@@ -702,7 +710,7 @@ public class PoserJointSliderController : MonoBehaviour
         }
     }
 
-    // true on the frame the mouse button or the first touch is let go
+    // True on the frame the mouse button or the first touch is let go.
     private bool isTouchUP()
     {
         if (Input.GetMouseButtonUp(0))

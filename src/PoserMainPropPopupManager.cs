@@ -14,8 +14,8 @@ public class PoserMainPropPopupManager : MonoBehaviour
     public UILabel labelPurchase;
     public UILabel labelWatchAds;
 
-    // one entry a tab: the category LoadNewProp takes (0 figure, 1 normal, 2 education, 3 hand,
-    // 4 fantasy pack, 5 modern), the tab's name, its icon name and how many props it has
+    // One entry a tab: the category LoadNewProp takes (0 figure, 1 normal, 2 education, 3 hand,
+    // 4 fantasy pack, 5 modern), the tab's name, its icon name and how many props it has.
     public int[] categoryIndex = new int[0];
     public string[] categoryNames = new string[0];
     public string[] categoryIconNames = new string[0];
@@ -39,7 +39,7 @@ public class PoserMainPropPopupManager : MonoBehaviour
 
     void Update()
     {
-        // the pack download popup over this one takes Escape itself
+        // The pack download popup over this one takes Escape itself.
         if (Input.GetKeyUp(KeyCode.Escape) && !poserMainManager.instance.popupManager.gameObject.activeSelf)
         {
             onClickClose();
@@ -63,7 +63,7 @@ public class PoserMainPropPopupManager : MonoBehaviour
         }
     }
 
-    // the grid is laid out again once the slots destroyed this frame are gone
+    // The grid is laid out again once the slots destroyed this frame are gone.
     void LateUpdate()
     {
         if (reserveRefresh)
@@ -112,7 +112,7 @@ public class PoserMainPropPopupManager : MonoBehaviour
         }
         myPropList.Clear();
 
-        // props are numbered from 1, as LoadNewProp takes them
+        // Props are numbered from 1, as LoadNewProp takes them.
         GameObject template = Resources.Load("PrefabUI_HandPoseSlot") as GameObject;
         for (int i = 1; i <= categoryPropCount[_tapIndex]; ++i)
         {
@@ -125,7 +125,9 @@ public class PoserMainPropPopupManager : MonoBehaviour
         reserveRefresh = true;
     }
 
-    // redraws the lock marks, e.g. after free time was granted or ran out
+    /// <summary>
+    /// Redraws the lock marks, e.g. after free time was granted or ran out.
+    /// </summary>
     public void RefreshThisCategory()
     {
         for (int i = 0; i < myPropList.Count; ++i)
@@ -144,7 +146,7 @@ public class PoserMainPropPopupManager : MonoBehaviour
 
     public void SelectItem(int _index)
     {
-        // the marks may be stale when the free time ran out while the popup was open
+        // The marks may be stale when the free time ran out while the popup was open.
         RefreshThisCategory();
         curSelectedIndex = _index;
         for (int i = 0; i < myPropList.Count; ++i)
@@ -157,7 +159,7 @@ public class PoserMainPropPopupManager : MonoBehaviour
             }
         }
 
-        // the fantasy props come in their pack: a missing pack is offered for download first
+        // The fantasy props come in their pack, so a missing pack is offered for download first.
         int category = categoryIndex[curSelectedTap];
         if (category == 4 && !poserMainManager.instance.CheckDLCState(DLCAssetIndex.eFantasyPack, false))
         {
@@ -167,7 +169,7 @@ public class PoserMainPropPopupManager : MonoBehaviour
         }
 
         GameObject prop = poserMainManager.instance.LoadNewProp(category, _index);
-        // null when the prop limit is reached (the manager shows why) or the pack is missing
+        // It is null when the prop limit is reached (the manager shows why) or the pack is missing.
         if (prop == null)
         {
             return;

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class PoserShop : MonoBehaviour
 {
-    // what the shop sells (Product_FANTASY1 is another id of ez_fantasy's pack)
+    // What the shop sells (Product_FANTASY1 is another id of ez_fantasy's pack).
     public static readonly string[] productIDs =
     {
         PRODUCTS_ID.ez_pro_horse, PRODUCTS_ID.ez_pro_dragon, PRODUCTS_ID.ez_fantasy, PRODUCTS_ID.ez_weapons,
@@ -15,7 +15,7 @@ public class PoserShop : MonoBehaviour
     };
 
     public UIGrid productGrid;
-    // one row, copied for each product
+    // One row, copied for each product.
     public PoserShopElement productTemplate;
     public List<PoserShopElement> productList = new List<PoserShopElement>();
 
@@ -47,7 +47,7 @@ public class PoserShop : MonoBehaviour
 
     void Update()
     {
-        // the account popup (a buy while signed out) takes Escape itself
+        // The account popup (a buy while signed out) takes Escape itself.
         if (poserMainManager.instance.selectAccountPopup.gameObject.activeSelf == false)
         {
             if (Input.GetKeyUp(KeyCode.Escape))
@@ -67,7 +67,9 @@ public class PoserShop : MonoBehaviour
         PoserBillingManager.instance.Purchase(productIDs[_index]);
     }
 
-    // redraws what is bought after a purchase or a restore
+    /// <summary>
+    /// Redraws what is bought after a purchase or a restore.
+    /// </summary>
     public void Refresh()
     {
         for (int i = 0; i < productList.Count; i++)

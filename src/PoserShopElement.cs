@@ -27,7 +27,9 @@ public class PoserShopElement : MonoBehaviour
         buyButton.isEnabled = _isBought == false;
     }
 
-    // the buy button
+    /// <summary>
+    /// The buy button.
+    /// </summary>
     public void OnClickThis()
     {
         myShop.OnClickBuy(myIndex);

@@ -12,7 +12,9 @@ public class PoserStartMenu : MonoBehaviour
         gameObject.SetActive(true);
     }
 
-    // the sign-in button shows whether an account is connected
+    /// <summary>
+    /// The sign-in button shows whether an account is connected.
+    /// </summary>
     public void UpdateLoginSprite(bool _bLoggedIn)
     {
         if (loginSprite != null)
@@ -21,7 +23,9 @@ public class PoserStartMenu : MonoBehaviour
         }
     }
 
-    // the start button: the start page closes on the idle main screen
+    /// <summary>
+    /// The start button: the start page closes on the idle main screen.
+    /// </summary>
     public void OnClickStart()
     {
         gameObject.SetActive(false);

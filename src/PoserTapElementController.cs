@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PoserTapElementController : MonoBehaviour
 {
-    // kinds of tab, as the popups pass them to Init
+    // The kinds of tab, as the popups pass them to Init.
     public const int TYPE_MODEL_PRESET = 0;
     public const int TYPE_COLOR_PICK = 5;
     public const int TYPE_FINGER = 6;

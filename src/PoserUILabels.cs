@@ -7,7 +7,7 @@ public class PoserUILabels : MonoBehaviour
 {
     public void ChangeLanguage(poserLanguage _language)
     {
-        // a copy, in case a label is destroyed while redrawing
+        // A copy, in case a label is destroyed while redrawing.
         PoserFixedString[] labels = PoserFixedString.allStrings.ToArray();
         for (int i = 0; i < labels.Length; i++)
         {

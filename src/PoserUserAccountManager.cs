@@ -10,15 +10,17 @@ using UnityEngine;
 public class PoserUserAccountManager : MonoBehaviour
 {
     public bool isConnected = false;
-    // what the connection was asked for; PoserSelectAccount passes it on
+    // What the connection was asked for; PoserSelectAccount passes it on.
     public int connectingType = 0;
-    // 1 Google, 2 Facebook, 3 Google+; 0 none
+    // 1 is Google, 2 Facebook, 3 Google+ and 0 none.
     public int platformID = 0;
     public string userKey = string.Empty;
     public string userID = string.Empty;
     public List<string> userItems = new List<string>();
 
-    // at start-up: signed out, unless an earlier sign-in was kept
+    /// <summary>
+    /// At start-up the user is signed out, unless an earlier sign-in was kept.
+    /// </summary>
     public void Init()
     {
         SetSignedOut();
@@ -44,7 +46,7 @@ public class PoserUserAccountManager : MonoBehaviour
         StartLogin(3, _type);
     }
 
-    // the account is read after the account permission (Connect or Dendy)
+    // The account is read after the account permission (Connect or Dendy).
     void StartLogin(int _platform, int _type)
     {
         platformID = _platform;
@@ -52,7 +54,9 @@ public class PoserUserAccountManager : MonoBehaviour
         poserMainManager.instance.permissionAPI.CheckPermission(PoserPermissionsAPI.GET_ACCOUNTS);
     }
 
-    // the account permission is granted: sign in, then register the user on the game server
+    /// <summary>
+    /// The account permission is granted: signs in, then registers the user on the game server.
+    /// </summary>
     public void Connect()
     {
         userKey = Services.SignIn.GetAccount();
@@ -67,7 +71,9 @@ public class PoserUserAccountManager : MonoBehaviour
         PoserPacketManager.Connect(PID.USERINFO_REGIST, _send, OnRecvUserInfoRegist);
     }
 
-    // the account permission is denied
+    /// <summary>
+    /// The account permission is denied.
+    /// </summary>
     public void Dendy()
     {
         SetSignedOut();
@@ -103,13 +109,15 @@ public class PoserUserAccountManager : MonoBehaviour
         }
         isConnected = true;
 
-        // the sign-in is kept for the next start
+        // The sign-in is kept for the next start.
         ObscuredPrefs.SetInt("LoginPlatform", platformID);
         ObscuredPrefs.Save();
         poserMainManager.instance.startMenu.UpdateLoginSprite(true);
     }
 
-    // sends the user's whole item list after a purchase; the server keeps it when it answers "ok"
+    /// <summary>
+    /// Sends the user's whole item list after a purchase; the server keeps it when it answers "ok".
+    /// </summary>
     public void ForcedUpdateItems(List<string> _items)
     {
         SendUserForcedUpdate _send = new SendUserForcedUpdate();
@@ -134,8 +142,10 @@ public class PoserUserAccountManager : MonoBehaviour
         poserMainManager.instance.startMenu.UpdateLoginSprite(false);
     }
 
-    // a game-server reply (Base64 text of JSON), or null when the server was not reached or the
-    // text is not the expected JSON
+    /// <summary>
+    /// A game-server reply (Base64 text of JSON), or null when the server was not reached or the
+    /// text is not the expected JSON.
+    /// </summary>
     public static T ReadReply<T>(HTTPResponse _response) where T : class
     {
         if (_response == null || string.IsNullOrEmpty(_response.DataAsText))

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// a body-pose preset, set in the inspector
+/// <summary>
+/// A body-pose preset, set in the inspector.
+/// </summary>
 public class RenewalPoserPresetController : MonoBehaviour
 {
     public List<Vector3> myJointList = new List<Vector3>();

@@ -3,6 +3,6 @@ public enum ReserveAfterDownloadState
     eNone,
     eContinueDownload,
     eAnimation,
-    // add the horse, dragon or vehicle the selector asked for
+    // Adds the horse, dragon or vehicle the selector asked for.
     eLoadObject,
 }

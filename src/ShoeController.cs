@@ -7,12 +7,12 @@ using UnityEngine;
 /// </summary>
 public class ShoeController : MonoBehaviour
 {
-    // the shoe objects and their renderers, by side; a shoe's pivot is its foot joint's pivot
+    // The shoe objects and their renderers, by side; a shoe's pivot is its foot joint's pivot.
     public GameObject[] shoes = new GameObject[2];
     public Renderer[] shoeRenderers = new Renderer[2];
     public string[] footJointNames = new string[] { "Rot_LeftFoot", "Rot_RightFoot" };
 
-    // the colour choices, by material index
+    // The colour choices, by material index.
     public Material[] shoeMaterials;
     public Color colorHighlight = new Color(0f, 1f, 1f);
 
@@ -34,7 +34,7 @@ public class ShoeController : MonoBehaviour
         FollowFeet();
     }
 
-    // the shoes stay children of this object and copy their foot's placement
+    // The shoes stay children of this object and copy their foot's placement.
     private void FollowFeet()
     {
         for (int side = 0; side < 2; side++)

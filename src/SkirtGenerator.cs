@@ -6,7 +6,7 @@ using UnityEngine;
 public class SkirtGenerator : MonoBehaviour
 {
     public GameObject skirtPrefab;
-    // where the skirt hangs; the model itself when not set
+    // Where the skirt hangs; the model itself when not set.
     public Transform skirtParent;
 
     private GameObject loadedSkirt;

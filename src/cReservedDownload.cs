@@ -1,4 +1,6 @@
-// each equal to its DLCAssetIndex
+/// <summary>
+/// Each value equals its DLCAssetIndex.
+/// </summary>
 public enum cReservedDownload
 {
     dragonDLC = DLCAssetIndex.eDragonPack,

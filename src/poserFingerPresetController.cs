@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// a hand-pose preset: the finger joints of the left hand
+/// <summary>
+/// A hand-pose preset: the finger joints of the left hand.
+/// </summary>
 public class poserFingerPresetController : MonoBehaviour
 {
     public List<Vector3> myLeftFingerJoints_Pos = new List<Vector3>();

@@ -10,7 +10,7 @@ public class poserHairStyleController : MonoBehaviour
     public Texture myTexture;
     public Texture myNormalMap;
 
-    // the components that simulate the hair; none for a style without physics
+    // The components that simulate the hair; none for a style without physics.
     public Behaviour[] physicsComponents = new Behaviour[0];
 
     public bool isPhysicsOn = false;
@@ -54,7 +54,7 @@ public class poserHairStyleController : MonoBehaviour
         {
             return;
         }
-        // the copy made here is owned here: the previous one is destroyed
+        // The copy made here is owned here, so the previous one is destroyed.
         if (myMaterial != null)
         {
             Destroy(myMaterial);

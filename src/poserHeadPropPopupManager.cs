@@ -15,7 +15,7 @@ public class poserHeadPropPopupManager : MonoBehaviour
     public UIScrollView scrollMain;
     public UILabel labelTitle;
 
-    // by tab: the tab's name, its icon name and how many items it has besides "none"
+    // By tab: the tab's name, its icon name and how many items it has besides "none".
     public string[] tabNames = new string[0];
     public string[] tabIconNames = new string[0];
     public int[] tabItemCount = new int[0];
@@ -54,7 +54,7 @@ public class poserHeadPropPopupManager : MonoBehaviour
         OnClickTap(curSelectedTap);
     }
 
-    // the item the model wears now on that tab
+    // The item the model wears now on that tab.
     int GetEquipped(int _tapIndex)
     {
         if (_tapIndex == TAB_GLASSES)

@@ -1,4 +1,6 @@
-// kept as an int in the options: append only
+/// <summary>
+/// Kept as an int in the options, so values are only appended.
+/// </summary>
 public enum poserLanguage
 {
     Korean,

@@ -8,24 +8,24 @@ using UnityEngine;
 /// </summary>
 public class poserLoadModelPopupController : MonoBehaviour
 {
-    // categories; a category lists its items only while GetItemCount gives it some
+    // The categories; a category lists its items only while GetItemCount gives it some.
     public const int CATEGORY_FIGURE = 0;
     public const int CATEGORY_HORSE = 1;
     public const int CATEGORY_DRAGON = 2;
     public const int CATEGORY_VEHICLE = 3;
     public const int CATEGORY_COUNT = 4;
 
-    // 0 from the main menu, 2 to change the selected model
+    // 0 from the main menu, 2 to change the selected model.
     public int openMode;
     public int curCategory;
 
     public UIGrid gridCategory;
     public UIGrid gridItems;
-    // templates of a tab and of an item button (PoserTapElementController)
+    // The templates of a tab and of an item button (PoserTapElementController).
     public GameObject prefabCategory;
     public GameObject prefabItem;
 
-    // the bicycle pack's vehicles, bikeID 1..vehicleCount
+    // The bicycle pack's vehicles, bikeID 1..vehicleCount.
     public int vehicleCount = 2;
 
     public List<PoserTapElementController> myCategoryList = new List<PoserTapElementController>();
@@ -33,7 +33,7 @@ public class poserLoadModelPopupController : MonoBehaviour
 
     void Update()
     {
-        // the pack download popup over this one takes Escape itself
+        // The pack download popup over this one takes Escape itself.
         if (Input.GetKeyUp(KeyCode.Escape) && !poserMainManager.instance.popupManager.gameObject.activeSelf)
         {
             closePopup();
@@ -43,14 +43,14 @@ public class poserLoadModelPopupController : MonoBehaviour
     public void openPopup(int _mode, int _category)
     {
         openMode = _mode;
-        // changing a figure offers figures only
+        // Changing a figure offers figures only.
         curCategory = _mode == 2 ? CATEGORY_FIGURE : _category;
         gameObject.SetActive(true);
         InitCategory();
         RefreshThisCategory();
     }
 
-    // the tabs of the categories that have items
+    // Makes the tabs of the categories that have items.
     void InitCategory()
     {
         ClearList(myCategoryList);
@@ -77,7 +77,9 @@ public class poserLoadModelPopupController : MonoBehaviour
         RefreshThisCategory();
     }
 
-    // lists the items of the current category again (also after free time was granted)
+    /// <summary>
+    /// Lists the items of the current category again (also after free time was granted).
+    /// </summary>
     public void RefreshThisCategory()
     {
         ClearList(myItemList);
@@ -118,7 +120,7 @@ public class poserLoadModelPopupController : MonoBehaviour
             case CATEGORY_DRAGON:
                 return poserMainManager.instance.GetXmlString(poserMainManager.instance.GetDragonNameIndex(1));
             case CATEGORY_VEHICLE:
-                // bikeID 1-4: 351-354, 5-7: 399-401
+                // The names of bikeID 1-4 are strings 351-354, and of 5-7 strings 399-401.
                 return poserMainManager.instance.GetXmlString(_index < 4 ? 351 + _index : 395 + _index);
             default:
                 return string.Empty;
@@ -131,7 +133,7 @@ public class poserLoadModelPopupController : MonoBehaviour
         switch (curCategory)
         {
             case CATEGORY_FIGURE:
-                // a pack figure waits for its pack
+                // A pack figure waits for its pack.
                 DLCAssetIndex pack;
                 if (!mm.isDLCModelReady(_index, out pack))
                 {
@@ -150,7 +152,7 @@ public class poserLoadModelPopupController : MonoBehaviour
                     mm.toastMessageController.SetText(string.Empty, mm.GetXmlString(116), 2.0f);
                     return;
                 }
-                // the start-pose popup comes back here when it is closed
+                // The start-pose popup comes back here when it is closed.
                 gameObject.SetActive(false);
                 mm.OpenSelectStartingPosePopup(_index);
                 break;
@@ -166,7 +168,7 @@ public class poserLoadModelPopupController : MonoBehaviour
         }
     }
 
-    // adds the horse, dragon or vehicle; a missing pack is downloaded first, then the manager adds it
+    // Adds the horse, dragon or vehicle; a missing pack is downloaded first, then the manager adds it.
     void LoadFromPack(DLCAssetIndex _pack, int _id)
     {
         poserMainManager mm = poserMainManager.instance;
@@ -193,7 +195,7 @@ public class poserLoadModelPopupController : MonoBehaviour
 
     public void closePopup()
     {
-        // the manager hides the popup background once no popup is open
+        // The manager hides the popup background once no popup is open.
         gameObject.SetActive(false);
     }
 
@@ -211,7 +213,7 @@ public class poserLoadModelPopupController : MonoBehaviour
         {
             if (_list[i] != null)
             {
-                // gone from the grid at once, so Reposition lays out only the new ones
+                // They are gone from the grid at once, so Reposition lays out only the new ones.
                 _list[i].transform.parent = null;
                 Destroy(_list[i].gameObject);
             }

@@ -6,16 +6,16 @@ using UnityEngine;
 /// </summary>
 public class poserMainPopupController : MonoBehaviour
 {
-    // one object for each page; OpenPopup shows one of them (0 is the menu)
+    // One object for each page; OpenPopup shows one of them (0 is the menu).
     public GameObject[] myPages = new GameObject[0];
     public PoserLanguageElement[] languageElements = new PoserLanguageElement[0];
 
-    // option sliders by id: 0 slider power, 1 slider acceleration
+    // The option sliders by id: 0 slider power, 1 slider acceleration.
     public PoserOptionSliderController[] optionSliders = new PoserOptionSliderController[0];
-    // option toggles by id: 0 reverse drag, 1 anti-aliasing, 2 shadow, 3 UI size
+    // The option toggles by id: 0 reverse drag, 1 anti-aliasing, 2 shadow, 3 UI size.
     public PoserOptionToggleController[] optionToggles = new PoserOptionToggleController[0];
 
-    // a slider moved since the options were last kept
+    // True when a slider moved since the options were last kept.
     private bool isOptionChanged = false;
 
     public void OpenPopup(int _index)
@@ -39,7 +39,7 @@ public class poserMainPopupController : MonoBehaviour
 
     void Update()
     {
-        // the confirm popup (new project, exit) takes Escape itself
+        // The confirm popup (new project, exit) takes Escape itself.
         if (poserMainManager.instance.popupManager.gameObject.activeSelf == false)
         {
             if (Input.GetKeyUp(KeyCode.Escape))
@@ -51,7 +51,7 @@ public class poserMainPopupController : MonoBehaviour
 
     void OnDisable()
     {
-        // slider moves are kept once, when the popup closes
+        // Slider moves are kept once, when the popup closes.
         if (isOptionChanged)
         {
             isOptionChanged = false;
@@ -59,7 +59,9 @@ public class poserMainPopupController : MonoBehaviour
         }
     }
 
-    // the index is a poserLanguage value
+    /// <summary>
+    /// The index is a poserLanguage value.
+    /// </summary>
     public void OnClickSetLanguage(int _index)
     {
         poserMainManager.instance.myOptionData.curLanguage = (poserLanguage)_index;
@@ -104,7 +106,7 @@ public class poserMainPopupController : MonoBehaviour
         manager.SaveFile_Setup();
     }
 
-    // sets the sliders and toggles from the current options, in the current language
+    // Sets the sliders and toggles from the current options, in the current language.
     private void RefreshOptions()
     {
         poserMainManager manager = poserMainManager.instance;
@@ -118,7 +120,7 @@ public class poserMainPopupController : MonoBehaviour
         {
             string off = manager.GetXmlString(403);
             string on = manager.GetXmlString(404);
-            // anti-aliasing steps 0, 2 and 4 are the values 0, 1 and 2
+            // Anti-aliasing steps 0, 2 and 4 are the values 0, 1 and 2.
             int aa = option.AAStep >= 4 ? 2 : (option.AAStep >= 2 ? 1 : 0);
             optionToggles[0].Init(gameObject, 0, string.Empty, 2, option.bReverseDragMode ? 1 : 0, new List<string> { off, on }, false);
             optionToggles[1].Init(gameObject, 1, string.Empty, 3, aa, new List<string> { off, "x2", "x4" }, false);

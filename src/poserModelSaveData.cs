@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// a figure as it is saved in a project, an autosave or an undo step
+/// <summary>
+/// A figure as it is saved in a project, an autosave or an undo step.
+/// </summary>
 public class poserModelSaveData
 {
     public int _version;

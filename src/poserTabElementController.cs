@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class poserTabElementController : MonoBehaviour
 {
-    // 0 model, 1 prop, 2 horse, 3 dragon, 4 vehicle, 100 folder
+    // 0 model, 1 prop, 2 horse, 3 dragon, 4 vehicle, 100 folder.
     public int Category;
     public int Type;
     public int uniqueID;
@@ -53,7 +53,7 @@ public class poserTabElementController : MonoBehaviour
         }
     }
 
-    // NGUI sends OnClick and OnDoubleClick to the touched collider
+    // NGUI sends OnClick and OnDoubleClick to the touched collider.
     public void OnClick()
     {
         if (myParent != null)

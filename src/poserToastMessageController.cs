@@ -17,7 +17,7 @@ public class poserToastMessageController : MonoBehaviour
         if (labelTitle != null)
         {
             labelTitle.text = _title;
-            // an empty title takes no room
+            // An empty title takes no room.
             labelTitle.gameObject.SetActive(string.IsNullOrEmpty(_title) == false);
         }
         if (labelMessage != null)
@@ -44,7 +44,7 @@ public class poserToastMessageController : MonoBehaviour
 
     private void ShowMessage(bool _bShow)
     {
-        // the panel is a child: the manager itself hides this object during screenshots
+        // The panel is a child, as the manager itself hides this object during screenshots.
         if (messagePanel != null)
         {
             messagePanel.SetActive(_bShow);
