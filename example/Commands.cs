@@ -229,6 +229,8 @@ public class Commands
                 if (!string.IsNullOrEmpty(label.text) && NearestPanel(label.transform) == panel)
                     sb.AppendLine("  " + label.name + ": " + label.text.Replace("\n", " / "));
         }
+        if (Services.Ads.BannerShown)
+            sb.AppendLine("banner (the ads stand-in's) at the bottom");
         poserMainManager mm = poserMainManager.instance;
         Camera cam = Camera.main;
         if (cam != null)

@@ -23,12 +23,13 @@ public static class PoserStart
             Environment.SetEnvironmentVariable("POSER_DATA_DIR", Path.Combine(Path.GetTempPath(), "poser-example"));
     }
 
-    // A fresh engine and the stored options read again from the data folder (as after an app restart),
-    // then the scene and its first frame.
+    // A fresh engine, no banner up, and the stored options read again from the data folder (as after an app
+    // restart), then the scene and its first frame.
     public static PoserScene Run(Action<PoserScene> configure = null)
     {
         EngineHost.Reset();
         ObscuredPrefs.Reload();
+        Services.Ads.HideBanner();
         var scene = new PoserScene();
         if (configure != null)
             scene.Configurators.Add(configure);

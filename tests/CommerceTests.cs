@@ -1,4 +1,5 @@
 using BestHTTP;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
@@ -21,11 +22,10 @@ public class CommerceTests : IDisposable
 
     static string NewAccount() => "user-" + Guid.NewGuid().ToString("N") + "@example.com";
 
-    // The start menu's login button: the account popup, then its Google button.
+    // The start menu (opened where it is closed), its login button: the account popup, then its Google button.
     static void SignIn(PoserSession s)
     {
-        s.Manager.selectAccountPopup.OpenAccountPopup(31, 1, 0);
-        s.Lines("frames 1", "click PoserSelectAccount Login_Google");
+        s.Lines("click poserMainManager OpenStartMenu", "click PoserStartMenu OnClickLogin", "click PoserSelectAccount Login_Google");
     }
 
     static RecveUserInfoGet ServerRecord(string userKey)
@@ -49,8 +49,8 @@ public class CommerceTests : IDisposable
             Assert.False(s.Manager.startMenu.loginSprite.enabled);
             Assert.Equal("error", ServerRecord(account)?.status ?? "error");
 
-            s.Manager.selectAccountPopup.OpenAccountPopup(31, 1, 0);
-            Assert.Contains("Sign in with Google Play", s.Lines("frames 1", "show"));
+            Assert.Contains("Sign in with Google Play", s.Lines("click PoserStartMenu OnClickLogin", "show"));
+            Assert.Equal(s.Manager.selectAccountPopup.startPopupPosition, s.Manager.selectAccountPopup.myPosition.localPosition);
             s.Lines("click PoserSelectAccount Login_Google");
             Assert.False(s.Manager.selectAccountPopup.gameObject.activeSelf);
             Assert.True(user.isConnected);
@@ -58,6 +58,7 @@ public class CommerceTests : IDisposable
             RecveUserInfoGet record = ServerRecord(account);
             Assert.Equal("ok", record.status);
             Assert.Equal(record.data.userid, user.userID);
+            Assert.Equal(1, ObscuredPrefs.GetInt("LoginPlatform", 0));
             Assert.False(s.Manager.IsPurchaseUser());
             s.AssertNoExceptions();
 

@@ -114,6 +114,19 @@ public class ShellTests : IDisposable
     }
 
     [Fact]
+    public void TheBannerShowsOnceTheStartPageCloses()
+    {
+        using (var s = new PoserSession())
+        {
+            s.Start();
+            Assert.DoesNotContain("banner", s.Lines("click PoserPrivacyPolicyPopup OnClickCheckAgree",
+                "click PoserPrivacyPolicyPopup OnClickAgree", "frames 150", "show"));
+            Assert.Contains("banner", s.Lines("click PoserStartMenu OnClickStart", "frames 30", "show"));
+            s.AssertNoExceptions();
+        }
+    }
+
+    [Fact]
     public void APurchaseTakesTheBannerAndItsMarginAway()
     {
         Environment.SetEnvironmentVariable("POSER_ACCOUNT", "shell-" + Guid.NewGuid().ToString("N") + "@example.com");
