@@ -137,6 +137,8 @@ public class CommerceTests : IDisposable
             Assert.False(OwnsAnything(s.Manager.myOfflineCertification));
             Assert.False(row.boughtMark.activeSelf);
             s.Lines("click PoserShop Close");
+            // the unpaid user's banner lifts the bottom-left group by 120
+            Assert.Equal(130, s.Manager.rotaionChecker.AnchorLeftBottom.bottomAnchor.absolute);
             Assert.True(PropLocked(s));
             Assert.Equal(1, InterstitialsOnNewProject(s));
 
@@ -150,11 +152,14 @@ public class CommerceTests : IDisposable
             Assert.False(PropLocked(s));
             Assert.Equal(0, InterstitialsOnNewProject(s));
             Assert.False(Services.Ads.BannerShown);
+            Assert.Equal(10, s.Manager.rotaionChecker.AnchorLeftBottom.bottomAnchor.absolute);
             s.AssertNoExceptions();
 
-            // the purchase record is kept
-            s.Start();
+            // the purchase record is kept, and no banner or margin comes back
+            s.StartToMainScreen();
             Assert.True(s.Manager.IsPurchaseUser());
+            Assert.False(Services.Ads.BannerShown);
+            Assert.Equal(10, s.Manager.rotaionChecker.AnchorLeftBottom.bottomAnchor.absolute);
             s.AssertNoExceptions();
         }
     }

@@ -3,8 +3,8 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13, 14 and 17: horses, dragons and vehicles from their packs; a missing pack is downloaded from the
-// game-server stand-in's /dlc route first; a horse's joint turned through the joint panel, with undo.
+// Jobs 10, 13, 14 and 17: horses, dragons, vehicles and costume figures from their packs; a missing pack is
+// downloaded from the game-server stand-in's /dlc route first; a horse's joint turned through the joint panel, with undo.
 public class DlcTests
 {
     [Fact]
@@ -40,9 +40,9 @@ public class DlcTests
     }
 
     [Fact]
-    public void DragonAndVehicleComeFromTheirPacksWhichStayAfterARestartAndArePickedByATap()
+    public void DragonVehicleAndCostumeFigureComeFromTheirPacksWhichStayAfterARestartAndArePickedByATap()
     {
-        using (var s = PoserSession.Started())
+        using (var s = PoserSession.Started("costumemodels1"))
         {
             s.Pick(2, 0);
             s.Download();
@@ -78,6 +78,16 @@ public class DlcTests
             s.Lines("tap highlight_Wheel_Rear");
             Assert.Same(vehicle, s.Manager.curSelectedVehicle);
             Assert.Equal("Wheel_Rear", vehicle.GetSelectedJointName());
+
+            // a costume figure from its pack, already in the data folder, wears the pack's colours
+            s.Pick(0, 18);
+            s.Lines("click StartPoseElementController@StartPose1 OnClickThis");
+            poserModelController model = Assert.Single(s.Manager.myLoadedModelList);
+            Assert.True(model.isCostumeModel);
+            AssetBundle pack = s.Manager.myDownloadedBundle[(int)DLCAssetIndex.eCostumeModels1];
+            Assert.Equal(((Material)pack.LoadAsset("femalesuperherocasual_00")).GetColor("_Color"),
+                model.bodyRenderer.materials[model.MaterialArry_Costume].GetColor("_Color"));
+            Assert.Equal(((Material)pack.LoadAsset("femalesuperherocasualjacket_00")).GetColor("_Color"), model.suitRenderer.materials[0].GetColor("_Color"));
             s.AssertNoExceptions();
         }
     }

@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3, 7 and 8: the menu's options and languages, the camera layer, the start menu's new project and exit,
-// each from the start with typed lines through the example's scene.
+// Jobs 3, 7, 8 and 9: the menu's options and languages, the camera layer, the start menu's new project and exit,
+// the notice popup's links and Help, each from the start with typed lines through the example's scene.
 public class MenuTests
 {
     static UILabel Title(PoserSession s, string page) => s.Manager.mainPopupManager.gameObject.GetComponentsInChildren<PoserFixedString>(true)
@@ -45,6 +45,32 @@ public class MenuTests
             s.Lines("click poserMainPopupController OpenPopup 1");
             Assert.Equal("x4", s.Manager.mainPopupManager.optionToggles[1].labelText.text);
             Assert.Equal("大きい", s.Manager.mainPopupManager.optionToggles[3].labelText.text);
+            s.AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void NoticeFromTheMenuOpensItsLinksAndHelpItsPage()
+    {
+        using (var s = PoserSession.Started())
+        {
+            TextWriter console = Console.Out;
+            var opened = new StringWriter();
+            Console.SetOut(opened);
+            try
+            {
+                s.Lines("click poserMainManager OnClickOpenMenu", "click poserMainManager OpenNoticePopup");
+                Assert.True(s.Manager.myInGameNoticePopup.gameObject.activeSelf);
+                s.Lines("click PoserInGameNoticePopupController OpenUrl 6", "click PoserInGameNoticePopupController OnClickGoInfo",
+                    "click PoserInGameNoticePopupController OnClickClose", "click poserMainManager OnClickOpenHelpURL");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.False(s.Manager.myInGameNoticePopup.gameObject.activeSelf);
+            Assert.Equal(new[] { "http://studio-blog.example/18", "market://details?id=com.example.appid", s.Manager.GetXmlString(135) },
+                opened.ToString().Split('\n').Where(l => l.StartsWith("OpenURL: ")).Select(l => l.Substring(9).Trim()));
             s.AssertNoExceptions();
         }
     }

@@ -86,7 +86,7 @@ sealed class PoserSession : IDisposable
             "click PoserTapElementController@Item" + item + " OnClickThis");
     }
 
-    // Yes on the download popup, then frames while it stays open (the download runs beside the frames).
+    // Yes on the download popup, then frames while it stays open.
     public void Download()
     {
         Lines("click poserPopupController OnClickYes");

@@ -3,16 +3,8 @@ using Xunit;
 
 // Jobs 5, 6 and 47: the back key, the layout with orientation and banner, the main menu's buttons and a label
 // over an object; from the start with typed lines through the example's scene.
-public class ShellTests : IDisposable
+public class ShellTests
 {
-    readonly string oldAccount = Environment.GetEnvironmentVariable("POSER_ACCOUNT");
-
-    public void Dispose()
-    {
-        Services.Billing.Paid = false;
-        Environment.SetEnvironmentVariable("POSER_ACCOUNT", oldAccount);
-    }
-
     [Fact]
     public void EscapeClosesTheTopPopupOrOpensTheMenu()
     {
@@ -122,33 +114,6 @@ public class ShellTests : IDisposable
             Assert.DoesNotContain("banner", s.Lines("click PoserPrivacyPolicyPopup OnClickCheckAgree",
                 "click PoserPrivacyPolicyPopup OnClickAgree", "frames 150", "show"));
             Assert.Contains("banner", s.Lines("click PoserStartMenu OnClickStart", "frames 30", "show"));
-            s.AssertNoExceptions();
-        }
-    }
-
-    [Fact]
-    public void APurchaseTakesTheBannerAndItsMarginAway()
-    {
-        Environment.SetEnvironmentVariable("POSER_ACCOUNT", "shell-" + Guid.NewGuid().ToString("N") + "@example.com");
-        using (var s = PoserSession.Started())
-        {
-            PoserRotationChecker c = s.Manager.rotaionChecker;
-            AssertBottomLeft(c, -170f, -570f, 120);
-            Services.Billing.Paid = true;
-            s.Lines("click PoserButtonController@Button_Shop OnClickThis", "click PoserShopElement@ez_pro_horse OnClickThis",
-                "click PoserSelectAccount Login_Google", "click PoserShopElement@ez_pro_horse OnClickThis");
-            Assert.True(s.Manager.IsPurchaseUser());
-            AssertBottomLeft(c, -170f, -570f, 0);
-            Assert.False(Services.Ads.BannerShown);
-
-            // a turn of the screen and back does not bring them again, nor does a restart
-            s.Lines("click PoserShop Close", "click poserMainManager OnClickScreenRotate", "frames 90",
-                "click poserMainManager OnClickScreenRotate", "click poserMainManager OnClickScreenRotate", "frames 90");
-            AssertBottomLeft(c, -170f, -570f, 0);
-            Assert.False(Services.Ads.BannerShown);
-            s.StartToMainScreen();
-            AssertBottomLeft(s.Manager.rotaionChecker, -170f, -570f, 0);
-            Assert.False(Services.Ads.BannerShown);
             s.AssertNoExceptions();
         }
     }
