@@ -44,7 +44,7 @@ public class poserMainPopupController : MonoBehaviour
         {
             if (Input.GetKeyUp(KeyCode.Escape))
             {
-                // the notice opens over the menu and closes first
+                // The notice opens over the menu and closes first.
                 if (poserMainManager.instance.myInGameNoticePopup.gameObject.activeSelf)
                 {
                     poserMainManager.instance.myInGameNoticePopup.OnClickClose();
