@@ -172,7 +172,7 @@ public class PoserAnimationPresetPopup : MonoBehaviour {
 
     public void RefreshList()
     {
-        Init(curSelectedTap, 0);
+        Init(curSelectedTap, modelType);
     }
 
     public void RefreshThisCategory()

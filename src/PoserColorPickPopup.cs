@@ -109,7 +109,7 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
         else if (_type == 6)
         {
             // Same two captions as figure tabs 2 and 3, but here they sit at tab indices 0 and 1,
-            // which ColorPick maps to left and right hand.
+            // which ColorPick maps to left and right hand. Any further figure tabs are hidden.
             int[] tapNameIds = new int[] { 237, 238 };
             if (_selectedTapIndex == 0)
             {
@@ -118,6 +118,10 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
                 {
                     tapList[i].gameObject.SetActive(true);
                     tapList[i].Init(gameObject, poserMainManager.instance.GetXmlString(tapNameIds[i]), i, false, 5);
+                }
+                for (int i = tapCount; i < tapList.Count; i++)
+                {
+                    tapList[i].gameObject.SetActive(false);
                 }
             }
             selectedID_LeftHand = poserMainManager.instance.curSelectedModel.myLeftHandController.GetPropMaterialIndex();

@@ -25,7 +25,7 @@ public class PoserPosePackUI : MonoBehaviour
     public void RemoveSelf()
     {
         transform.parent = null;
-        DestroyObject(this);
+        DestroyObject(gameObject);
     }
 
     public void Setting(GameObject parent, int index, int type, int _title)

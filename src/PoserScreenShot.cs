@@ -67,6 +67,7 @@ public class PoserScreenShot : MonoBehaviour
 		tex.ReadPixels(new Rect(x, y, rw, rh), 0 , 0);
 		tex.Apply();
 		Texture2D resize = ScaleTexture(tex, texW, texH);
+		Destroy(texture.mainTexture);
 		texture.mainTexture = resize;
 		texture.MakePixelPerfect();
 		
@@ -101,6 +102,7 @@ public class PoserScreenShot : MonoBehaviour
 			Texture2D loadTex = new Texture2D(texW, texH, TextureFormat.RGB24, false);
 			loadTex.LoadImage(loadArray);
 			loadTex.Apply();
+			Destroy(loadTexture.mainTexture);
 			loadTexture.mainTexture = loadTex;
 			loadTexture.MakePixelPerfect();
 		}

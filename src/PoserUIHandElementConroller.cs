@@ -54,7 +54,7 @@ public class PoserUIHandElementConroller : MonoBehaviour
 		myType = 2;
 		parentObject = _parent;
 		myIndex = _index;
-		spriteIcon.atlas = poserMainManager.instance.GetAtlas(poserMainManager.myAtlasType.eHairIconPack);
+		spriteIcon.atlas = poserMainManager.instance.GetAtlas(_atlasIndex);
 		spriteIcon.spriteName = string.Format(_iconName + "{0:00}", _index);
 		spriteIcon.MakePixelPerfect();
 		Refresh(_isLock, _isProOnly);

@@ -101,7 +101,7 @@ public class PoserUISelectorController : MonoBehaviour {
     /// </summary>
     public void RefreshModelType(int _uniqueID, int _type) {
         for(int i=0; i<myChildren.Length; i++) {
-            if (myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == 0) {
+            if (myChildren[i] != null && myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == 0) {
                 myChildren[i].Init(this, 0, _type, _uniqueID);
                 break;
             }
@@ -325,7 +325,9 @@ public class PoserUISelectorController : MonoBehaviour {
     public void removeAll() {
 
         for (int i = 0; i < myChildren.Length; i++) {
-            Destroy(myChildren[i].gameObject);
+            if (myChildren[i] != null) {
+                Destroy(myChildren[i].gameObject);
+            }
             myChildren[i] = null;
         }
         reserveRefreshChild = true;
@@ -344,7 +346,7 @@ public class PoserUISelectorController : MonoBehaviour {
         int iLength = myChildren.Length;
 
         for (int i = 0; i < myChildren.Length; i++) {
-            if(myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == _category) {
+            if(myChildren[i] != null && myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == _category) {
                 Destroy(myChildren[i].gameObject);
                 myChildren[i] = null;
                 iLength--;
@@ -418,6 +420,9 @@ public class PoserUISelectorController : MonoBehaviour {
     /// </summary>
     public void ChangeFocus(int _category, int _uniqueID) {
         for (int i = 0; i < myChildren.Length; i++) {
+            if (myChildren[i] == null) {
+                continue;
+            }
             if (myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == _category) {
                 myChildren[i].SetFocus(true);
             } else {

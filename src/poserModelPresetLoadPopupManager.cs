@@ -668,9 +668,8 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour
         for (int i = 0; i < 1; ++i)
         {
             GameObject obj = NGUITools.AddChild(categoryGrid.gameObject, go);
-            // The pack index is i+1, so the single dragon pack is 1, while OpenPopup asks for
-            // category 2.
-            obj.GetComponent<PoserPosePackUI>().Setting(gameObject, i + 1, 4, categoryStr[i]);
+            // The pack index is i+2, so the single dragon pack is category 2, as OpenPopup asks.
+            obj.GetComponent<PoserPosePackUI>().Setting(gameObject, i + 2, 4, categoryStr[i]);
             myCategoryList.Add(obj.GetComponent<PoserPosePackUI>());
         }
         categoryGrid.Reposition();
@@ -816,14 +815,15 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Relabels the tabs after a language change. It always reads BodyPresetCategory, even for
-    /// animal models.
+    /// Relabels the tabs after a language change. Human tabs are read from BodyPresetCategory, and
+    /// horse and dragon tabs from AnimalPresetCategory, as InitTap built them.
     /// </summary>
     public void RefreshText()
     {
         for(int i=0;i<myTapList.Count;++i)
         {
-            int kind = poserMainManager.instance.BodyPresetCategory[myTapList[i].myIndex].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
+            GameObject[] category = ModelType == 0 ? poserMainManager.instance.BodyPresetCategory : poserMainManager.instance.AnimalPresetCategory;
+            int kind = category[myTapList[i].myIndex].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
             myTapList[i].RefreshThis(poserMainManager.instance.GetXmlString(kind));
         }
     }

@@ -103,7 +103,7 @@ public class poserPresetLoadPopupManager : MonoBehaviour
     {
         for(int i = 0; i < myPoseList.Count; i++)
         {
-            DestroyObject(myPoseList[i]);
+            DestroyObject(myPoseList[i].gameObject);
         }
 
         myPoseList.Clear();

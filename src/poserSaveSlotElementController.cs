@@ -59,6 +59,7 @@ public class poserSaveSlotElementController : MonoBehaviour {
         if (iSavedVersion < 100)
         {           
             bHasSaveFile = false;
+            Destroy(myThumbnail.mainTexture);
             myThumbnail.mainTexture = null;
             myThumbnail.enabled = false;
             labelNodata.gameObject.SetActive(true);
@@ -72,13 +73,14 @@ public class poserSaveSlotElementController : MonoBehaviour {
 
             myDesc = ObscuredPrefs.GetString(string.Format("{0}_SaveSlotDescription", slotID), "No Data");                     
             byte[] iSlotThumbImage = ObscuredPrefs.GetByteArray(string.Format("{0}_SaveSlotThumbImage", slotID), 0, 0);            
-            if (iSlotThumbImage != null)
+            if (iSlotThumbImage != null && iSlotThumbImage.Length > 0)
             {                
                 // LoadImage resizes the texture to the encoded image, so 170x170 is only the
                 // starting size. The display is then forced to 90x90.
                 Texture2D _tex = new Texture2D(170, 170, TextureFormat.RGB24, false);
                 _tex.LoadImage(iSlotThumbImage);
                 _tex.Apply();
+                Destroy(myThumbnail.mainTexture);
                 myThumbnail.mainTexture = _tex;
 				myThumbnail.MakePixelPerfect();
 

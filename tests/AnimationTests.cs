@@ -69,7 +69,14 @@ public class AnimationTests
             PoserVehicleController vehicle = Assert.Single(s.Manager.myLoadedVehicleList);
             Assert.True(s.Manager.groupLayer3.activeSelf);
             Assert.False(vehicle.gameObject.activeSelf);
-            Assert.True(s.Manager.myAnimPopup.gridTab.GetComponentInChildren<PoserPosePackUI>().selectedSprite.activeSelf);
+            PoserPosePackUI tab = s.Manager.myAnimPopup.gridTab.GetComponentInChildren<PoserPosePackUI>();
+            Assert.True(tab.selectedSprite.activeSelf);
+            // the list rebuilt while open keeps the horse's tab
+            int category = tab._index;
+            s.Lines("click PoserAnimationPresetPopup RefreshList");
+            tab = Assert.Single(s.Manager.myAnimPopup.gridTab.GetComponentsInChildren<PoserPosePackUI>());
+            Assert.Equal(category, tab._index);
+            Assert.True(tab.selectedSprite.activeSelf);
 
             Vector3[] before = horse.myJointList.Select(j => j.transform.localEulerAngles).ToArray();
             s.Lines("click PoserAnimationPresetPopup SelectItem 0", "frames 90");

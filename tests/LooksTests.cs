@@ -55,6 +55,11 @@ public class LooksTests
                 Assert.Equal("Img_PoserUI_Icon_ChangeMaterial0" + (mode + 1), s.Manager.materialIcon.spriteName);
             }
 
+            // opened for the held props only, it shows their two tabs alone
+            s.Lines("click PoserColorPickPopup OpenPopup 6 0 0");
+            Assert.Equal(2, s.Manager.myColorPopup_skin.tapList.Count(t => t.gameObject.activeSelf));
+            Assert.Equal(s.Manager.GetXmlString(238), s.Manager.myColorPopup_skin.tapList[1].label.text);
+
             // undressed, the figure stays so in skin colour 1; colour 2 dresses it first
             s.Lines(List + "OnClickModelUnderWear", MM + "OpenColorPopup_Skin");
             Pick(s, 0, 1);
@@ -122,6 +127,36 @@ public class LooksTests
             Icon(s, 4, vehicle.uniqueID);
             s.Lines(List + "OnClickVisibleModel");
             Assert.False(vehicle.gameObject.activeSelf);
+            s.AssertNoExceptions();
+        }
+    }
+
+    // Icons taken away before the list's refresh at the end of the frame: a click on another icon, a second
+    // deletion and a new project in that frame.
+    [Fact]
+    public void ListTakesDeletionsAndAClickInTheSameFrame()
+    {
+        using (var s = PoserSession.Started())
+        {
+            poserModelController a = s.AddFigure(), b = s.AddFigure(1);
+            s.AddFigure();
+            PoserUISelectorController list = s.Manager.myModels_UISelector;
+            // the last figure's undo takes its icon, and the first's icon is clicked in that frame
+            s.Manager.UndoWork();
+            list.myChildren[0].OnClick();
+            s.Lines("frames 1");
+            Assert.Same(a, s.Manager.curSelectedModel);
+            Assert.Equal(2, list.myChildren.Length);
+
+            // both deleted (yes on the delete popup), then yes on the new project's, in one frame
+            s.Manager.OnPopupMessageYes(2);
+            s.Manager.SetSelectModel(b.uniqueID, false, true);
+            s.Manager.OnPopupMessageYes(2);
+            s.Manager.OnPopupMessageYes(5);
+            s.Lines("frames 1");
+            Assert.Empty(s.Manager.myLoadedModelList);
+            Assert.Empty(list.myChildren);
+            Assert.False(list.curSelectInfo.activeSelf);
             s.AssertNoExceptions();
         }
     }

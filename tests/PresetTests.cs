@@ -2,7 +2,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
-// Jobs 25, 46 and 48: body-pose presets for a figure and a horse with their locks, the promotion view that
+// Jobs 25, 46 and 48: body-pose presets for a figure, a horse and a dragon with their locks, the promotion view that
 // applies presets in turn, and the preset authoring helper's joint collection.
 public class PresetTests
 {
@@ -95,6 +95,22 @@ public class PresetTests
                 AssertTurns(Vector3.zero, horse.myJointList[i].transform);
             Assert.Equal(rest, stirrup.localPosition);
             Assert.Equal(Vector3.one, stirrup.localScale);
+            s.AssertNoExceptions();
+        }
+    }
+
+    // The dragon's single pack is the category its tabs come from, and shows as chosen.
+    [Fact]
+    public void DragonPresetPopupMarksTheDragonPack()
+    {
+        using (var s = PoserSession.Started("dragonpack"))
+        {
+            s.Pick(2, 0);
+            PoserDragonController dragon = Assert.Single(s.Manager.myLoadedDragonList);
+            s.Lines("click PoserUISelectorController OnClickElement 3 " + dragon.uniqueID, "click poserMainManager OnClickOpenModelPresetPopup");
+            PoserPosePackUI pack = Assert.Single(s.Manager.modelPosePopupManager.myCategoryList);
+            Assert.Equal(2, pack._index);
+            Assert.True(pack.selectedSprite.activeSelf);
             s.AssertNoExceptions();
         }
     }
