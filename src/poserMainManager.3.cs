@@ -576,7 +576,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         myModels_UISelector.AddIcon(1, _srcProp.propID, _unqueID);
 
-        return null;
+        return _newProp;
     }
 
     public GameObject CopyPasteVehicle(int _srcUniqueID, bool _bForceUniqueID = false, int _forcedUniqueID = 0, bool _bAddWorkHistory = true) {

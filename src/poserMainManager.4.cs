@@ -394,10 +394,13 @@ public partial class poserMainManager : MonoBehaviour
         // CopyModelInfo is called with different flags here, in ChangeDress and in
         // ChangeModel_Undo; keep each call's flags as they are when editing one path.
         newModel.GetComponent<poserModelController>().CopyModelInfo(curSelectedModel, false, false, true);
-        newModel.GetComponent<poserModelController>().SetEyeDirection(0, curSelectedModel.leftEye.myEyePosition);
-        newModel.GetComponent<poserModelController>().SetEyeDirection(1, curSelectedModel.rightEye.myEyePosition);
-        newModel.GetComponent<poserModelController>().ChangeMaterialEye(0, curSelectedModel.leftEye.myMaterial);
-        newModel.GetComponent<poserModelController>().ChangeMaterialEye(1, curSelectedModel.rightEye.myMaterial);
+        if (curSelectedModel.leftEye != null)
+        {
+            newModel.GetComponent<poserModelController>().SetEyeDirection(0, curSelectedModel.leftEye.myEyePosition);
+            newModel.GetComponent<poserModelController>().SetEyeDirection(1, curSelectedModel.rightEye.myEyePosition);
+            newModel.GetComponent<poserModelController>().ChangeMaterialEye(0, curSelectedModel.leftEye.myMaterial);
+            newModel.GetComponent<poserModelController>().ChangeMaterialEye(1, curSelectedModel.rightEye.myMaterial);
+        }
 
         // [Shoe]
         newModel.GetComponent<poserModelController>().SetChangeShoe(curSelectedModel.myShoeIndex);

@@ -520,6 +520,7 @@ public partial class poserMainManager : MonoBehaviour
             case 9:
             case 20:
             case 21:
+            case 22:
             case 30:
             case 31:
                 return 5;

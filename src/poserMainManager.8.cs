@@ -140,7 +140,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 				//Joint sub
 				int subJointCount = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_model_subJoint_count",  0);
-				for (int j = 0; j < mainJointCount; j++) {
+				for (int j = 0; j < subJointCount; j++) {
 					Vector3 newRotation = ObscuredPrefs.GetVector3 (_slotNumber.ToString () +"_" + i.ToString () + "_model_subjoint_" + j.ToString () + "_rot",  Vector3.zero);
 					newModelInfo.mySubJoints.Add (newRotation);
 				}

@@ -170,4 +170,23 @@ public class EditingTests
             s.AssertNoExceptions();
         }
     }
+
+    // a horse's or a dragon's copy took the next new one's id
+    [Theory]
+    [InlineData(1, 2)]
+    [InlineData(2, 3)]
+    public void HorseOrDragonCopyAndTheNextNewOneGetTheirOwnIds(int pick, int category)
+    {
+        using (var s = PoserSession.Started("horsepack", "dragonpack"))
+        {
+            s.Pick(pick, 0);
+            string select = "click PoserUISelectorController OnClickElement " + category + " 0";
+            s.Lines(select, "click poserMainManager OnClickAnimalMenu_CopyPaste", select, "click poserMainManager OnClickDeleteModel",
+                "click poserPopupController OnClickYes");
+            s.Pick(pick, 0);
+            var ids = category == 2 ? s.Manager.myLoadedHorseList.ConvertAll(h => h.uniqueID) : s.Manager.myLoadedDragonList.ConvertAll(d => d.uniqueID);
+            Assert.Equal(new[] { 1, 2 }, ids.OrderBy(i => i));
+            s.AssertNoExceptions();
+        }
+    }
 }

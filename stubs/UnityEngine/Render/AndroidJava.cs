@@ -3,7 +3,7 @@
 // intent asked for any package is null.
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         readonly string className;
 
@@ -19,6 +19,9 @@ namespace UnityEngine
             if (typeof(T) != typeof(AndroidJavaObject) || member == "getLaunchIntentForPackage") return default;
             return (T)(object)new AndroidJavaObject(className + "." + member);
         }
+
+        // Releases the Java reference; there is none here.
+        public void Dispose() { }
 
         public override string ToString() => className;
     }
