@@ -262,10 +262,12 @@ public class DragonFootEditManager : MonoBehaviour
 			// The target is the opposite foot of the one being edited.
 			num = 1;
 		}
+		// Like the tabs, only type 0 has a fourth toe group.
+		int num2 = ((footType == 0) ? 4 : 3);
 		DragonPoseData _pose_data;
 		// The full pose is snapshotted before copying, so the whole mirror is one undoable step.
 		curDragon.FillCurPose(out _pose_data);
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < num2; i++)
 		{
 			gameObject = GetjointObject(i, false, footType, num);
 			gameObject2 = GetjointObject(i, true, footType, num);

@@ -156,7 +156,7 @@ public class PoserDragonController : MonoBehaviour
 		}
 		if (_bUsePosition)
 		{
-			base.transform.position = _src.Position;
+			base.transform.localPosition = _src.Position;
 			base.transform.localScale = _src.Scale;
 			base.transform.localEulerAngles = _src.Rotation;
 			GetPelvis().transform.localPosition = _src.PelvisPos;
@@ -204,8 +204,7 @@ public class PoserDragonController : MonoBehaviour
 
 	/// <summary>
 	/// Each pair swaps rotations and negates x and y. Because the loop only acts on right-side
-	/// names, each pair is swapped once. GetJointAtName returns null when the left partner is
-	/// missing.
+	/// names, each pair is swapped once. A joint whose left partner is missing is left as it is.
 	/// </summary>
 	public void SetMirrorPose()
 	{
@@ -217,6 +216,10 @@ public class PoserDragonController : MonoBehaviour
 				string text = myJointList[i].name;
 				text = text.Replace("R_", "L_");
 				GameObject jointAtName = GetJointAtName(text);
+				if (jointAtName == null)
+				{
+					continue;
+				}
 				Vector3 localEulerAngles2 = jointAtName.transform.localEulerAngles;
 				// The partner's value was read before this write, so both joints receive each
 				// other's old rotation.
@@ -229,6 +232,10 @@ public class PoserDragonController : MonoBehaviour
 				string text2 = myJointList[i].name;
 				text2 = text2.Replace("_R", "_L");
 				GameObject jointAtName2 = GetJointAtName(text2);
+				if (jointAtName2 == null)
+				{
+					continue;
+				}
 				Vector3 localEulerAngles4 = jointAtName2.transform.localEulerAngles;
 				myJointList[i].transform.localEulerAngles = new Vector3(localEulerAngles4.x * -1f, localEulerAngles4.y * -1f, localEulerAngles4.z);
 				jointAtName2.transform.localEulerAngles = new Vector3(localEulerAngles3.x * -1f, localEulerAngles3.y * -1f, localEulerAngles3.z);

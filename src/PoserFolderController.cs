@@ -60,6 +60,11 @@ public class PoserFolderController : MonoBehaviour
 		}
 
 		_tmpGo.transform.parent = transform;
+
+		PoserGroupItem _item = new PoserGroupItem();
+		_item.type = (GroupItemType)_type;
+		_item.uniqueID = _uniqueID;
+		myChildrenList.Add(_item);
 	}
 
 	public void DeleteChildren(int _uniqueID, int _type)

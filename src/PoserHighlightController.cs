@@ -8,6 +8,9 @@ public class PoserHighlightController : MonoBehaviour
 
 	public int myPartsIndex;
 
+	// The mesh the last refresh baked; the next refresh destroys it.
+	private Mesh bakedMesh;
+
 	private void Awake()
 	{
 		// Keeps a renderer assigned in the Inspector; only looks one up on this object when none
@@ -39,6 +42,11 @@ public class PoserHighlightController : MonoBehaviour
 		// overlay mesh is baked in its current pose, so clicks match what shows.
 		component.sharedMesh = null;
 		component.sharedMesh = mesh;
+		if (bakedMesh != null)
+		{
+			Object.Destroy(bakedMesh);
+		}
+		bakedMesh = mesh;
 	}
 
 	public void ShowHighlightMesh(bool _bToggle)

@@ -117,8 +117,7 @@ public class PoserModelHandController : MonoBehaviour
 
 	/// <summary>
 	/// Swaps the held prop. The same index and category is a no-op; index 0 or less clears the
-	/// hand. If a prefab is missing, the old prop is already destroyed but myProp and the indices
-	/// keep their old values.
+	/// hand. If a prefab is missing, the old prop is already destroyed and the hand holds none.
 	/// </summary>
 	public void setChangeHandProp(int _parentUniqueID, int _category, int _propIndex, GameObject _parentModel)
 	{
@@ -133,6 +132,8 @@ public class PoserModelHandController : MonoBehaviour
 			// Destroy is deferred to the end of the frame, so the old prop still exists until then
 			// even though it is replaced below.
 			GameObject.DestroyObject(myProp);
+			myProp = null;
+			curPropIndex = 0;
 		}
 
 		if(_propIndex > 0)

@@ -6,6 +6,9 @@ public class PoserObiController : MonoBehaviour {
 	public SkinnedMeshRenderer myMesh;
 	public ObiCollider myObiCollider;
 
+	// The mesh the last refresh baked; the next refresh destroys it.
+	Mesh bakedMesh;
+
 	public void RefreshCollider () {
 		
 		MeshCollider tempCollider = GetComponent<MeshCollider>();
@@ -20,6 +23,11 @@ public class PoserObiController : MonoBehaviour {
 		myMesh.BakeMesh(newMesh);
 		tempCollider.sharedMesh = null;
 		tempCollider.sharedMesh = newMesh;
+		if ( bakedMesh != null )
+		{
+			Destroy(bakedMesh);
+		}
+		bakedMesh = newMesh;
 
 		// Obi is pointed at the collider only after it holds the new mesh.
 		myObiCollider.SourceCollider = tempCollider;

@@ -155,9 +155,8 @@ public class PoserVehicleController : MonoBehaviour
 
 		if (_bUsePosition)
 		{
-			// Writes a world position here, while FillCurPose stores localPosition; the two agree
-			// only when the vehicle has no parent offset.
-			transform.position = _src.Position;
+			// Local, as FillCurPose stores it.
+			transform.localPosition = _src.Position;
 			transform.localScale = _src.scale;
 			transform.localEulerAngles = _src.rootRotation;
 		}

@@ -212,7 +212,7 @@ public class poserHorseController : MonoBehaviour
 
 		if ( _bUsePosition )
 		{
-			transform.position = _src.Position;
+			transform.localPosition = _src.Position;
 			transform.localScale = _src.Scale;
 			transform.localEulerAngles = _src.Rotation;
 			GetPelvis().transform.localPosition = _src.PelvisPos;

@@ -497,7 +497,7 @@ public class poserModelController : MonoBehaviour
 	
 	public void DestroyHighlightAndCollider()
 	{
-		if ( bodyRendererBox == null && bodyRendererBox == null )
+		if ( bodyRenderer == null && bodyRendererBox == null )
 		{
 			// Without renderers only the skeleton is hidden.
 			RootHip.SetActive(false);
@@ -1421,8 +1421,15 @@ public class poserModelController : MonoBehaviour
 	public GameObject GetSelectedMirrorSubJoint()
 	{
 		// Uses the mirror of the selected main joint's name; GetSubJointIndex matches by
-		// substring.
-		int _mirrorJointIndex = GetSubJointIndex( GetMirrorJointName() );
+		// substring, so a centre joint's empty name, which every name contains, gets none.
+		string _mirrorName = GetMirrorJointName();
+		
+		if ( _mirrorName == string.Empty )
+		{
+			return null;
+		}
+		
+		int _mirrorJointIndex = GetSubJointIndex( _mirrorName );
 		
 		if ( _mirrorJointIndex < 0 )
 		{

@@ -190,6 +190,8 @@ public class poserModelHeadController : MonoBehaviour
 		myFaceAcce1.transform.localPosition = glassesRePosition + rePositionSplitHeadPos;
 		myFaceAcce1.transform.localEulerAngles = glassedReRotation;
 		myFaceAcce1.transform.localScale = glassesReScale;
+
+		myFaceAcce1.GetComponent <poserHeadAcceController>().SetMaterial(materialIndex_Glasses);
 	}
 
 	/// <summary>

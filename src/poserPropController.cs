@@ -90,6 +90,7 @@ public class poserPropController : MonoBehaviour
         propType = PoserPropsType.@global;
         propCategory = _categoryID;
         propID = _propID;
+        uniqueID = _propUniqueID;
         SetSelect(_bSelect);
     }
 

@@ -84,6 +84,12 @@ public class FigureTests
             s.Lines("click poserMainManager RedoWork");
             AssertTurn(turned, hand.localRotation);
             AssertTurn(twisted, twist.localRotation);
+
+            // a centre joint has no mirror joint, nor a mirror twist joint
+            s.Lines("tap highlight_Spine");
+            Assert.Equal("Rot_Spine", panel.labelTitle.text);
+            Assert.Null(panel.curMirrorJoint);
+            Assert.Null(panel.curMirrorSubJoint);
             s.AssertNoExceptions();
         }
     }

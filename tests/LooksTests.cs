@@ -189,6 +189,11 @@ public class LooksTests
             girl.transform.position += new Vector3(0.1f, 0f, 0f);
             s.Lines("frames 1");
             Assert.True(leg.GetComponent<Rigidbody>().velocity.x > 0f);
+            // a new pose bakes a new mesh, and the one it replaces goes
+            Mesh baked = leg.GetComponent<MeshCollider>().sharedMesh;
+            s.Lines("tap highlight_LeftArm", "slider UISlider@sliderRotY 0.2 10");
+            Assert.NotSame(baked, leg.GetComponent<MeshCollider>().sharedMesh);
+            Assert.True(baked == null);
             s.AssertNoExceptions();
         }
     }

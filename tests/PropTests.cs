@@ -134,6 +134,12 @@ public class PropTests
             Assert.Equal(2, model.EquipHairType);
             s.Lines("click poserMainManager UndoWork", "frames 1");
             Assert.Equal(hair, model.EquipHairType);
+
+            // glasses put on after their colour was picked show that colour
+            s.Lines("click poserMainManager ChangeGlassesMaterial 2", "click poserMainManager OnClickHeadProps",
+                "click poserHeadPropPopupManager OnClickTap 1", "click poserHeadPropPopupManager SelectItem 2",
+                "click poserHeadPropPopupManager onClickClose", "frames 1");
+            Assert.Equal(s.Manager.GetPropMaterial(2).color, head.myFaceAcce1.GetComponent<MeshRenderer>().sharedMaterial.color);
             s.AssertNoExceptions();
         }
     }
