@@ -37,10 +37,12 @@ public class PoserBillboardButton : MonoBehaviour {
             Vector3 worldPosition = parentTransform.position + RepositionAtParent;
             Vector3 viewPosition = Camera.main.WorldToViewportPoint(worldPosition);
 
+            Resolution res = Screen.currentResolution;
+
             // Viewport runs 0 to 1 from the bottom-left, while NGUI local positions are centred,
-            // so half the screen is subtracted; e.g. x 0.5 on a 1080-wide screen gives 0.
-            Vector3 screenPosition = new Vector3((viewPosition.x) * Screen.width - Screen.width / 2.0f,
-                               (viewPosition.y) * Screen.height - Screen.height / 2.0f,
+            // so half the resolution is subtracted; e.g. x 0.5 on a 1080-wide screen gives 0.
+            Vector3 screenPosition = new Vector3((viewPosition.x) * res.width - res.width / 2.0f,
+                               (viewPosition.y) * res.height - res.height / 2.0f,
                                 0.0f);
 
             this.transform.localPosition = screenPosition; 

@@ -147,6 +147,8 @@ public partial class poserMainManager : MonoBehaviour {
 		curSelectedModel = null;
 		curSelectedHorse = null;
 		curSelectedProp = null;
+		curSelectedDragon = null;
+		curSelectedVehicle = null;
 		
 		gestureCameraConroller.ResetCameraFirst();
 		

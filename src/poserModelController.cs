@@ -2268,11 +2268,15 @@ public class poserModelController : MonoBehaviour
 			myLeftHandController.curPropMaterialIndex = srcModel.myLeftHandController.curPropMaterialIndex;
 			myRightHandController.curPropMaterialIndex = srcModel.myRightHandController.curPropMaterialIndex;
 			
-			// Only the eye fields are written; nothing here reapplies eye direction or material.
-			leftEye.myMaterial = srcModel.leftEye.GetMaterialIndex();
-			leftEye.myEyePosition = srcModel.leftEye.GetDirection();
-			rightEye.myMaterial = srcModel.rightEye.GetMaterialIndex();
-			rightEye.myEyePosition = srcModel.rightEye.GetDirection();
+			// Only the eye fields are written, and only from a source with eyes; nothing here
+			// reapplies eye direction or material.
+			if ( srcModel.leftEye != null )
+			{
+				leftEye.myMaterial = srcModel.leftEye.GetMaterialIndex();
+				leftEye.myEyePosition = srcModel.leftEye.GetDirection();
+				rightEye.myMaterial = srcModel.rightEye.GetMaterialIndex();
+				rightEye.myEyePosition = srcModel.rightEye.GetDirection();
+			}
 			
 			transform.localScale = srcModel.transform.localScale;
 			

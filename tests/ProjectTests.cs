@@ -78,6 +78,7 @@ public class ProjectTests
     {
         using (var s = PoserSession.Started())
         {
+            s.AddFigure(1, 2);
             s.AddFromPack(1, 0);
             poserHorseController horse = Assert.Single(s.Manager.myLoadedHorseList);
             s.Lines("tap highlight_StirrUp_right", "slider UISlider@sliderScale 0.9 30");
@@ -86,6 +87,13 @@ public class ProjectTests
             s.AddFromPack(2, 0);
             s.AddFromPack(3, 1);
             SaveTo(s, 1);
+
+            // loading with the dragon selected brings back the figure too
+            s.Lines("tap highlight_Dragon_Head");
+            LoadFrom(s, 1);
+            Assert.Single(s.Manager.myLoadedModelList);
+            Assert.Single(s.Manager.myLoadedDragonList);
+            s.AssertNoExceptions();
 
             // without the horse pack (as on another device) the load downloads it first
             File.Delete(Path.Combine(s.DataDir, "horsepack"));
