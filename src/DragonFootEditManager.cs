@@ -53,7 +53,7 @@ public class DragonFootEditManager : MonoBehaviour
 	public void SelectTapUI(int _index)
 	{
 		// Only type 0 has a fourth tab; other types hide it and loop over three.
-		int num = 4;
+		int tabCount = 4;
 		if (footType == 0)
 		{
 			ToeGroup[3].gameObject.SetActive(true);
@@ -61,9 +61,9 @@ public class DragonFootEditManager : MonoBehaviour
 		else
 		{
 			ToeGroup[3].gameObject.SetActive(false);
-			num = 3;
+			tabCount = 3;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < tabCount; i++)
 		{
 			if (i == _index)
 			{
@@ -118,16 +118,16 @@ public class DragonFootEditManager : MonoBehaviour
 	{
 		if (_value < 0.5f)
 		{
-			float num = (0.5f - _value) * 10f;
-			num = Mathf.Pow(num, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
-			curToe.transform.Rotate(Vector3.right * num * Time.deltaTime, Space.Self);
+			float rate = (0.5f - _value) * 10f;
+			rate = Mathf.Pow(rate, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
+			curToe.transform.Rotate(Vector3.right * rate * Time.deltaTime, Space.Self);
 			isChangedValueToe = true;
 		}
 		else if (_value > 0.5f)
 		{
-			float num2 = (_value - 0.5f) * 10f;
-			num2 = Mathf.Pow(num2, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
-			curToe.transform.Rotate(Vector3.right * (0f - num2) * Time.deltaTime, Space.Self);
+			float rate = (_value - 0.5f) * 10f;
+			rate = Mathf.Pow(rate, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
+			curToe.transform.Rotate(Vector3.right * -rate * Time.deltaTime, Space.Self);
 			isChangedValueToe = true;
 		}
 	}
@@ -136,16 +136,16 @@ public class DragonFootEditManager : MonoBehaviour
 	{
 		if (_value < 0.5f)
 		{
-			float num = (0.5f - _value) * 10f;
-			num = Mathf.Pow(num, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
-			curToe.transform.Rotate(Vector3.up * num * Time.deltaTime, Space.Self);
+			float rate = (0.5f - _value) * 10f;
+			rate = Mathf.Pow(rate, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
+			curToe.transform.Rotate(Vector3.up * rate * Time.deltaTime, Space.Self);
 			isChangedValueToe = true;
 		}
 		else if (_value > 0.5f)
 		{
-			float num2 = (_value - 0.5f) * 10f;
-			num2 = Mathf.Pow(num2, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
-			curToe.transform.Rotate(Vector3.up * (0f - num2) * Time.deltaTime, Space.Self);
+			float rate = (_value - 0.5f) * 10f;
+			rate = Mathf.Pow(rate, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
+			curToe.transform.Rotate(Vector3.up * -rate * Time.deltaTime, Space.Self);
 			isChangedValueToe = true;
 		}
 	}
@@ -154,16 +154,16 @@ public class DragonFootEditManager : MonoBehaviour
 	{
 		if (_value < 0.5f)
 		{
-			float num = (0.5f - _value) * 10f;
-			num = Mathf.Pow(num, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
-			curToe.transform.Rotate(Vector3.forward * num * Time.deltaTime, Space.Self);
+			float rate = (0.5f - _value) * 10f;
+			rate = Mathf.Pow(rate, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
+			curToe.transform.Rotate(Vector3.forward * rate * Time.deltaTime, Space.Self);
 			isChangedValueToe = true;
 		}
 		else if (_value > 0.5f)
 		{
-			float num2 = (_value - 0.5f) * 10f;
-			num2 = Mathf.Pow(num2, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
-			curToe.transform.Rotate(Vector3.forward * (0f - num2) * Time.deltaTime, Space.Self);
+			float rate = (_value - 0.5f) * 10f;
+			rate = Mathf.Pow(rate, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
+			curToe.transform.Rotate(Vector3.forward * -rate * Time.deltaTime, Space.Self);
 			isChangedValueToe = true;
 		}
 	}
@@ -172,16 +172,16 @@ public class DragonFootEditManager : MonoBehaviour
 	{
 		if (_value < 0.5f)
 		{
-			float num = (0.5f - _value) * 10f;
-			num = Mathf.Pow(num, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
-			curClaw.transform.Rotate(Vector3.forward * num * Time.deltaTime, Space.Self);
+			float rate = (0.5f - _value) * 10f;
+			rate = Mathf.Pow(rate, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
+			curClaw.transform.Rotate(Vector3.forward * rate * Time.deltaTime, Space.Self);
 			isChangedValueClaw = true;
 		}
 		else if (_value > 0.5f)
 		{
-			float num2 = (_value - 0.5f) * 10f;
-			num2 = Mathf.Pow(num2, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
-			curClaw.transform.Rotate(Vector3.forward * (0f - num2) * Time.deltaTime, Space.Self);
+			float rate = (_value - 0.5f) * 10f;
+			rate = Mathf.Pow(rate, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
+			curClaw.transform.Rotate(Vector3.forward * -rate * Time.deltaTime, Space.Self);
 			isChangedValueClaw = true;
 		}
 	}
@@ -251,48 +251,48 @@ public class DragonFootEditManager : MonoBehaviour
 
 	public void Mirror()
 	{
-		GameObject gameObject = null;
-		GameObject gameObject2 = null;
-		GameObject gameObject3 = null;
-		GameObject gameObject4 = null;
-		int num = 0;
-		bool flag = false;
+		GameObject targetClaw = null;
+		GameObject targetToe = null;
+		GameObject sourceClaw = null;
+		GameObject sourceToe = null;
+		int targetSide = 0;
+		bool isChanged = false;
 		if (footSide == 0)
 		{
 			// The target is the opposite foot of the one being edited.
-			num = 1;
+			targetSide = 1;
 		}
 		// Like the tabs, only type 0 has a fourth toe group.
-		int num2 = ((footType == 0) ? 4 : 3);
-		DragonPoseData _pose_data;
+		int groupCount = ((footType == 0) ? 4 : 3);
+		DragonPoseData poseBefore;
 		// The full pose is snapshotted before copying, so the whole mirror is one undoable step.
-		curDragon.FillCurPose(out _pose_data);
-		for (int i = 0; i < num2; i++)
+		curDragon.FillCurPose(out poseBefore);
+		for (int i = 0; i < groupCount; i++)
 		{
-			gameObject = GetjointObject(i, false, footType, num);
-			gameObject2 = GetjointObject(i, true, footType, num);
-			gameObject3 = GetjointObject(i, false, footType, footSide);
-			gameObject4 = GetjointObject(i, true, footType, footSide);
-			Vector3 localEulerAngles = gameObject.transform.localEulerAngles;
+			targetClaw = GetjointObject(i, false, footType, targetSide);
+			targetToe = GetjointObject(i, true, footType, targetSide);
+			sourceClaw = GetjointObject(i, false, footType, footSide);
+			sourceToe = GetjointObject(i, true, footType, footSide);
+			Vector3 oldAngles = targetClaw.transform.localEulerAngles;
 			// Mirrors by negating X and Y Euler angles while keeping Z.
-			gameObject.transform.localEulerAngles = new Vector3(gameObject3.transform.localEulerAngles.x * -1f, gameObject3.transform.localEulerAngles.y * -1f, gameObject3.transform.localEulerAngles.z);
-			if (localEulerAngles != gameObject.transform.localEulerAngles)
+			targetClaw.transform.localEulerAngles = new Vector3(sourceClaw.transform.localEulerAngles.x * -1f, sourceClaw.transform.localEulerAngles.y * -1f, sourceClaw.transform.localEulerAngles.z);
+			if (oldAngles != targetClaw.transform.localEulerAngles)
 			{
-				flag = true;
+				isChanged = true;
 			}
-			localEulerAngles = gameObject2.transform.localEulerAngles;
-			gameObject2.transform.localEulerAngles = new Vector3(gameObject4.transform.localEulerAngles.x * -1f, gameObject4.transform.localEulerAngles.y * -1f, gameObject4.transform.localEulerAngles.z);
-			if (localEulerAngles != gameObject2.transform.localEulerAngles)
+			oldAngles = targetToe.transform.localEulerAngles;
+			targetToe.transform.localEulerAngles = new Vector3(sourceToe.transform.localEulerAngles.x * -1f, sourceToe.transform.localEulerAngles.y * -1f, sourceToe.transform.localEulerAngles.z);
+			if (oldAngles != targetToe.transform.localEulerAngles)
 			{
-				flag = true;
+				isChanged = true;
 			}
 		}
 		// A work entry is recorded only if some joint's angles differ after the copy.
-		if (flag)
+		if (isChanged)
 		{
-			DragonPoseData _pose_data2;
-			curDragon.FillCurPose(out _pose_data2);
-			poserMainManager.instance.AddWork_DragonChangeFullPose(curDragon.uniqueID, _pose_data, _pose_data2);
+			DragonPoseData poseAfter;
+			curDragon.FillCurPose(out poseAfter);
+			poserMainManager.instance.AddWork_DragonChangeFullPose(curDragon.uniqueID, poseBefore, poseAfter);
 			prevToeValue = curToe.transform.localRotation;
 			prevClawValue = curClaw.transform.localRotation;
 		}
@@ -322,34 +322,34 @@ public class DragonFootEditManager : MonoBehaviour
 	/// </summary>
 	public GameObject GetjointObject(int _GroupIndex, bool _isToe, int _type, int _side)
 	{
-		int num = _GroupIndex;
+		int jointIndex = _GroupIndex;
 		if (_type == 0)
 		{
 			if (_GroupIndex == 3)
 			{
-				num = 0;
+				jointIndex = 0;
 			}
 			else
 			{
-				num = _GroupIndex + 1;
+				jointIndex = _GroupIndex + 1;
 			}
 		}
-		string text = "_Toe";
+		string typeWord = "_Toe";
 		if (_type == 0)
 		{
-			text = "_Finger";
+			typeWord = "_Finger";
 		}
-		string text2 = "L";
+		string sideLetter = "L";
 		if (_side == 1)
 		{
-			text2 = "R";
+			sideLetter = "R";
 		}
-		string text3 = string.Format("{0}", num);
+		string indexText = string.Format("{0}", jointIndex);
 		if (!_isToe)
 		{
-			text3 += "1";
+			indexText += "1";
 		}
-		string _joint_name = string.Format("{0}{2}{1}", text2, text3, text);
-		return curDragon.GetJointAtName(_joint_name);
+		string jointName = string.Format("{0}{2}{1}", sideLetter, indexText, typeWord);
+		return curDragon.GetJointAtName(jointName);
 	}
 }

@@ -212,33 +212,33 @@ public class PoserDragonController : MonoBehaviour
 		{
 			if (myJointList[i].name.Contains("R_"))
 			{
-				Vector3 localEulerAngles = myJointList[i].transform.localEulerAngles;
-				string text = myJointList[i].name;
-				text = text.Replace("R_", "L_");
-				GameObject jointAtName = GetJointAtName(text);
-				if (jointAtName == null)
+				Vector3 rightAngles = myJointList[i].transform.localEulerAngles;
+				string leftName = myJointList[i].name;
+				leftName = leftName.Replace("R_", "L_");
+				GameObject leftJoint = GetJointAtName(leftName);
+				if (leftJoint == null)
 				{
 					continue;
 				}
-				Vector3 localEulerAngles2 = jointAtName.transform.localEulerAngles;
+				Vector3 leftAngles = leftJoint.transform.localEulerAngles;
 				// The partner's value was read before this write, so both joints receive each
 				// other's old rotation.
-				myJointList[i].transform.localEulerAngles = new Vector3(localEulerAngles2.x * -1f, localEulerAngles2.y * -1f, localEulerAngles2.z);
-				jointAtName.transform.localEulerAngles = new Vector3(localEulerAngles.x * -1f, localEulerAngles.y * -1f, localEulerAngles.z);
+				myJointList[i].transform.localEulerAngles = new Vector3(leftAngles.x * -1f, leftAngles.y * -1f, leftAngles.z);
+				leftJoint.transform.localEulerAngles = new Vector3(rightAngles.x * -1f, rightAngles.y * -1f, rightAngles.z);
 			}
 			else if (myJointList[i].name.Contains("_R"))
 			{
-				Vector3 localEulerAngles3 = myJointList[i].transform.localEulerAngles;
-				string text2 = myJointList[i].name;
-				text2 = text2.Replace("_R", "_L");
-				GameObject jointAtName2 = GetJointAtName(text2);
-				if (jointAtName2 == null)
+				Vector3 rightAngles = myJointList[i].transform.localEulerAngles;
+				string leftName = myJointList[i].name;
+				leftName = leftName.Replace("_R", "_L");
+				GameObject leftJoint = GetJointAtName(leftName);
+				if (leftJoint == null)
 				{
 					continue;
 				}
-				Vector3 localEulerAngles4 = jointAtName2.transform.localEulerAngles;
-				myJointList[i].transform.localEulerAngles = new Vector3(localEulerAngles4.x * -1f, localEulerAngles4.y * -1f, localEulerAngles4.z);
-				jointAtName2.transform.localEulerAngles = new Vector3(localEulerAngles3.x * -1f, localEulerAngles3.y * -1f, localEulerAngles3.z);
+				Vector3 leftAngles = leftJoint.transform.localEulerAngles;
+				myJointList[i].transform.localEulerAngles = new Vector3(leftAngles.x * -1f, leftAngles.y * -1f, leftAngles.z);
+				leftJoint.transform.localEulerAngles = new Vector3(rightAngles.x * -1f, rightAngles.y * -1f, rightAngles.z);
 			}
 		}
 	}
@@ -286,11 +286,11 @@ public class PoserDragonController : MonoBehaviour
 		{
 			// This skips the first 10 characters of the highlight name, the length of
 			// "highlight_", and compares the rest to joint names case-insensitively.
-			string text = HighlightArrys[i].gameObject.name.Substring(10);
+			string highlightJointName = HighlightArrys[i].gameObject.name.Substring(10);
 			for (int j = 0; j < myJointList.Count; j++)
 			{
-				string text2 = myJointList[j].name;
-				if (text.ToLower() == text2.ToLower())
+				string jointName = myJointList[j].name;
+				if (highlightJointName.ToLower() == jointName.ToLower())
 				{
 					HighlightArrys[i].myPartsIndex = j;
 					// Parenting the highlight to its joint makes it follow the joint's rotation.
@@ -305,7 +305,7 @@ public class PoserDragonController : MonoBehaviour
 	{
 		// The root is set to unit scale while colliders are rebuilt, then restored, so the
 		// collider meshes don't bake in the model's scale.
-		Vector3 localScale = base.gameObject.transform.localScale;
+		Vector3 rootScale = base.gameObject.transform.localScale;
 		base.gameObject.transform.localScale = Vector3.one;
 		for (int i = 0; i < HighlightArrys.Length; i++)
 		{
@@ -313,24 +313,24 @@ public class PoserDragonController : MonoBehaviour
 			{
 				// The joint's scale is saved and put back because RefreshColliderMesh may change
 				// it.
-				Vector3 localScale2 = myJointList[_index].transform.localScale;
+				Vector3 jointScale = myJointList[_index].transform.localScale;
 				HighlightArrys[i].RefreshColliderMesh();
-				myJointList[_index].transform.localScale = localScale2;
+				myJointList[_index].transform.localScale = jointScale;
 				break;
 			}
 		}
-		base.gameObject.transform.localScale = localScale;
+		base.gameObject.transform.localScale = rootScale;
 	}
 
 	public void RefreshHighlightMesh()
 	{
-		Vector3 localScale = base.gameObject.transform.localScale;
+		Vector3 rootScale = base.gameObject.transform.localScale;
 		base.gameObject.transform.localScale = Vector3.one;
 		for (int i = 0; i < HighlightArrys.Length; i++)
 		{
 			HighlightArrys[i].RefreshColliderMesh();
 		}
-		base.gameObject.transform.localScale = localScale;
+		base.gameObject.transform.localScale = rootScale;
 	}
 
 	public void ChangeMaterial(int _index)
@@ -441,17 +441,17 @@ public class PoserDragonController : MonoBehaviour
 	{
 		RefreshHighlightMesh();
 		// The start value is 10000, so if there are no highlights the result is 10000.13.
-		float num = 10000f;
+		float lowestY = 10000f;
 		for (int i = 0; i < HighlightArrys.Length; i++)
 		{
 			Bounds bounds = HighlightArrys[i].GetComponent<MeshCollider>().bounds;
-			if (bounds.min.y < num)
+			if (bounds.min.y < lowestY)
 			{
-				num = bounds.min.y;
+				lowestY = bounds.min.y;
 			}
 		}
 		// For example, a lowest bounds y of -0.5 gives -0.37.
-		return num + 0.13f;
+		return lowestY + 0.13f;
 	}
 
 	public void SetSelect(bool _bAllBody)

@@ -31,7 +31,7 @@ public class PoserHighlightController : MonoBehaviour
 
 	public void RefreshColliderMesh()
 	{
-		MeshCollider component = GetComponent<MeshCollider>();
+		MeshCollider meshCollider = GetComponent<MeshCollider>();
 		Mesh mesh = new Mesh();
 		if (myMesh == null)
 		{
@@ -40,8 +40,8 @@ public class PoserHighlightController : MonoBehaviour
 		myMesh.BakeMesh(mesh);
 		// Clearing first makes the MeshCollider take the new baked mesh and rebuild its shape; the
 		// overlay mesh is baked in its current pose, so clicks match what shows.
-		component.sharedMesh = null;
-		component.sharedMesh = mesh;
+		meshCollider.sharedMesh = null;
+		meshCollider.sharedMesh = mesh;
 		if (bakedMesh != null)
 		{
 			Object.Destroy(bakedMesh);

@@ -18,7 +18,7 @@ public class poserEyeTrasformManager : MonoBehaviour
 	/// </summary>
 	public GameObject GetEyeTransform(int _modelIdx, int _side, int _position)
 	{
-		int num = 0;
+		int rigIndex = 0;
 		switch (_modelIdx)
 		{
 		case 0:
@@ -26,28 +26,28 @@ public class poserEyeTrasformManager : MonoBehaviour
 		case 15:
 		case 16:
 		case 17:
-			num = 0;
+			rigIndex = 0;
 			break;
 		case 1:
 		case 6:
 		case 7:
 		case 13:
 		case 14:
-			num = 1;
+			rigIndex = 1;
 			break;
 		case 2:
-			num = 2;
+			rigIndex = 2;
 			break;
 		case 3:
 		case 8:
-			num = 3;
+			rigIndex = 3;
 			break;
 		case 4:
 		case 5:
 		case 27:
 		case 28:
 		case 29:
-			num = 4;
+			rigIndex = 4;
 			break;
 		case 9:
 		case 20:
@@ -55,17 +55,17 @@ public class poserEyeTrasformManager : MonoBehaviour
 		case 22:
 		case 30:
 		case 31:
-			num = 5;
+			rigIndex = 5;
 			break;
 		case 10:
 		case 18:
 		case 19:
-			num = 6;
+			rigIndex = 6;
 			break;
 		case 11:
-			num = 7;
+			rigIndex = 7;
 			break;
 		}
-		return eyeTransformInfo[num].GetEyeTransform(_side, _position);
+		return eyeTransformInfo[rigIndex].GetEyeTransform(_side, _position);
 	}
 }
