@@ -679,18 +679,18 @@ public class poserHorseController : MonoBehaviour
 	public float GetLowestParts()
 	{
 		RefreshHighlightMesh();
-		float lowestHieght = 10000f;
+		float lowestHeight = 10000f;
 		for ( int i =0; i < HighlightArrys.Length; ++i )
 		{
 			Bounds tempBound = HighlightArrys[i].GetComponent<MeshCollider>().bounds;
 
-			if ( tempBound.min.y < lowestHieght )
+			if ( tempBound.min.y < lowestHeight )
 			{
-				lowestHieght = tempBound.min.y;
+				lowestHeight = tempBound.min.y;
 			}
 		}
 		
-		return lowestHieght + 0.13f;
+		return lowestHeight + 0.13f;
 	}
 
 	public void SetSelect(bool _bAllBody)

@@ -1072,9 +1072,9 @@ public class poserModelController : MonoBehaviour
 			
 			for ( int j = 0 ; j < myJointsList.Count ; j++ )
 			{
-				string _highlightname = myJointsList[j].name.Substring( 4 );	
+				string _jointName = myJointsList[j].name.Substring( 4 );	
 				
-				if ( _highlightname == _name )
+				if ( _jointName == _name )
 				{
 					// Links the highlight to its joint index and reparents it under that joint so
 					// it follows the pose. The first match wins; a highlight with no matching
@@ -1094,8 +1094,8 @@ public class poserModelController : MonoBehaviour
 		// user's scales are put back, so the baked meshes never contain those scales.
 		Vector3 _originalScale = gameObject.transform.localScale;
 		Vector3 _originalScale_Head = myHeadController.gameObject.transform.localScale;
-		Vector3 _originalScale_RightHand = myLeftHandController.gameObject.transform.localScale;
-		Vector3 _originalScale_LeftHand = myRightHandController.gameObject.transform.localScale;
+		Vector3 _originalScale_LeftHand = myLeftHandController.gameObject.transform.localScale;
+		Vector3 _originalScale_RightHand = myRightHandController.gameObject.transform.localScale;
 		
 		gameObject.transform.localScale = Vector3.one;
 		myHeadController.gameObject.transform.localScale = Vector3.one;
@@ -1121,8 +1121,8 @@ public class poserModelController : MonoBehaviour
 		
 		gameObject.transform.localScale = _originalScale;
 		myHeadController.gameObject.transform.localScale = _originalScale_Head;
-		myLeftHandController.gameObject.transform.localScale = _originalScale_RightHand;
-		myRightHandController.gameObject.transform.localScale = _originalScale_LeftHand;
+		myLeftHandController.gameObject.transform.localScale = _originalScale_LeftHand;
+		myRightHandController.gameObject.transform.localScale = _originalScale_RightHand;
 		
 		// Feet are restored last, after the colliders have been rebuilt at scale 1.
 		SetFootScale( 0 , footScale_Left );
@@ -1201,19 +1201,19 @@ public class poserModelController : MonoBehaviour
 		
 		int leftHandProp = myLeftHandController.curPropIndex;				//오른손과 바과줘야할 prop
 		int leftHandCategory = myLeftHandController.curCategory;
-		Vector3 leftHadValue_Pos = myLeftHandController.getPropPos();
-		Vector3 leftHadValue_Scale = myLeftHandController.getPropScale();
-		Vector3 leftHadValue_Rot = myLeftHandController.getPropRot();
-		Quaternion leftHadValue_Rot_Quaternion = myLeftHandController.getPropRot_Quaternion();
+		Vector3 leftHandValue_Pos = myLeftHandController.getPropPos();
+		Vector3 leftHandValue_Scale = myLeftHandController.getPropScale();
+		Vector3 leftHandValue_Rot = myLeftHandController.getPropRot();
+		Quaternion leftHandValue_Rot_Quaternion = myLeftHandController.getPropRot_Quaternion();
 		
 		// Everything about both props is read before either hand changes, because
 		// setChangeHandProp replaces the prop being read.
 		int rightHandProp = myRightHandController.curPropIndex;
 		int rightHandCategory = myRightHandController.curCategory;
-		Vector3 rightHadValue_Pos = myRightHandController.getPropPos();
-		Vector3 rightHadValue_Scale = myRightHandController.getPropScale();
-		Vector3 rightHadValue_Rot = myRightHandController.getPropRot();
-		Quaternion rightHadValue_Rot_Quaternion = myRightHandController.getPropRot_Quaternion();
+		Vector3 rightHandValue_Pos = myRightHandController.getPropPos();
+		Vector3 rightHandValue_Scale = myRightHandController.getPropScale();
+		Vector3 rightHandValue_Rot = myRightHandController.getPropRot();
+		Quaternion rightHandValue_Rot_Quaternion = myRightHandController.getPropRot_Quaternion();
 		
 		// Left takes the right's hand pose index and right takes the left's; the indices were
 		// copied first because SetHandPreset* overwrites curLeftHandPose and curRightHandPose.
@@ -1223,10 +1223,10 @@ public class poserModelController : MonoBehaviour
 		myLeftHandController.setChangeHandProp( uniqueID , rightHandCategory , rightHandProp , gameObject );
 		// Props change hands with their rotation mirrored by negating x and w; position and scale
 		// are carried over as they are.
-		myLeftHandController.setTransform( rightHadValue_Pos , rightHadValue_Scale, new Quaternion( rightHadValue_Rot_Quaternion.x *-1, rightHadValue_Rot_Quaternion.y , rightHadValue_Rot_Quaternion.z , rightHadValue_Rot_Quaternion.w*-1) );
+		myLeftHandController.setTransform( rightHandValue_Pos , rightHandValue_Scale, new Quaternion( rightHandValue_Rot_Quaternion.x *-1, rightHandValue_Rot_Quaternion.y , rightHandValue_Rot_Quaternion.z , rightHandValue_Rot_Quaternion.w*-1) );
 		
 		myRightHandController.setChangeHandProp( uniqueID , leftHandCategory , leftHandProp , gameObject );		
-		myRightHandController.setTransform( leftHadValue_Pos , leftHadValue_Scale, new Quaternion( leftHadValue_Rot_Quaternion.x *-1, leftHadValue_Rot_Quaternion.y , leftHadValue_Rot_Quaternion.z , leftHadValue_Rot_Quaternion.w*-1) );
+		myRightHandController.setTransform( leftHandValue_Pos , leftHandValue_Scale, new Quaternion( leftHandValue_Rot_Quaternion.x *-1, leftHandValue_Rot_Quaternion.y , leftHandValue_Rot_Quaternion.z , leftHandValue_Rot_Quaternion.w*-1) );
 	}
 	
 	//start shoe
@@ -1363,8 +1363,8 @@ public class poserModelController : MonoBehaviour
 				myJointsList[i].transform.localScale = tempLScale;
 				targetJoint.transform.localScale = tempRScale;
 				
-				GameObject mySubJointL = null;
 				GameObject mySubJointR = null;
+				GameObject mySubJointL = null;
 				
 				// GetSubJointIndex matches by substring, so the first twist joint whose name
 				// contains this joint's name is taken.
@@ -1372,25 +1372,25 @@ public class poserModelController : MonoBehaviour
 
 				if ( FindSubRIndex >= 0 )
 				{
-					mySubJointL = mySubJointList[ FindSubRIndex ];
+					mySubJointR = mySubJointList[ FindSubRIndex ];
 				}
 				
 				int FindSubLIndex = GetSubJointIndex( _Name );
 
 				if ( FindSubLIndex >= 0 )
 				{
-					mySubJointR = mySubJointList[ FindSubLIndex ];
+					mySubJointL = mySubJointList[ FindSubLIndex ];
 				}
 				
-				if ( mySubJointR !=null && mySubJointL != null )
+				if ( mySubJointL !=null && mySubJointR != null )
 				{
-					Vector3 _subR = mySubJointR.transform.localEulerAngles;
 					Vector3 _subL = mySubJointL.transform.localEulerAngles;
+					Vector3 _subR = mySubJointR.transform.localEulerAngles;
 					
 					// Twist sub-joints are mirrored by swapping sides and negating only the y
 					// Euler angle.
-					mySubJointR.transform.localEulerAngles = new Vector3( _subL.x , _subL.y *-1 , _subL.z  );
-					mySubJointL.transform.localEulerAngles = new Vector3( _subR.x , _subR.y * -1 , _subR.z );
+					mySubJointL.transform.localEulerAngles = new Vector3( _subR.x , _subR.y *-1 , _subR.z  );
+					mySubJointR.transform.localEulerAngles = new Vector3( _subL.x , _subL.y * -1 , _subL.z );
 				}
 				
 			}
@@ -2242,7 +2242,7 @@ public class poserModelController : MonoBehaviour
 		}
 	}
 	
-	public void CopyModelInfo( poserModelController srcModel , bool _acceptPositionY = false, bool _bAcceptHeadProp = false, bool _isAttacedProps = false )
+	public void CopyModelInfo( poserModelController srcModel , bool _acceptPositionY = false, bool _bAcceptHeadProp = false, bool _isAttachedProps = false )
 	{
 		curLeftHandPose = srcModel.curLeftHandPose;
 		curRightHandPose = srcModel.curRightHandPose;
@@ -2315,7 +2315,7 @@ public class poserModelController : MonoBehaviour
 			
 		}	
 		
-		if ( _isAttacedProps == true)
+		if ( _isAttachedProps == true)
 		{
 			// Preset sources supply the props recorded in Awake, because their hands were emptied.
 			if ( srcModel.bPresetModel )
