@@ -202,15 +202,15 @@ public class PoserWingEditManager : MonoBehaviour
 		isChangedValue = false;
 		jointIndex = _num;
 		
-		for (int jointIndex=0; jointIndex<3; jointIndex++)
+		for (int i=0; i<3; i++)
 		{
-			if (jointIndex == this.jointIndex)
+			if (i == jointIndex)
 			{
-				JointSelector[jointIndex].SetSelect(true);
+				JointSelector[i].SetSelect(true);
 			}
 			else
 			{
-				JointSelector[jointIndex].SetSelect(false);
+				JointSelector[i].SetSelect(false);
 			}
 		}
 
