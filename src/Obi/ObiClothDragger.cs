@@ -53,10 +53,10 @@ namespace Obi
                 Vector4[] positions = new Vector4[1];
                 Vector4[] velocities = new Vector4[1];
                 // particleIndex is the cloth's own index; Oni calls need the solver index.
-                int sphereIndex = picker.Cloth.particleIndices[pickArgs.particleIndex];
+                int solverIndex = picker.Cloth.particleIndices[pickArgs.particleIndex];
 
-                Oni.GetParticlePositions(solver.OniSolver, positions, 1, sphereIndex);
-                Oni.GetParticleVelocities(solver.OniSolver, velocities, 1, sphereIndex);
+                Oni.GetParticlePositions(solver.OniSolver, positions, 1, solverIndex);
+                Oni.GetParticleVelocities(solver.OniSolver, velocities, 1, solverIndex);
 
                 // Zero for fixed particles (inverse mass 0), so they receive no force.
                 float mass = picker.Cloth.invMasses[pickArgs.particleIndex] * picker.Cloth.areaContribution[pickArgs.particleIndex];
@@ -67,7 +67,7 @@ namespace Obi
                     // the positional component corresponds to the particle offset from the picked location.
                     Vector4 hooke = ( (new Vector4(P[0],P[1],P[2],0) - positions[0]) * springStiffness - velocities[0] * springDamping ) / mass;
                     
-                    Oni.AddParticleExternalForce(picker.Cloth.Solver.OniSolver,ref hooke,new int[]{sphereIndex},1);
+                    Oni.AddParticleExternalForce(picker.Cloth.Solver.OniSolver,ref hooke,new int[]{solverIndex},1);
                 }
             }
         }

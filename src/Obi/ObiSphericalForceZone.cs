@@ -41,12 +41,12 @@ namespace Obi
 
             Vector4[] particleForces = new Vector4[actor.particleIndices.Length];
 
-            Vector4 field = new Vector4(transform.position.x, transform.position.y, transform.position.z);
+            Vector4 center = new Vector4(transform.position.x, transform.position.y, transform.position.z);
 
             // calculate the force applied to each particle:
             for (int i = 0; i < particleForces.Length; ++i)
             {  
-                Vector4 difference = actor.Solver.renderablePositions[actor.particleIndices[i]] - field;
+                Vector4 difference = actor.Solver.renderablePositions[actor.particleIndices[i]] - center;
 
                 float sqrDist = difference.sqrMagnitude;
                 // 1 at the centre, 0 at or beyond radius, linear in squared distance: radius 5,
