@@ -156,7 +156,7 @@ public class PoserModelHandController : MonoBehaviour
 				// fails, _newProp stays null and the method returns below.
 				if(poserMainManager.instance.CheckDLCState(DLCAssetIndex.eFantasyPack, true))
 				{
-					_newProp = Instantiate(poserMainManager.instance.myDownloadedBundle[4].LoadAsset("assets/resources/assetbundleresources/fantasypack/prefab_props_hand_fantasy_"+string.Format("{0:00}", _propIndex)+".prefab")) as GameObject;
+					_newProp = Instantiate(poserMainManager.instance.myDownloadedBundle[(int)DLCAssetIndex.eFantasyPack].LoadAsset("assets/resources/assetbundleresources/fantasypack/prefab_props_hand_fantasy_"+string.Format("{0:00}", _propIndex)+".prefab")) as GameObject;
 				}
 			}
 			// Category >= 2 : Modern
