@@ -842,7 +842,7 @@ public class poserModelController : MonoBehaviour
 	/// <summary>
 	/// Fixed cyan tint used on the skirt's _Color2 to show it as selected.
 	/// </summary>
-	Color _colorHightlight = new Color( 21/255.0f , 255/255.0f , 236/255.0f );
+	Color _colorHighlight = new Color( 21/255.0f , 255/255.0f , 236/255.0f );
 	
 	public void SelectHighlightSkirt( bool _isOn)
 	{
@@ -855,7 +855,7 @@ public class poserModelController : MonoBehaviour
 		{
 			// Only _Color2 is swapped to show selection; _backupSkirtColor holds the colour to
 			// restore.
-			mySkirtObject.GetComponent<SkinnedMeshRenderer>().material.SetColor( "_Color2" , _colorHightlight );
+			mySkirtObject.GetComponent<SkinnedMeshRenderer>().material.SetColor( "_Color2" , _colorHighlight );
 		}
 		else
 		{
