@@ -148,17 +148,17 @@ public class PoserAnimationPresetPopup : MonoBehaviour {
     {
         // Offset of the first category for each model type, matching startIndex in Init: 0, 3 or
         // 4.
-        int integerOffset = 0;
+        int categoryOffset = 0;
         if(modelType == 1)
         {
         }
         else if(modelType == 2)
         {
-            integerOffset = 3;
+            categoryOffset = 3;
         }
         else if(modelType == 3)
         {
-            integerOffset = 4;
+            categoryOffset = 4;
         }
 
         int tapCount = myTapList.Count;
@@ -166,7 +166,7 @@ public class PoserAnimationPresetPopup : MonoBehaviour {
         {
             // Tab i maps to category i + offset; the offset must match the range Init built or
             // labels go to the wrong tabs.
-            myTapList[i].RefreshThis(poserMainManager.instance.animPresetCategory[i + integerOffset].GetComponent<PoserAnimationGroupController>().categoryStringIndex);
+            myTapList[i].RefreshThis(poserMainManager.instance.animPresetCategory[i + categoryOffset].GetComponent<PoserAnimationGroupController>().categoryStringIndex);
         }
     }
 
@@ -329,7 +329,7 @@ public class PoserAnimationPresetPopup : MonoBehaviour {
     {
         curSelectedTap = _tapIndex;
 
-        GameObject temp = Resources.Load("PrefabUI_AnimationSlot") as GameObject;
+        GameObject slotPrefab = Resources.Load("PrefabUI_AnimationSlot") as GameObject;
 
         int animCount = myAnimationList.Count;
         for (int i = 0; i < animCount; i++)
@@ -343,7 +343,7 @@ public class PoserAnimationPresetPopup : MonoBehaviour {
 
         for (int i = 0; i < childCount; ++i)
         {
-            GameObject child = NGUITools.AddChild(gridController.gameObject, temp);
+            GameObject child = NGUITools.AddChild(gridController.gameObject, slotPrefab);
 
             // Lock state is read once here, so the tab must be rebuilt when free time begins or
             // ends.

@@ -13,11 +13,11 @@ public class PoserPermissionsAPI : MonoBehaviour
         {
             if (permission == PoserPermissionsAPI.GET_ACCOUNTS)
             {
-                NPBinding.UI.ShowAlertDialogWithSingleButton(poserMainManager.instance.GetXmlString(286), poserMainManager.instance.GetXmlString(296), "OK", CheckPermission1);
+                NPBinding.UI.ShowAlertDialogWithSingleButton(poserMainManager.instance.GetXmlString(286), poserMainManager.instance.GetXmlString(296), "OK", RequestAccountsPermission);
             }
             else if (permission == PoserPermissionsAPI.WRITE_EXTERNAL_STORAGE)
             {
-                NPBinding.UI.ShowAlertDialogWithSingleButton(poserMainManager.instance.GetXmlString(286), poserMainManager.instance.GetXmlString(243), "OK", CheckPermission2);
+                NPBinding.UI.ShowAlertDialogWithSingleButton(poserMainManager.instance.GetXmlString(286), poserMainManager.instance.GetXmlString(243), "OK", RequestStoragePermission);
             }
         }
         else
@@ -33,12 +33,12 @@ public class PoserPermissionsAPI : MonoBehaviour
         }
     }
 
-    void CheckPermission1(string buttonName)
+    void RequestAccountsPermission(string buttonName)
     {
         RequestPermission(PoserPermissionsAPI.GET_ACCOUNTS);
     }
 
-    void CheckPermission2(string buttonName)
+    void RequestStoragePermission(string buttonName)
     {
         RequestPermission(PoserPermissionsAPI.WRITE_EXTERNAL_STORAGE);
     }

@@ -172,10 +172,10 @@ public class poserShoePropPopupManager : MonoBehaviour {
 			
 			iconName = "Img_PoserUI_Icon_Prop_shoe";
 			
-			GameObject templateCharacter = Resources.Load("PrefabUI_HandPoseSlot") as GameObject;
+			GameObject slotPrefab = Resources.Load("PrefabUI_HandPoseSlot") as GameObject;
 			for ( int i = 0; i < nCount; ++i)
 			{
-				GameObject go = NGUITools.AddChild(GridController.gameObject, templateCharacter);
+				GameObject go = NGUITools.AddChild(GridController.gameObject, slotPrefab);
 				bool isLock = IsLock(i);
 				bool isProOnly = IsProOnly(i);
 				go.GetComponent<PoserUIHandElementConroller>().InitPropElement( this.gameObject, 0, i, isLock, iconName, isProOnly);

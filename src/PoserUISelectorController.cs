@@ -152,11 +152,11 @@ public class PoserUISelectorController : MonoBehaviour {
             labelSelectModelName.gameObject.GetComponent<PoserFixedString>().SetText(index);
 
             //Hair
-            int mValue = poserMainManager.instance.GetModelHairPhysicsStatus(_uniqueID);
+            int hairPhysicsStatus = poserMainManager.instance.GetModelHairPhysicsStatus(_uniqueID);
             toggleHairPhysics.gameObject.SetActive(true);
-            if (mValue == -1) {
+            if (hairPhysicsStatus == -1) {
                 toggleHairPhysics.gameObject.SetActive(false);
-            } else if (mValue == 0) {
+            } else if (hairPhysicsStatus == 0) {
                 toggleHairPhysics.SetToggle_Force(false);
             } else {
                 toggleHairPhysics.SetToggle_Force(true);

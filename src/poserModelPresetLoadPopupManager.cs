@@ -523,9 +523,9 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour
             {
                 GameObject obj = NGUITools.AddChild(tapGrid.gameObject, go);
 
-                int kind = poserMainManager.instance.BodyPresetCategory[i].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
+                int stringIndex = poserMainManager.instance.BodyPresetCategory[i].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
 
-                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(kind), i, false, 0);
+                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(stringIndex), i, false, 0);
                 myTapList.Add(obj.GetComponent<PoserTapElementController>());
             }
         }
@@ -573,9 +573,9 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour
             {
                 GameObject obj = NGUITools.AddChild(tapGrid.gameObject, go);
 
-                int kind = poserMainManager.instance.AnimalPresetCategory[i].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
+                int stringIndex = poserMainManager.instance.AnimalPresetCategory[i].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
 
-                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(kind), i, false, 0);
+                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(stringIndex), i, false, 0);
                 myTapList.Add(obj.GetComponent<PoserTapElementController>());
             }
         }
@@ -621,9 +621,9 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour
             {
                 GameObject obj = NGUITools.AddChild(tapGrid.gameObject, go);
 
-                int kind = poserMainManager.instance.AnimalPresetCategory[i].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
+                int stringIndex = poserMainManager.instance.AnimalPresetCategory[i].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
 
-                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(kind), i, false, 0);
+                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(stringIndex), i, false, 0);
                 myTapList.Add(obj.GetComponent<PoserTapElementController>());
             }
         }
@@ -823,8 +823,8 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour
         for(int i=0;i<myTapList.Count;++i)
         {
             GameObject[] category = ModelType == 0 ? poserMainManager.instance.BodyPresetCategory : poserMainManager.instance.AnimalPresetCategory;
-            int kind = category[myTapList[i].myIndex].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
-            myTapList[i].RefreshThis(poserMainManager.instance.GetXmlString(kind));
+            int stringIndex = category[myTapList[i].myIndex].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
+            myTapList[i].RefreshThis(poserMainManager.instance.GetXmlString(stringIndex));
         }
     }
 

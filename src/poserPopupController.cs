@@ -43,9 +43,9 @@ public class poserPopupController : MonoBehaviour
                 }
                 else
                 {
-                    int val = (int)(poserMainManager.instance.myAssetBundleManager.curDownloadProgress * bundleFullSize);
+                    int downloadedSize = (int)(poserMainManager.instance.myAssetBundleManager.curDownloadProgress * bundleFullSize);
 
-                    labelDesc.text = string.Format(poserMainManager.instance.GetXmlString(396), val, bundleFullSize, bundleName);
+                    labelDesc.text = string.Format(poserMainManager.instance.GetXmlString(396), downloadedSize, bundleFullSize, bundleName);
 
                     if(poserMainManager.instance.myAssetBundleManager.isSuccessDownload == true)
                     {

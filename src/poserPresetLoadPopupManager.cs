@@ -108,11 +108,11 @@ public class poserPresetLoadPopupManager : MonoBehaviour
 
         myPoseList.Clear();
 
-        GameObject orig = Resources.Load("PrefabUI_HandPoseSlot") as GameObject;
+        GameObject slotPrefab = Resources.Load("PrefabUI_HandPoseSlot") as GameObject;
 
         for (int i = 0; i < poserMainManager.instance.GetCountHandPreset(); i++)
         {
-            GameObject copyObj = GameObject.Instantiate(orig);
+            GameObject copyObj = GameObject.Instantiate(slotPrefab);
 
             copyObj.transform.parent = GridController.transform;
             copyObj.transform.localScale = Vector3.one;

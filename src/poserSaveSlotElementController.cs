@@ -72,16 +72,16 @@ public class poserSaveSlotElementController : MonoBehaviour {
             myThumbnail.enabled = true;
 
             myDesc = ObscuredPrefs.GetString(string.Format("{0}_SaveSlotDescription", slotID), "No Data");                     
-            byte[] iSlotThumbImage = ObscuredPrefs.GetByteArray(string.Format("{0}_SaveSlotThumbImage", slotID), 0, 0);            
-            if (iSlotThumbImage != null && iSlotThumbImage.Length > 0)
+            byte[] thumbImage = ObscuredPrefs.GetByteArray(string.Format("{0}_SaveSlotThumbImage", slotID), 0, 0);            
+            if (thumbImage != null && thumbImage.Length > 0)
             {                
                 // LoadImage resizes the texture to the encoded image, so 170x170 is only the
                 // starting size. The display is then forced to 90x90.
-                Texture2D _tex = new Texture2D(170, 170, TextureFormat.RGB24, false);
-                _tex.LoadImage(iSlotThumbImage);
-                _tex.Apply();
+                Texture2D thumbTexture = new Texture2D(170, 170, TextureFormat.RGB24, false);
+                thumbTexture.LoadImage(thumbImage);
+                thumbTexture.Apply();
                 Destroy(myThumbnail.mainTexture);
-                myThumbnail.mainTexture = _tex;
+                myThumbnail.mainTexture = thumbTexture;
 				myThumbnail.MakePixelPerfect();
 
 				myThumbnail.width = 90;
