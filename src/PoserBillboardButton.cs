@@ -31,7 +31,6 @@ public class PoserBillboardButton : MonoBehaviour {
             // just DefaultScale; past 36 the scale shrinks below DefaultScale.
             float distanceRate = (36.0f - distanceCamera) / 36.0f;
             float scale = DefaultScale +  (distanceRate * 0.5f);            
-            float offset = scale;
 
             // In NGUI coordinate, move to center. In Unity, camera's center is located on center, but NGUI.
             Vector3 worldPosition = parentTransform.position + RepositionAtParent;
@@ -47,7 +46,7 @@ public class PoserBillboardButton : MonoBehaviour {
 
             this.transform.localPosition = screenPosition; 
 
-            this.transform.localScale = new Vector3(offset, offset, 1.0f);
+            this.transform.localScale = new Vector3(scale, scale, 1.0f);
 
             oldPosition = parentTransform.position;
         }

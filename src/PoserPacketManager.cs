@@ -56,7 +56,6 @@ public class PoserPacketManager
 
     static string GetJSonString(object obj)
     {
-        string val = LitJson.JsonMapper.ToJson(obj);
-        return val;
+        return LitJson.JsonMapper.ToJson(obj);
     }
 }

@@ -127,15 +127,13 @@ public class PoserSaveLoadPopupManager : MonoBehaviour
 
         if(isLoadMode)
         {
-            GameObject titleTemp = labelTitle.gameObject;
-            titleTemp.GetComponent<PoserFixedString>().SetText(35);
+            labelTitle.gameObject.GetComponent<PoserFixedString>().SetText(35);
             iconTitle.spriteName = "Img_PoserUI_Icon_LoadPose01";
             iconTitle.MakePixelPerfect();
         }
         else
         {
-            GameObject titleTemp = labelTitle.gameObject;
-            titleTemp.GetComponent<PoserFixedString>().SetText(34);
+            labelTitle.gameObject.GetComponent<PoserFixedString>().SetText(34);
             iconTitle.spriteName = "Img_PoserUI_Icon_SavePose01";
             iconTitle.MakePixelPerfect();
         }

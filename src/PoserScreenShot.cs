@@ -120,7 +120,7 @@ public class PoserScreenShot : MonoBehaviour
 		
 		for (int px = 0; px < rpixels.Length; px++)
 		{
-			rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth),incY * ((float)Mathf.Floor(px / targetWidth)));
+			rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth),incY * (Mathf.Floor(px / targetWidth)));
 		}
 		
 		result.SetPixels(rpixels, 0);
