@@ -58,7 +58,7 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
     /// </summary>
     public void OpenPopup(int _type, int _prevSelectedColor, int _selectedTapIndex)
     {
-        if (_type == 1)
+        if (_type == (int)ColorPopupType.Color_Skin)
         {
             // Tab captions are text IDs looked up through GetXmlString. tapList needs at least ten
             // entries here, and tab position i becomes that tab's index.
@@ -88,25 +88,25 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
             selectedID_LeftHand = poserMainManager.instance.curSelectedModel.myLeftHandController.GetPropMaterialIndex();
             selectedID_RightHand = poserMainManager.instance.curSelectedModel.myRightHandController.GetPropMaterialIndex();
         }
-        else if (_type == 2)
+        else if (_type == (int)ColorPopupType.Color_GlobalProp)
         {
             selectedID_Prop = poserMainManager.instance.curSelectedProp.materialIndex;
         }
-        else if (_type == 3)
+        else if (_type == (int)ColorPopupType.Color_Horse)
         {
             // Horse and dragon share selectedID_Animal, so opening one overwrites the other's
             // stored index.
             selectedID_Animal = poserMainManager.instance.curSelectedHorse.GetMaterialIndex();
         }
-        else if (_type == 4)
+        else if (_type == (int)ColorPopupType.Color_Dragon)
         {
             selectedID_Animal = poserMainManager.instance.curSelectedDragon.GetMaterialIndex();
         }
-        else if (_type == 5)
+        else if (_type == (int)ColorPopupType.Color_Vehicle)
         {
             selectedID_Vehicle = poserMainManager.instance.curSelectedVehicle.GetMaterialIndex();
         }
-        else if (_type == 6)
+        else if (_type == (int)ColorPopupType.Color_CompleteModelBody)
         {
             // Same two captions as figure tabs 2 and 3, but here they sit at tab indices 0 and 1,
             // which ColorPick maps to left and right hand. Any further figure tabs are hidden.
@@ -164,7 +164,7 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
     /// </summary>
     public void ColorPick(int type, int _id)
     {
-        if (type == 1)
+        if (type == (int)ColorPopupType.Color_Skin)
         {
             MarkSelected(_id);
             if (selectedTapIndex == 0)
@@ -212,27 +212,27 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
                 poserMainManager.instance.ChangeCostumeMaterial(_id);
             }
         }
-        else if (type == 2)
+        else if (type == (int)ColorPopupType.Color_GlobalProp)
         {
             MarkSelected(_id);
             poserMainManager.instance.ChangeGlobalPropMaterial(_id);
         }
-        else if (type == 3)
+        else if (type == (int)ColorPopupType.Color_Horse)
         {
             MarkSelected(_id);
             poserMainManager.instance.ChangeHorseMaterial(_id);
         }
-        else if (type == 4)
+        else if (type == (int)ColorPopupType.Color_Dragon)
         {
             MarkSelected(_id);
             poserMainManager.instance.ChangeDragonMaterial(_id);
         }
-        else if (type == 5)
+        else if (type == (int)ColorPopupType.Color_Vehicle)
         {
             MarkSelected(_id);
             poserMainManager.instance.ChangeVehicleMaterial(_id);
         }
-        else if (type == 6)
+        else if (type == (int)ColorPopupType.Color_CompleteModelBody)
         {
             MarkSelected(_id);
             if (selectedTapIndex == 0)
@@ -279,7 +279,7 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
         // eyeColors, shoes at least 2 shoeColors, and costumes 8 costumeColors (4 when
         // costumeMaterialVersion is 3).
         int colorCount = 16;
-        if (popupType == 1)
+        if (popupType == (int)ColorPopupType.Color_Skin)
         {
             if (_index == 0)
             {
@@ -305,19 +305,19 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
                 }
             }
         }
-        else if (popupType == 3)
+        else if (popupType == (int)ColorPopupType.Color_Horse)
         {
             colorCount = 3;
         }
-        else if (popupType == 4)
+        else if (popupType == (int)ColorPopupType.Color_Dragon)
         {
             colorCount = 4;
         }
-        else if (popupType == 5)
+        else if (popupType == (int)ColorPopupType.Color_Vehicle)
         {
             colorCount = 8;
         }
-        else if (popupType == 6)
+        else if (popupType == (int)ColorPopupType.Color_CompleteModelBody)
         {
             colorCount = 16;
         }
@@ -339,35 +339,35 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
             // The button id is its position i, and that is the material or table index handed back
             // to ColorPick.
             pick.Init(popupType, i);
-            if (popupType == 3)
+            if (popupType == (int)ColorPopupType.Color_Horse)
             {
                 pick.ChangeColor(poserMainManager.instance.tableHorseColor[i]);
             }
-            else if (popupType == 4)
+            else if (popupType == (int)ColorPopupType.Color_Dragon)
             {
                 pick.ChangeColor(poserMainManager.instance.tableDragonColor[i]);
             }
-            else if (popupType == 5)
+            else if (popupType == (int)ColorPopupType.Color_Vehicle)
             {
                 pick.ChangeColor(poserMainManager.instance.tableVehicleColor[i]);
             }
-            else if (popupType == 6)
+            else if (popupType == (int)ColorPopupType.Color_CompleteModelBody)
             {
                 pick.ChangeColor(poserMainManager.instance.GetPropMaterial(i).color);
             }
-            else if (popupType == 1 && _index == 0)
+            else if (popupType == (int)ColorPopupType.Color_Skin && _index == 0)
             {
                 pick.ChangeColor(poserMainManager.instance.GetModelMaterial(i).color);
             }
-            else if (popupType == 1 && (_index == 5 || _index == 6))
+            else if (popupType == (int)ColorPopupType.Color_Skin && (_index == 5 || _index == 6))
             {
                 pick.ChangeColor(eyeColors[i]);
             }
-            else if (popupType == 1 && _index == 8)
+            else if (popupType == (int)ColorPopupType.Color_Skin && _index == 8)
             {
                 pick.ChangeColor(shoeColors[i]);
             }
-            else if (popupType == 1 && _index == 9)
+            else if (popupType == (int)ColorPopupType.Color_Skin && _index == 9)
             {
                 pick.ChangeColor(costumeColors[i]);
             }
