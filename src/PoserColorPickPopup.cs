@@ -71,7 +71,7 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
                 for (int i = 0; i < tapCount; i++)
                 {
                     tapList[i].gameObject.SetActive(true);
-                    tapList[i].Init(gameObject, poserMainManager.instance.GetXmlString(tapNameIds[i]), i, false, 5);
+                    tapList[i].Init(gameObject, poserMainManager.instance.GetXmlString(tapNameIds[i]), i, false, PoserTapElementController.TYPE_COLOR_PICK);
                 }
                 // The last tab (index 9, costume) is only offered for costume models.
                 if (poserMainManager.instance.curSelectedModel.isCostumeModel)
@@ -117,7 +117,7 @@ public class PoserColorPickPopup : UnityEngine.MonoBehaviour
                 for (int i = 0; i < tapCount; i++)
                 {
                     tapList[i].gameObject.SetActive(true);
-                    tapList[i].Init(gameObject, poserMainManager.instance.GetXmlString(tapNameIds[i]), i, false, 5);
+                    tapList[i].Init(gameObject, poserMainManager.instance.GetXmlString(tapNameIds[i]), i, false, PoserTapElementController.TYPE_COLOR_PICK);
                 }
                 for (int i = tapCount; i < tapList.Count; i++)
                 {

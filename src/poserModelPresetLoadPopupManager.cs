@@ -525,7 +525,7 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour
 
                 int stringIndex = poserMainManager.instance.BodyPresetCategory[i].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
 
-                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(stringIndex), i, false, 0);
+                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(stringIndex), i, false, PoserTapElementController.TYPE_MODEL_PRESET);
                 myTapList.Add(obj.GetComponent<PoserTapElementController>());
             }
         }
@@ -575,7 +575,7 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour
 
                 int stringIndex = poserMainManager.instance.AnimalPresetCategory[i].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
 
-                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(stringIndex), i, false, 0);
+                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(stringIndex), i, false, PoserTapElementController.TYPE_MODEL_PRESET);
                 myTapList.Add(obj.GetComponent<PoserTapElementController>());
             }
         }
@@ -623,7 +623,7 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour
 
                 int stringIndex = poserMainManager.instance.AnimalPresetCategory[i].GetComponent<poserBodyPresetGorupController>().categoryStringIndex;
 
-                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(stringIndex), i, false, 0);
+                obj.GetComponent<PoserTapElementController>().Init(gameObject, poserMainManager.instance.GetXmlString(stringIndex), i, false, PoserTapElementController.TYPE_MODEL_PRESET);
                 myTapList.Add(obj.GetComponent<PoserTapElementController>());
             }
         }
