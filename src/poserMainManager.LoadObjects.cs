@@ -107,15 +107,15 @@ public partial class poserMainManager : MonoBehaviour {
         }
     }
 
-    public GameObject LoadModelPrefab(int _modelType, bool _isAttacedGuard) {
+    public GameObject LoadModelPrefab(int _modelType, bool _isAttachedGuard) {
 
         // Indices 13 and above have no nude variant, so they always take the guarded path whatever
         // the caller asked for.
         if(_modelType >= 13) {
-            _isAttacedGuard = true;
+            _isAttachedGuard = true;
         }
 
-        if (!_isAttacedGuard) {
+        if (!_isAttachedGuard) {
             return (GameObject)Instantiate(Resources.Load(string.Format("{0}{1}", "NudeModelEye/", prefabModelsName[_modelType])));
         }
 
@@ -531,10 +531,10 @@ public partial class poserMainManager : MonoBehaviour {
     /// forced.
     /// </summary>
     public GameObject CopyPasteProp(int _srcUniqueID, bool _bForceUniqueID = false, int _forcedUniqueID = 0, bool _bAddWorkHistory = true) {
-        int _unqueID = curUniqueSeed_Prop;
+        int _uniqueID = curUniqueSeed_Prop;
 
         if (_bForceUniqueID) {
-            _unqueID = _forcedUniqueID;
+            _uniqueID = _forcedUniqueID;
         } else {
             curUniqueSeed_Prop++;
         }
@@ -562,7 +562,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         
         _newProp.GetComponent<poserPropController>().propCategory = _srcProp.propCategory;
-        _newProp.GetComponent<poserPropController>().uniqueID = _unqueID;
+        _newProp.GetComponent<poserPropController>().uniqueID = _uniqueID;
         _newProp.GetComponent<poserPropController>().propID = _srcProp.propID;
         _newProp.GetComponent<poserPropController>().SetSelect(false);
 
@@ -574,7 +574,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         myLoadedPropList.Add(_newProp.GetComponent<poserPropController>());
 
-        myModels_UISelector.AddIcon(1, _srcProp.propID, _unqueID);
+        myModels_UISelector.AddIcon(1, _srcProp.propID, _uniqueID);
 
         return _newProp;
     }
@@ -619,10 +619,10 @@ public partial class poserMainManager : MonoBehaviour {
     }
 
     public GameObject CopyPasteHorse(int _srcUniqueID, bool _bForceUniqueID = false, int _forcedUniqueID = 0, bool _bAddWorkHistory = true) {
-        int _unqueID = curUniqueSeed_Horse;
+        int _uniqueID = curUniqueSeed_Horse;
 
         if (_bForceUniqueID) {
-            _unqueID = _forcedUniqueID;
+            _uniqueID = _forcedUniqueID;
         }else{
             curUniqueSeed_Horse++;
         }
@@ -634,7 +634,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 
         // Always loads horse type 1 with armor, then copies the pose from the source horse.
-        GameObject _newHorse = LoadNewHorse(1, true, true, _unqueID);
+        GameObject _newHorse = LoadNewHorse(1, true, true, _uniqueID);
 
 
 
@@ -647,13 +647,13 @@ public partial class poserMainManager : MonoBehaviour {
 
         // Models draw from UniqueSeed, which is advanced before use, so the current seed value is
         // the last id handed out.
-        int _unqueID = UniqueSeed;
+        int _uniqueID = UniqueSeed;
 
         if (_bForceUniqueID) {
-            _unqueID = _forcedUniqueID;
+            _uniqueID = _forcedUniqueID;
         } else {
             UniqueSeed++;
-            _unqueID = UniqueSeed;
+            _uniqueID = UniqueSeed;
         }
 
 
@@ -662,7 +662,7 @@ public partial class poserMainManager : MonoBehaviour {
         GameObject _newModel = LoadModelPrefab(_srcModel.modelID, _srcModel.EquipedDressID);
         _newModel.transform.localScale		= _srcModel.gameObject.transform.localScale;
 		_newModel.transform.localRotation	= _srcModel.gameObject.transform.localRotation;
-		_newModel.GetComponent<poserModelController>().SetID(_srcModel.modelID, _unqueID, _srcModel.EquipedDressID);
+		_newModel.GetComponent<poserModelController>().SetID(_srcModel.modelID, _uniqueID, _srcModel.EquipedDressID);
 		_newModel.GetComponent<poserModelController>().SetMaterial(_srcModel.materialIndex);
 
 
@@ -680,7 +680,7 @@ public partial class poserMainManager : MonoBehaviour {
         _newModel.GetComponent<poserModelController>().SetMaterialCostume(_srcModel.costumeMaterialIndex);
 
 		myLoadedModelList.Add(_newModel.GetComponent<poserModelController>());
-		myModels_UISelector.AddIcon(0, _srcModel.modelID, _unqueID);
+		myModels_UISelector.AddIcon(0, _srcModel.modelID, _uniqueID);
 
 
 
@@ -689,7 +689,7 @@ public partial class poserMainManager : MonoBehaviour {
 		// case CopyModelInfo overwrote it with the source's id.
 		_srcModel.FillModelData(out _data);
 		_newModel.GetComponent<poserModelController>().CopyModelInfo(_data, true);
-		_newModel.GetComponent<poserModelController>().uniqueID = _unqueID;
+		_newModel.GetComponent<poserModelController>().uniqueID = _uniqueID;
 
 
 
@@ -709,7 +709,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 
         if (_bAddWorkHistory) {
-            AddWork_CopyModel(_unqueID, _newModel.GetComponent<poserModelController>());
+            AddWork_CopyModel(_uniqueID, _newModel.GetComponent<poserModelController>());
         }
 
         return _newModel;

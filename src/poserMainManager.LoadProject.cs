@@ -81,15 +81,15 @@ public partial class poserMainManager : MonoBehaviour {
 
 			//model
 			for (int i = 0; i < savedModelNum; i++) {
-				int curModeID = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_model_ModelID", 0);
+				int curModelID = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_model_ModelID", 0);
 				int uniqueID = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_model_uniqueID",   0);
 
-				int raceIndex = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_model_dress_index",  1);
+				int dressIndex = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_model_dress_index",  1);
 
 
 				// The figure is spawned first because the rotation fallback below reads from
 				// myLoadedModelList[i], which assumes the spawned figure sits at index i.
-				GameObject newCharacterObject = LoadNewModel (curModeID, true, uniqueID, 0, raceIndex);
+				GameObject newCharacterObject = LoadNewModel (curModelID, true, uniqueID, 0, dressIndex);
 
 
 
@@ -302,7 +302,7 @@ public partial class poserMainManager : MonoBehaviour {
 				HorsePoseData newPoseData = new HorsePoseData ();
 			
 
-				int curModeID = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_uniqueID",  0);
+				int uniqueID = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_uniqueID",  0);
 				newPoseData.materialIndex_Main = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_materialType",  0);
 				newPoseData.isEquipArmor = ObscuredPrefs.GetBool (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_isEquip",  true);
 				newPoseData.Position = ObscuredPrefs.GetVector3 (_slotNumber.ToString () +"_" + i.ToString () + "_Horse_Position",  Vector3.zero);
@@ -327,7 +327,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 
 				// The first argument is the fixed value 1 for every saved horse.
-				GameObject newCharacterObject = LoadNewHorse (1, newPoseData.isEquipArmor, true, curModeID);
+				GameObject newCharacterObject = LoadNewHorse (1, newPoseData.isEquipArmor, true, uniqueID);
 				newCharacterObject.GetComponent<poserHorseController> ().SetCopyPose (newPoseData, true);
 
 			}
@@ -341,7 +341,7 @@ public partial class poserMainManager : MonoBehaviour {
 				DragonPoseData newPoseData = new DragonPoseData ();
 
 
-				int curModeID = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Dragon_uniqueID",  0);
+				int uniqueID = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Dragon_uniqueID",  0);
 				newPoseData.materialIndex_Main = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Dragon_materialType", 0);
 
 				newPoseData.Position = ObscuredPrefs.GetVector3 (_slotNumber.ToString () +"_" + i.ToString () + "_Dragon_Position", Vector3.zero);
@@ -360,7 +360,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 
 
-				GameObject newCharacterObject = LoadNewDragon (1, true, curModeID);
+				GameObject newCharacterObject = LoadNewDragon (1, true, uniqueID);
 				newCharacterObject.GetComponent<PoserDragonController> ().SetCopyPose (newPoseData, true);
 
 			}
@@ -376,7 +376,7 @@ public partial class poserMainManager : MonoBehaviour {
 				VehiclePoseData newPoseData = new VehiclePoseData ();
 
 
-				int curModeID = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Vehicle_uniqueID", 0);
+				int uniqueID = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Vehicle_uniqueID", 0);
 				int curType = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Vehicle_ModelType", 0);
 			
 				newPoseData.materialIndex_Main = ObscuredPrefs.GetInt (_slotNumber.ToString () +"_" + i.ToString () + "_Vehicle_materialType", 0);
@@ -410,7 +410,7 @@ public partial class poserMainManager : MonoBehaviour {
 				// The type is set on the pose data and also used to choose which vehicle model to
 				// spawn.
 				newPoseData.vehicleType = curType;
-				GameObject newCharacterObject = LoadNewVehicle (curType, true, curModeID);
+				GameObject newCharacterObject = LoadNewVehicle (curType, true, uniqueID);
 				newCharacterObject.GetComponent<PoserVehicleController> ().SetCopyPose (newPoseData, true);
 
 			}

@@ -10,7 +10,7 @@ using UnityEngine.Events;
 
 public partial class poserMainManager : MonoBehaviour 
 {
-#region evens
+#region events
     public void OnClickShoe()
     {
         if(curSelectedModel == null) {
@@ -182,10 +182,10 @@ public partial class poserMainManager : MonoBehaviour
 
     public bool GetModelSkirtPhysicsOn(int _uniqueID)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
+        poserModelController _model = GetModelController(_uniqueID);
 
-        if (_curSelectedModel == null) return false;
-        return _curSelectedModel.skirtPhysicsOn;
+        if (_model == null) return false;
+        return _model.skirtPhysicsOn;
     }
 
     /// <summary>
@@ -198,15 +198,15 @@ public partial class poserMainManager : MonoBehaviour
         //  0 : hair physics OFF
         //  1 : hair physics ON
 
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
+        poserModelController _model = GetModelController(_uniqueID);
 
-        if (_curSelectedModel == null) return -1;
+        if (_model == null) return -1;
 
-        bool _hasCollider = _curSelectedModel.myHeadController.bHasPhysicsHair();
+        bool _hasCollider = _model.myHeadController.bHasPhysicsHair();
 
         if (!_hasCollider) return -1;
 
-        if (_curSelectedModel.GetHairPhysicsToggle())
+        if (_model.GetHairPhysicsToggle())
         {
             return 1;
         }
@@ -216,19 +216,19 @@ public partial class poserMainManager : MonoBehaviour
 
     public bool GetPropVisibleStatus(int _uniqueID)
     {
-        poserPropController _curSelectedProp = GetPropController(_uniqueID);
+        poserPropController _prop = GetPropController(_uniqueID);
 
-        if (_curSelectedProp == null) return false;
+        if (_prop == null) return false;
 
-        return _curSelectedProp.gameObject.activeSelf;
+        return _prop.gameObject.activeSelf;
     }
     public bool GetModelDressStatus(int _uniqueID)
     {   
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
+        poserModelController _model = GetModelController(_uniqueID);
 
         // This method has no null check: it throws if _uniqueID does not match any loaded model.
         // The same applies to the lookups below that have no guard.
-        if (_curSelectedModel.EquipedDressID == 0) {
+        if (_model.EquipedDressID == 0) {
             return false;
         }
         return true;
@@ -236,46 +236,46 @@ public partial class poserMainManager : MonoBehaviour
     
     public bool isCostumeModel(int _uniqueID)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
-        return _curSelectedModel.isCostumeModel;
+        poserModelController _model = GetModelController(_uniqueID);
+        return _model.isCostumeModel;
     }
 
     public bool is3StepExtendEquip(int _uniqueID)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
-        return _curSelectedModel.is3StepExtendEquips();
+        poserModelController _model = GetModelController(_uniqueID);
+        return _model.is3StepExtendEquips();
     }
     public bool hasExtendEquip(int _uniqueID)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
-        return _curSelectedModel.isExtendEquips();
+        poserModelController _model = GetModelController(_uniqueID);
+        return _model.isExtendEquips();
     }
     public bool isUniqueModel(int _uniqueID, bool _isAvaliableChangeModel = false)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
+        poserModelController _model = GetModelController(_uniqueID);
 
         // With the default flag, this reports isCompleteModel. With the flag set, it instead
         // reports whether eye control is unavailable.
         if (!_isAvaliableChangeModel)
-            return _curSelectedModel.isCompleteModel;
+            return _model.isCompleteModel;
         else
         {
-            return !_curSelectedModel.isAvaliable_EyeControl;
+            return !_model.isAvaliable_EyeControl;
         }
             
     }
     public bool isOnExtendEquip(int _uniqueID)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
-        return _curSelectedModel.isExtendEquipsOn();
+        poserModelController _model = GetModelController(_uniqueID);
+        return _model.isExtendEquipsOn();
     }
 
     public bool ToggleExtendEquip(int _uniqueID)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
-        _curSelectedModel.toggleExtendEquips(!_curSelectedModel.isExtendEquipsOn());
+        poserModelController _model = GetModelController(_uniqueID);
+        _model.toggleExtendEquips(!_model.isExtendEquipsOn());
 
-        return _curSelectedModel.isExtendEquipsOn();
+        return _model.isExtendEquipsOn();
     }
 
     /// <summary>
@@ -285,29 +285,29 @@ public partial class poserMainManager : MonoBehaviour
     public int ToggleExtendEquip(int _type, int _uniqueID)
     {
         // _type 0 : dynamic , _type 1 : static
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
-        return _curSelectedModel.toggle3StepExtendEquips(_type);
+        poserModelController _model = GetModelController(_uniqueID);
+        return _model.toggle3StepExtendEquips(_type);
     }
     public int Get3StepExtendState(int _type, int _uniqueID)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
+        poserModelController _model = GetModelController(_uniqueID);
 
         // Any _type other than 0 reads the static counter.
         if (_type == 0)
         {
-            return _curSelectedModel.curStepEquips;
+            return _model.curStepEquips;
         }
         else
         {
-            return _curSelectedModel.curStepEquips2;
+            return _model.curStepEquips2;
         }
     }
 
     public bool isPhysicsCostumeModel(int _uniqueID)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
+        poserModelController _model = GetModelController(_uniqueID);
 
-        if (_curSelectedModel.isCostumeModel && _curSelectedModel.mySkirtCloth != null)
+        if (_model.isCostumeModel && _model.mySkirtCloth != null)
         {
             return true;
         }
@@ -316,24 +316,24 @@ public partial class poserMainManager : MonoBehaviour
 
     public bool GetModelVisibleStatus(int _uniqueID)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
-        return _curSelectedModel.gameObject.activeSelf;
+        poserModelController _model = GetModelController(_uniqueID);
+        return _model.gameObject.activeSelf;
     }
 
     public bool GetDragonVisibleStatus(int _uniqueID)
     {
-        PoserDragonController _curSelectedModel = GetDragonController(_uniqueID);
-        return _curSelectedModel.gameObject.activeSelf;
+        PoserDragonController _dragon = GetDragonController(_uniqueID);
+        return _dragon.gameObject.activeSelf;
     }
     public bool GetVehicleVisibleStatus(int _uniqueID)
     {
-        PoserVehicleController _curSelectedModel = GetVehicleController(_uniqueID);
-        return _curSelectedModel.gameObject.activeSelf;
+        PoserVehicleController _vehicle = GetVehicleController(_uniqueID);
+        return _vehicle.gameObject.activeSelf;
     }
     public bool GetHorseVisibleStatus(int _uniqueID)
     {
-        poserHorseController _curSelectedModel = GetHorseController(_uniqueID);
-        return _curSelectedModel.gameObject.activeSelf;
+        poserHorseController _horse = GetHorseController(_uniqueID);
+        return _horse.gameObject.activeSelf;
     }
 
     public void StartVideoAds(AdRewardType _curRewardType)
@@ -501,18 +501,18 @@ public partial class poserMainManager : MonoBehaviour
 
     private void ChangeModelColor_Undo(int _uniqueID, int _destIndex)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
+        poserModelController _model = GetModelController(_uniqueID);
 
-        _curSelectedModel.SetMaterial(_destIndex);
-        _curSelectedModel.ChangeVisibleMode(curModelVisibleMode);
+        _model.SetMaterial(_destIndex);
+        _model.ChangeVisibleMode(curModelVisibleMode);
         
     }
 
     private void changeCostumeColor_Undo(int _uniqueID, int _destIndex)
     {
-        poserModelController _curSelectedModel = GetModelController(_uniqueID);
+        poserModelController _model = GetModelController(_uniqueID);
 
-        _curSelectedModel.SetMaterialCostume(_destIndex);
+        _model.SetMaterialCostume(_destIndex);
     }
 
     // 생김새(몸)

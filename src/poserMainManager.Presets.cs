@@ -444,7 +444,7 @@ public partial class poserMainManager : MonoBehaviour
     {
         _targetModel.CopyModelPreset(BodyPresetCategory[_tapIndex].GetComponent<poserBodyPresetGorupController>().myChildrenPose[_presetIndex].GetComponent<RenewalPoserPresetController>(), false, _isAttachedProp);
     }
-    public void SetModelPreset(int _tapIndex, int _presetIndex, bool _isAttacedProp)
+    public void SetModelPreset(int _tapIndex, int _presetIndex, bool _isAttachedProp)
     {
         if (curSelectedModel == null)
         {
@@ -452,11 +452,11 @@ public partial class poserMainManager : MonoBehaviour
                         GetXmlString(2), 2f);
             return;
         }
-        if (_isAttacedProp == true)
+        if (_isAttachedProp == true)
         {
             mainJointController.SetHideAll();
         }
-        curSelectedModel.CopyModelPreset(BodyPresetCategory[_tapIndex].GetComponent<poserBodyPresetGorupController>().myChildrenPose[_presetIndex].GetComponent<RenewalPoserPresetController>(), false, _isAttacedProp);
+        curSelectedModel.CopyModelPreset(BodyPresetCategory[_tapIndex].GetComponent<poserBodyPresetGorupController>().myChildrenPose[_presetIndex].GetComponent<RenewalPoserPresetController>(), false, _isAttachedProp);
     }
     public void SetHorsePreset(int _presetIndex)
     {

@@ -30,7 +30,7 @@ public partial class poserMainManager : MonoBehaviour
     /// Same record as the figure move, but tagged as a vehicle so undo looks the target up among
     /// vehicles.
     /// </summary>
-    private void Addwork_MoveVehicle(int _uniqueID, Vector3 _prevPos, Vector3 _newPos, Vector3 _prevRotation, Vector3 _newRotation)
+    private void AddWork_MoveVehicle(int _uniqueID, Vector3 _prevPos, Vector3 _newPos, Vector3 _prevRotation, Vector3 _newRotation)
     {
         if (_prevPos == _newPos && _prevRotation == _newRotation){ return; }
         var workData = new poserWorkHistoryData();
@@ -684,11 +684,11 @@ public partial class poserMainManager : MonoBehaviour
     public void SetSelectVehicle(int _uniqueID, bool _bCameraAutoFocused = false, bool _isSelectFullBody = true)
     {
         DeselectAllObjects();
-        for (int rowIndex = 0; rowIndex < myLoadedVehicleList.Count; rowIndex++)
+        for (int i = 0; i < myLoadedVehicleList.Count; i++)
         {
-            if (myLoadedVehicleList[rowIndex].uniqueID == _uniqueID)
+            if (myLoadedVehicleList[i].uniqueID == _uniqueID)
             {
-                curSelectedVehicle = myLoadedVehicleList[rowIndex];
+                curSelectedVehicle = myLoadedVehicleList[i];
                 // The mover is unlocked only for the selected object, so gestures move just this
                 // one.
                 curSelectedVehicle.gameObject.GetComponent<FingersPanRotateScaleScript>().isLockMover = false;
@@ -717,11 +717,11 @@ public partial class poserMainManager : MonoBehaviour
     public void SetSelectDragon(int _uniqueID, bool _bCameraAutoFocused = false, bool _isSelectFullBody = true)
     {
         DeselectAllObjects();
-        for (int rowIndex = 0; rowIndex < myLoadedDragonList.Count; rowIndex++)
+        for (int i = 0; i < myLoadedDragonList.Count; i++)
         {
-            if (myLoadedDragonList[rowIndex].uniqueID == _uniqueID)
+            if (myLoadedDragonList[i].uniqueID == _uniqueID)
             {
-                curSelectedDragon = myLoadedDragonList[rowIndex];
+                curSelectedDragon = myLoadedDragonList[i];
                 curSelectedDragon.gameObject.GetComponent<FingersPanRotateScaleScript>().isLockMover = false;
                 cursorController.SetCursor(curSelectedDragon.gameObject);
                 if (_isSelectFullBody)
@@ -742,11 +742,11 @@ public partial class poserMainManager : MonoBehaviour
     public void SetSelectHorse(int _uniqueID, bool _bCameraAutoFocused = false, bool _isSelectFullBody = true)
     {
         DeselectAllObjects();
-        for (int rowIndex = 0; rowIndex < myLoadedHorseList.Count; rowIndex++)
+        for (int i = 0; i < myLoadedHorseList.Count; i++)
         {
-            if (myLoadedHorseList[rowIndex].uniqueID == _uniqueID)
+            if (myLoadedHorseList[i].uniqueID == _uniqueID)
             {
-                curSelectedHorse = myLoadedHorseList[rowIndex];
+                curSelectedHorse = myLoadedHorseList[i];
                 curSelectedHorse.gameObject.GetComponent<FingersPanRotateScaleScript>().isLockMover = false;
                 cursorController.SetCursor(curSelectedHorse.gameObject);
                 if (_isSelectFullBody)
@@ -768,11 +768,11 @@ public partial class poserMainManager : MonoBehaviour
     public void SetSelectProp(int _uniqueID, bool _bCameraAutoFocused, bool _isSelectFullBody = true)
     {
         DeselectAllObjects();
-        for (int rowIndex = 0; rowIndex < myLoadedPropList.Count; rowIndex++)
+        for (int i = 0; i < myLoadedPropList.Count; i++)
         {
-            if (myLoadedPropList[rowIndex].uniqueID == _uniqueID)
+            if (myLoadedPropList[i].uniqueID == _uniqueID)
             {
-                curSelectedProp = myLoadedPropList[rowIndex];
+                curSelectedProp = myLoadedPropList[i];
                 curSelectedProp.gameObject.GetComponent<FingersPanRotateScaleScript>().isLockMover = false;
                 cursorController.SetCursor(curSelectedProp.gameObject);
                 if (_isSelectFullBody)
@@ -794,11 +794,11 @@ public partial class poserMainManager : MonoBehaviour
     public void SetSelectModel(int _uniqueID, bool _bCameraAutoFocused, bool _isSelectFullBody = true)
     {
         DeselectAllObjects();
-        for (int rowIndex = 0; rowIndex < myLoadedModelList.Count; rowIndex++)
+        for (int i = 0; i < myLoadedModelList.Count; i++)
         {
-            if (myLoadedModelList[rowIndex].uniqueID == _uniqueID)
+            if (myLoadedModelList[i].uniqueID == _uniqueID)
             {
-                curSelectedModel = myLoadedModelList[rowIndex];
+                curSelectedModel = myLoadedModelList[i];
                 curSelectedModel.gameObject.GetComponent<FingersPanRotateScaleScript>().isLockMover = false;
                 cursorController.SetCursor(curSelectedModel.gameObject);
                 if (_isSelectFullBody)
@@ -909,17 +909,17 @@ public partial class poserMainManager : MonoBehaviour
         {
             curModelVisibleMode = 0;
         }
-        for (int rowIndex = 0; rowIndex < myLoadedModelList.Count; rowIndex++)
+        for (int i = 0; i < myLoadedModelList.Count; i++)
         {
-            myLoadedModelList[rowIndex].ChangeVisibleMode(curModelVisibleMode);
+            myLoadedModelList[i].ChangeVisibleMode(curModelVisibleMode);
         }
-        for (int rowIndex = 0; rowIndex < myLoadedHorseList.Count; rowIndex++)
+        for (int i = 0; i < myLoadedHorseList.Count; i++)
         {
-            myLoadedHorseList[rowIndex].ChangeVisibleMode(curModelVisibleMode);
+            myLoadedHorseList[i].ChangeVisibleMode(curModelVisibleMode);
         }
-        for (int rowIndex = 0; rowIndex < myLoadedDragonList.Count; rowIndex++)
+        for (int i = 0; i < myLoadedDragonList.Count; i++)
         {
-            myLoadedDragonList[rowIndex].ChangeVisibleMode(curModelVisibleMode);
+            myLoadedDragonList[i].ChangeVisibleMode(curModelVisibleMode);
         }
         // The icon sprite names must exist in the NGUI atlas, one for each mode.
         if (curModelVisibleMode == 0)
@@ -960,8 +960,8 @@ public partial class poserMainManager : MonoBehaviour
     {
         if (Input.touchCount > 0)
         {
-            Touch curTouce = Input.touches[0];
-            if (curTouce.phase == TouchPhase.Ended && UICamera.Raycast(Input.touches[0].position))
+            Touch curTouch = Input.touches[0];
+            if (curTouch.phase == TouchPhase.Ended && UICamera.Raycast(Input.touches[0].position))
             {
                 return true;
             }
@@ -977,8 +977,8 @@ public partial class poserMainManager : MonoBehaviour
     {
         if (Input.touchCount > 0)
         {
-            Touch curTouce = Input.touches[0];
-            if (curTouce.phase == TouchPhase.Began && UICamera.Raycast(Input.touches[0].position))
+            Touch curTouch = Input.touches[0];
+            if (curTouch.phase == TouchPhase.Began && UICamera.Raycast(Input.touches[0].position))
             {
                 return true;
             }

@@ -334,22 +334,22 @@ public partial class poserMainManager : MonoBehaviour {
 	
 	public void ToggleAntiAlias(int _value)
 	{
-		int _temp = 0;
+		int _aaStep = 0;
 		if(_value == 0)
 		{
-			_temp = 0;
+			_aaStep = 0;
 		}
 		else if(_value == 1)
 		{
-			_temp = 2;
+			_aaStep = 2;
 		}
 		else if(_value == 2)
 		{
-			_temp = 4;
+			_aaStep = 4;
 		}
 		
-		myOptionData.AAStep =_temp;
-		QualitySettings.antiAliasing = _temp;
+		myOptionData.AAStep =_aaStep;
+		QualitySettings.antiAliasing = _aaStep;
 		
 	}
 	
@@ -647,18 +647,18 @@ public partial class poserMainManager : MonoBehaviour {
 		DeselectAllProp();
 		
 		GameObject parent = _joint.myParent;
-		int modelID = parent.GetComponent<PoserVehicleController>().uniqueID;
+		int uniqueID = parent.GetComponent<PoserVehicleController>().uniqueID;
 		int jointID = _joint.myPartsIndex;
 		
 		
-		if(curTouchModelUniqID != modelID || curTouchJointID != jointID || curTouchType != (int)PoserControlType.eVehicle)
+		if(curTouchModelUniqID != uniqueID || curTouchJointID != jointID || curTouchType != (int)PoserControlType.eVehicle)
 		{
 			return;	
 		}
 		
 		
 		
-		SetSelectVehicle(modelID);
+		SetSelectVehicle(uniqueID);
 		
 		curSelectedVehicle.SetSelectJoint(jointID);
 		
@@ -674,18 +674,18 @@ public partial class poserMainManager : MonoBehaviour {
 		DeselectAllProp();
 		
 		GameObject parent = _joint.myParent;
-		int modelID = parent.GetComponent<PoserDragonController>().uniqueID;
+		int uniqueID = parent.GetComponent<PoserDragonController>().uniqueID;
 		int jointID = _joint.myPartsIndex;
 		
 		
-		if(curTouchModelUniqID != modelID || curTouchJointID != jointID || curTouchType != (int)PoserControlType.eDragon)
+		if(curTouchModelUniqID != uniqueID || curTouchJointID != jointID || curTouchType != (int)PoserControlType.eDragon)
 		{
 			return;	
 		}
 		
 		
 		
-		SetSelectDragon(modelID);
+		SetSelectDragon(uniqueID);
 		
 		curSelectedDragon.SetSelectJoint(jointID);
 		
@@ -704,18 +704,18 @@ public partial class poserMainManager : MonoBehaviour {
 		DeselectAllProp();
 		
 		GameObject parent = _joint.myParent;
-		int modelID = parent.GetComponent<poserHorseController>().uniqueID;
+		int uniqueID = parent.GetComponent<poserHorseController>().uniqueID;
 		int jointID = _joint.myPartsIndex;
 		
 		
-		if(curTouchModelUniqID != modelID || curTouchJointID != jointID || curTouchType != (int)PoserControlType.eHorse)
+		if(curTouchModelUniqID != uniqueID || curTouchJointID != jointID || curTouchType != (int)PoserControlType.eHorse)
 		{
 			return;	
 		}
 		
 		
 		
-		SetSelectHorse(modelID);
+		SetSelectHorse(uniqueID);
 		
 		curSelectedHorse.SetSelectJoint(jointID);
 		
@@ -735,29 +735,29 @@ public partial class poserMainManager : MonoBehaviour {
 		DeselectAllProp();
 		
 		GameObject parent = _joint.myParent;
-		int modelID = parent.GetComponent<poserModelController>().uniqueID;
+		int uniqueID = parent.GetComponent<poserModelController>().uniqueID;
 		int jointID = _joint.myPartsIndex;
 		
 		
-		if(curTouchModelUniqID != modelID || curTouchJointID != jointID || curTouchType != (int)PoserControlType.eModel)
+		if(curTouchModelUniqID != uniqueID || curTouchJointID != jointID || curTouchType != (int)PoserControlType.eModel)
 		{
 			return;	
 		}
 		
 		if(isFingerEditMode == true)
 		{
-			if(curSelectedModel.uniqueID != modelID)
+			if(curSelectedModel.uniqueID != uniqueID)
 			{
 				return;
 			}
 			
 			string _jointName = curSelectedModel.GetJointName(jointID);
 			
-			int _detectUniqueID = -1;
+			int _detectedHandSide = -1;
 			
 			if(_jointName.Contains("LeftHand"))
 			{
-				_detectUniqueID = 0;
+				_detectedHandSide = 0;
 				
 				if(curSelectedHandSide != 0)
 				{
@@ -769,7 +769,7 @@ public partial class poserMainManager : MonoBehaviour {
 			
 			if(_jointName.Contains("RightHand"))
 			{
-				_detectUniqueID = 1;
+				_detectedHandSide = 1;
 				
 				if(curSelectedHandSide != 1)
 				{
@@ -778,13 +778,13 @@ public partial class poserMainManager : MonoBehaviour {
 				
 			}
 			
-			if(_detectUniqueID == -1)
+			if(_detectedHandSide == -1)
 			{
 				return;
 			}
 		}
 		
-		SetSelectModel(modelID, false);
+		SetSelectModel(uniqueID, false);
 		
 		curSelectedModel.SetSelectJoint(jointID);
 		

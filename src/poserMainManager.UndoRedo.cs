@@ -105,36 +105,36 @@ public partial class poserMainManager : MonoBehaviour {
                 break;
 
             case HistoryType.moveJointHorse:
-                poserHorseController curHorse_Z = GetHorseController(_data.uniqueID);
-                if (curHorse_Z == null)
+                poserHorseController curHorse_Move = GetHorseController(_data.uniqueID);
+                if (curHorse_Move == null)
                 {
                     return;
                 }
-                GameObject mainJoint_Z = curHorse_Z.GetJointAtName(_data.targetMainString);
+                GameObject mainJoint_HorseMove = curHorse_Move.GetJointAtName(_data.targetMainString);
                 if (_isUndo)
                 {
-                    mainJoint_Z.transform.localPosition = _data.prevVectorPos;
+                    mainJoint_HorseMove.transform.localPosition = _data.prevVectorPos;
                 }
                 else
                 {
-                    mainJoint_Z.transform.localPosition = _data.changedVectorPos;
+                    mainJoint_HorseMove.transform.localPosition = _data.changedVectorPos;
                 }
                 // If the restored joint is the one currently selected, the joint controller's
                 // stored start position is updated to match. The next drag then records its
                 // history from the restored position instead of a stale one.
-                if (mainJointController.CheckSelectedJointHorse(_data.uniqueID, mainJoint_Z))
+                if (mainJointController.CheckSelectedJointHorse(_data.uniqueID, mainJoint_HorseMove))
                 {
-                    mainJointController.RefreshPrevPos(mainJoint_Z.transform.localPosition);
+                    mainJointController.RefreshPrevPos(mainJoint_HorseMove.transform.localPosition);
                 }
                 break;
 
             case HistoryType.moveJointVehicle:
-                PoserVehicleController curVehicle_Z = GetVehicleController(_data.uniqueID);
-                if (curVehicle_Z == null)
+                PoserVehicleController curVehicle_Move = GetVehicleController(_data.uniqueID);
+                if (curVehicle_Move == null)
                 {
                     return;
                 }
-                GameObject mainJoint_Vehicle = curVehicle_Z.GetJointAtName(_data.targetMainString);
+                GameObject mainJoint_Vehicle = curVehicle_Move.GetJointAtName(_data.targetMainString);
                 if (_isUndo)
                 {
                     mainJoint_Vehicle.transform.localPosition = _data.prevVectorPos;

@@ -23,7 +23,7 @@ public partial class poserMainManager : MonoBehaviour {
 	{
 		if(curSelectedVehicle != null)
 		{
-			Addwork_MoveVehicle(curSelectedVehicle.uniqueID, _prevValue, curSelectedVehicle.transform.position, _prevRotation, curSelectedVehicle.transform.eulerAngles);
+			AddWork_MoveVehicle(curSelectedVehicle.uniqueID, _prevValue, curSelectedVehicle.transform.position, _prevRotation, curSelectedVehicle.transform.eulerAngles);
 		}
 	}
 
@@ -303,12 +303,12 @@ public partial class poserMainManager : MonoBehaviour {
 		}
 		
 		// Comment : 월드의 Prop 중 DLC Prop이 있으면 DLC Download가 필요하다.
-		int preps_number = ObscuredPrefs.GetInt(string.Format("{0}_GlobalPropNum", _slotNumber), 0);
+		int propsNumber = ObscuredPrefs.GetInt(string.Format("{0}_GlobalPropNum", _slotNumber), 0);
 		
-		for( int prop_Index = 0; prop_Index < preps_number; prop_Index++)
+		for( int prop_Index = 0; prop_Index < propsNumber; prop_Index++)
 		{
-			int propID = ObscuredPrefs.GetInt(string.Format("{0}_{1}_globalProp_propCategory", _slotNumber, prop_Index), -1);
-			if(propID == 4)
+			int propCategory = ObscuredPrefs.GetInt(string.Format("{0}_{1}_globalProp_propCategory", _slotNumber, prop_Index), -1);
+			if(propCategory == 4)
 			{
 				needLoadFantasyPack = true;
 			}
