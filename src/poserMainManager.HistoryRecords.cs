@@ -253,8 +253,8 @@ public partial class poserMainManager : MonoBehaviour
         curNewModel.SetChangeShoeMaterial(curModel.myShoeMaterialIndex);
 
         //[Skirt]
-        curNewModel.GetComponent<poserModelController>().ReloadSkirt();
-        curNewModel.GetComponent<poserModelController>().SetMaterialCostume(curModel.costumeMaterialIndex);
+        curNewModel.ReloadSkirt();
+        curNewModel.SetMaterialCostume(curModel.costumeMaterialIndex);
 
         // 3dobject UI 리스트 바꾸자...
         myModels_UISelector.RefreshModelType(_uniqueID, newModelID);
@@ -289,7 +289,6 @@ public partial class poserMainManager : MonoBehaviour
         if (curSelectedModel == null || curSelectedModel.uniqueID != _UniqueID)
             SetSelectModel(_UniqueID, false, false);
         int prevID = curSelectedModel.uniqueID;
-        int prevModelId = curSelectedModel.modelID;
 
         UnityEngine.Vector3 newPos = curSelectedModel.transform.position;
 

@@ -223,8 +223,6 @@ public partial class poserMainManager : MonoBehaviour {
     /// </summary>
     public void DeleteModel_Undo(int _uniqueID, poserModelSaveData _data) {
 
-        poserModelController delTarget = GetModelController(_uniqueID);
-
         GameObject _newModel = LoadModelPrefab(_data._modelType, _data.EquipBody);
         _newModel.transform.position	= Vector3.zero;
         _newModel.transform.localScale	= Vector3.one;
@@ -242,17 +240,15 @@ public partial class poserMainManager : MonoBehaviour {
 
         // When this is the only model in the scene, it becomes the selection.
         if(myLoadedModelList.Count == 1) {
-            curSelectedModel	= myLoadedModelList[0] as poserModelController;
+            curSelectedModel	= myLoadedModelList[0];
             SetSelectModel(_uniqueID, true, false);
         }
     }
 
     public bool LoadNewHorse_Undo(int _uniqueID, int _horseID, bool _bHasEquip) {
-        poserHorseController delTarget = GetHorseController(_uniqueID);
-
         // Passing true for the force flag reuses the old id and skips both the seed bump and the
         // new history entry, so undo does not record itself.
-        GameObject _newHorse = LoadNewHorse(_horseID, _bHasEquip, true, _uniqueID);
+        LoadNewHorse(_horseID, _bHasEquip, true, _uniqueID);
 
         return false;
     }
@@ -260,19 +256,17 @@ public partial class poserMainManager : MonoBehaviour {
     public void LoadNewDragon_Undo(int _uniqueID, int _dragonID) {
 
 
-        GameObject _newDragon = LoadNewDragon(_dragonID, true, _uniqueID);
+        LoadNewDragon(_dragonID, true, _uniqueID);
     }
     public void LoadNewVehicle_Undo(int _uniqueID, int _vehicleID) {
 
 
-        GameObject _newVehicle = LoadNewVehicle(_vehicleID, true, _uniqueID);
+        LoadNewVehicle(_vehicleID, true, _uniqueID);
     }
 
 
     public bool LoadModel_Undo(int _uniqueID, int _modelIndex) {
 
-
-        poserModelController delTarget = GetModelController(_uniqueID);
 
         // Always loads the guarded prefab with dress 1, so an undone load comes back in its
         // default outfit and material.
@@ -293,7 +287,7 @@ public partial class poserMainManager : MonoBehaviour {
         uiSkirtGroup.HideAll();
 
         if(myLoadedModelList.Count == 1) {
-            curSelectedModel	= myLoadedModelList[0] as poserModelController;
+            curSelectedModel	= myLoadedModelList[0];
             SetSelectModel(_uniqueID, true, false);
         }
 
@@ -426,10 +420,8 @@ public partial class poserMainManager : MonoBehaviour {
             _newProp = (GameObject)Instantiate(Resources.Load(string.Format("Props/prefab_Props_Global_Modern_{0:00}", _propIndex)));
         }
         
-        int _tempUniqueID = _uniqueID;
-        
         _newProp.GetComponent<poserPropController>().propCategory = _propCategory;
-        _newProp.GetComponent<poserPropController>().uniqueID = _tempUniqueID;
+        _newProp.GetComponent<poserPropController>().uniqueID = _uniqueID;
         _newProp.GetComponent<poserPropController>().propID = _propIndex;
         _newProp.GetComponent<poserPropController>().SetSelect(false);
 
@@ -448,7 +440,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         myLoadedPropList.Add(_newProp.GetComponent<poserPropController>());
 
-        myModels_UISelector.AddIcon(1, _propIndex, _tempUniqueID);
+        myModels_UISelector.AddIcon(1, _propIndex, _uniqueID);
     }
 
     
@@ -995,7 +987,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         // The first model loaded into an empty scene is selected automatically.
         if(myLoadedModelList.Count == 1) {
-            curSelectedModel	= myLoadedModelList[0] as poserModelController;
+            curSelectedModel	= myLoadedModelList[0];
             SetSelectModel(_tempUniqueID, true, false);
         }
 

@@ -912,9 +912,7 @@ public partial class poserMainManager : MonoBehaviour
         float _b = (float)b / 255f;
         float _a = (float)a / 255f;
 
-        Color _curColor = new Color(_r, _g, _b, _a);
-
-        return _curColor;
+        return new Color(_r, _g, _b, _a);
     }
 
     public void OpenSelectStartingPosePopup(int _modelID)

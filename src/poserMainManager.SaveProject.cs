@@ -155,7 +155,7 @@ public partial class poserMainManager : MonoBehaviour
 		for (int i = 0; i < myLoadedModelList.Count; i++)
 		{
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_uniqueID", _slotNumber, i), myLoadedModelList[i].uniqueID);
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_ModelID", _slotNumber, i), (int)myLoadedModelList[i].modelID);
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_ModelID", _slotNumber, i), myLoadedModelList[i].modelID);
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_ModelPosition", _slotNumber, i), myLoadedModelList[i].transform.position);
 
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_leftHandNum", _slotNumber, i), myLoadedModelList[i].curLeftHandPose);
@@ -182,12 +182,12 @@ public partial class poserMainManager : MonoBehaviour
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_hairAcce1", _slotNumber, i), myLoadedModelList[i].EquipHairAcceType);
 			
 			//PropNum
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_prop_lefthand_id", _slotNumber, i), (int)myLoadedModelList[i].myLeftHandController.curPropIndex); 
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_prop_lefthand_id", _slotNumber, i), myLoadedModelList[i].myLeftHandController.curPropIndex); 
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_lefthand_pos", _slotNumber, i), myLoadedModelList[i].myLeftHandController.getPropPos()); 
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_lefthand_scale", _slotNumber, i), myLoadedModelList[i].myLeftHandController.getPropScale()); 
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_lefthand_rot", _slotNumber, i), myLoadedModelList[i].myLeftHandController.getPropRot()); 
 			
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_prop_righthand_id", _slotNumber, i), (int)myLoadedModelList[i].myRightHandController.curPropIndex);
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_prop_righthand_id", _slotNumber, i), myLoadedModelList[i].myRightHandController.curPropIndex);
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_righthand_pos", _slotNumber, i), myLoadedModelList[i].myRightHandController.getPropPos());
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_righthand_scale", _slotNumber, i), myLoadedModelList[i].myRightHandController.getPropScale());
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_righthand_rot", _slotNumber, i), myLoadedModelList[i].myRightHandController.getPropRot());
