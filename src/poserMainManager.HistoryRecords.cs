@@ -93,7 +93,7 @@ public partial class poserMainManager : MonoBehaviour
             return;
 
         // Side 0 sets the left hand; any other value sets the right hand.
-        if (_handSide == 0)
+        if (_handSide == ManagerJoint.LEFT_JOINT)
         {
             model.SetHandPresetLeft(_handIndex);
         }

@@ -413,7 +413,7 @@ public partial class poserMainManager : MonoBehaviour {
             // If the fantasy pack is not ready, _newProp stays null here and the GetComponent
             // calls below fail. The same happens for any category above 5.
             if (CheckDLCState(DLCAssetIndex.eFantasyPack, true)) {
-                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[4].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _propIndex)));
+                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[(int)DLCAssetIndex.eFantasyPack].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _propIndex)));
             }
             
         }else if(_propCategory == 5) {
@@ -473,7 +473,7 @@ public partial class poserMainManager : MonoBehaviour {
             _newProp = (GameObject)Instantiate(Resources.Load(string.Format("Props/prefab_Props_GlobalHand_{0:00}", _propIndex)));
         } else if (_propCategory == 4) {
             if (CheckDLCState(DLCAssetIndex.eFantasyPack, true)) {
-                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[4].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _propIndex)));
+                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[(int)DLCAssetIndex.eFantasyPack].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _propIndex)));
             } else {
                 return null;
             }
@@ -544,7 +544,7 @@ public partial class poserMainManager : MonoBehaviour {
             _newProp = (GameObject)Instantiate(Resources.Load(string.Format("Props/prefab_Props_GlobalHand_{0:00}", _srcProp.propID)));
         } else if (_srcProp.propCategory == 4) {
             if (CheckDLCState(DLCAssetIndex.eFantasyPack, true)) {
-                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[4].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _srcProp.propID)));
+                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[(int)DLCAssetIndex.eFantasyPack].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _srcProp.propID)));
             }
         }else if(_srcProp.propCategory == 5) {
             _newProp = (GameObject)Instantiate(Resources.Load(string.Format("Props/prefab_Props_Global_Modern_{0:00}", _srcProp.propID)));
@@ -771,7 +771,7 @@ public partial class poserMainManager : MonoBehaviour {
         }
 
         if (CheckDLCState(DLCAssetIndex.eVehiclePack1, true)) {
-            _newVehicle = (GameObject)Instantiate(myDownloadedBundle[3].LoadAsset(string.Format("assets/resources/assetbundleresources/bicyclepack/prefabs/prefab_vehicle_{0:00}.prefab", _VehicleID)));
+            _newVehicle = (GameObject)Instantiate(myDownloadedBundle[(int)DLCAssetIndex.eVehiclePack1].LoadAsset(string.Format("assets/resources/assetbundleresources/bicyclepack/prefabs/prefab_vehicle_{0:00}.prefab", _VehicleID)));
         } else {
             return null;
         }
@@ -827,8 +827,8 @@ public partial class poserMainManager : MonoBehaviour {
 
         // Only the bundle slot is checked here, not the pack state. The id only tags the icon,
         // since one fixed prefab is always loaded.
-        if(myDownloadedBundle[1] != null) {
-            _newDragon = (GameObject)Instantiate(myDownloadedBundle[1].LoadAsset("assets/resources/assetbundleresources/dragonpack/prefabs/prefab_dragon_01.prefab"));
+        if(myDownloadedBundle[(int)DLCAssetIndex.eDragonPack] != null) {
+            _newDragon = (GameObject)Instantiate(myDownloadedBundle[(int)DLCAssetIndex.eDragonPack].LoadAsset("assets/resources/assetbundleresources/dragonpack/prefabs/prefab_dragon_01.prefab"));
         } else {
             return null;
         }
@@ -882,8 +882,8 @@ public partial class poserMainManager : MonoBehaviour {
         
         // Bundle slot 2 holds the horse pack, which has a single prefab. _equipArmor is only
         // passed on to history.
-        if(myDownloadedBundle[2] != null) {
-            _newHorse = (GameObject)Instantiate(myDownloadedBundle[2].LoadAsset(string.Format("assets/resources/assetbundleresources/horsepack/prefabs/prefab_horse_01.prefab")));
+        if(myDownloadedBundle[(int)DLCAssetIndex.eHorsePack] != null) {
+            _newHorse = (GameObject)Instantiate(myDownloadedBundle[(int)DLCAssetIndex.eHorsePack].LoadAsset(string.Format("assets/resources/assetbundleresources/horsepack/prefabs/prefab_horse_01.prefab")));
         } else {
             return null;
         }

@@ -522,7 +522,7 @@ public partial class poserMainManager : MonoBehaviour
             animPanel = groupLayer3.GetComponent<PoserAnimationManager>();
             PoserAnimationGroupController myGroupPresetController;
             myGroupPresetController = animPresetCategory[_tabIndex].GetComponent<PoserAnimationGroupController>();
-            myGroupPresetController.SetAnimator(myDownloadedBundle[0]);
+            myGroupPresetController.SetAnimator(myDownloadedBundle[(int)DLCAssetIndex.eHumanAnimation]);
             animPanel.Init(curSelectedModel.gameObject.GetComponent<Animator>(),
                 myGroupPresetController.anim,
                 myGroupPresetController.myChildrenPose[_presetIndex].animName);
@@ -548,7 +548,7 @@ public partial class poserMainManager : MonoBehaviour
             animPanel = groupLayer3.GetComponent<PoserAnimationManager>();
             PoserAnimationGroupController myGroupPresetController;
             myGroupPresetController = animPresetCategory[_tabIndex].GetComponent<PoserAnimationGroupController>();
-            myGroupPresetController.SetAnimator(myDownloadedBundle[2]);
+            myGroupPresetController.SetAnimator(myDownloadedBundle[(int)DLCAssetIndex.eHorsePack]);
             animPanel.Init(curSelectedHorse.gameObject.GetComponent<Animator>(),
                 myGroupPresetController.anim,
                 myGroupPresetController.myChildrenPose[_presetIndex].animName);
@@ -573,7 +573,7 @@ public partial class poserMainManager : MonoBehaviour
             animPanel = groupLayer3.GetComponent<PoserAnimationManager>();
             PoserAnimationGroupController myGroupPresetController;
             myGroupPresetController = animPresetCategory[_tabIndex].GetComponent<PoserAnimationGroupController>();
-            myGroupPresetController.SetAnimator(myDownloadedBundle[1]);
+            myGroupPresetController.SetAnimator(myDownloadedBundle[(int)DLCAssetIndex.eDragonPack]);
             animPanel.Init(curSelectedDragon.gameObject.GetComponent<Animator>(),
                 myGroupPresetController.anim,
                 myGroupPresetController.myChildrenPose[_presetIndex].animName);

@@ -177,7 +177,7 @@ public partial class poserMainManager : MonoBehaviour {
 	{
 		modelSubMenuManager.onClickCloseSubMenu();
 		
-		if(_index == 2) // yes delete model
+		if(_index == PopupManageMent_Type.p2_DeleteSelectedCharacter) // yes delete model
 		{
 			if(curSelectedHandProp != null)
 			{
@@ -201,7 +201,7 @@ public partial class poserMainManager : MonoBehaviour {
 			
 			
 		}
-		else if(_index == 9)
+		else if(_index == PopupManageMent_Type.p9_DeleteSelectedGlobalProp)
 		{
 			AddWork_DeleteGlobalProp(curSelectedProp.uniqueID, curSelectedProp);
 			
@@ -216,7 +216,7 @@ public partial class poserMainManager : MonoBehaviour {
 			
 			
 		}
-		else if(_index == 10)
+		else if(_index == PopupManageMent_Type.p10_DeleteSelectedHorse)
 		{
 			
 			mainJointController.SetHideAll();
@@ -228,7 +228,7 @@ public partial class poserMainManager : MonoBehaviour {
 			
 			cursorController.SetCursor(null);
 		}
-		else if(_index == 11)
+		else if(_index == PopupManageMent_Type.p11_DeleteSelectedDragon)
 		{
 			mainJointController.SetHideAll();
 			curSelectedDragon.RemoveMe();
@@ -239,7 +239,7 @@ public partial class poserMainManager : MonoBehaviour {
 			
 			cursorController.SetCursor(null);
 		}
-		else if(_index == 12)
+		else if(_index == PopupManageMent_Type.p12_DeleteSelectedVehicle)
 		{
 			mainJointController.SetHideAll();
 			curSelectedVehicle.RemoveMe();
@@ -250,7 +250,7 @@ public partial class poserMainManager : MonoBehaviour {
 			
 			cursorController.SetCursor(null);
 		}
-		else if(_index == 1)
+		else if(_index == PopupState.eResetModel)
 		{
 			AddWork_ResetDefaultPose(curSelectedModel.uniqueID, curSelectedModel);
 			curSelectedModel.SetDefaultPose();
@@ -406,7 +406,7 @@ public partial class poserMainManager : MonoBehaviour {
 	
 	public void OnPopupMessageNo(int _index)
 	{
-		if(_index == 2 || _index == 1)
+		if(_index == PopupManageMent_Type.p2_DeleteSelectedCharacter || _index == PopupState.eResetModel)
 		{
 			curSelectedModel.SelectAll(false);
 			curSelectedModel.ShowJointHighlight();

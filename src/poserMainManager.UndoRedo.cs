@@ -894,11 +894,11 @@ public partial class poserMainManager : MonoBehaviour {
                 {
                     // In SetHandPose_Undo, the second argument picks the hand: 1 is the right
                     // hand, and 0 is the left (see setLeftHand below).
-                    SetHandPose_Undo(_data.uniqueID, 1, _data.prevIntValue);
+                    SetHandPose_Undo(_data.uniqueID, ManagerJoint.RIGHT_JOINT, _data.prevIntValue);
                 }
                 else
                 {
-                    SetHandPose_Undo(_data.uniqueID, 1, _data.changedIntValue);
+                    SetHandPose_Undo(_data.uniqueID, ManagerJoint.RIGHT_JOINT, _data.changedIntValue);
                 }
                 break;
 
@@ -1081,11 +1081,11 @@ public partial class poserMainManager : MonoBehaviour {
             case HistoryType.setLeftHand:
                 if (_isUndo)
                 {
-                    SetHandPose_Undo(_data.uniqueID, 0, _data.prevIntValue);
+                    SetHandPose_Undo(_data.uniqueID, ManagerJoint.LEFT_JOINT, _data.prevIntValue);
                 }
                 else
                 {
-                    SetHandPose_Undo(_data.uniqueID, 0, _data.changedIntValue);
+                    SetHandPose_Undo(_data.uniqueID, ManagerJoint.LEFT_JOINT, _data.changedIntValue);
                 }
                 break;
 
