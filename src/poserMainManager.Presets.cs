@@ -633,7 +633,7 @@ public partial class poserMainManager : MonoBehaviour
         ScreenShotFlag = 0;
     }
     // SAVE & LOAD
-    // #1. Save
+    // Save
     public void ConfirmSaveFile(int _targetSlot)
     {
         curSelectedSaveSlot = _targetSlot;
@@ -641,7 +641,7 @@ public partial class poserMainManager : MonoBehaviour
             GetXmlString(4), GetXmlString(21), 0);
     }
 
-    // #2. Delete
+    // Delete
     public void ConfirmDeleteFile(int _targetSlot)
     {
         curSelectedSaveSlot = _targetSlot;
@@ -650,7 +650,7 @@ public partial class poserMainManager : MonoBehaviour
             GetXmlString(4), GetXmlString(147), 0);
     }
 
-    // #3. Load
+    // Load
     public void ConfirmLoadFile(int _targetSlot)
     {
         curSelectedSaveSlot = _targetSlot;

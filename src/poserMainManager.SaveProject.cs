@@ -32,14 +32,14 @@ public partial class poserMainManager : MonoBehaviour
 	private IEnumerator PostScreenshot(int _slotID)
 	{
 
-		// 2. Disable world UI
+		// Disable world UI
 		UICamera.mainCamera.enabled = false;
         
 		// The UI camera and the toast are hidden so they do not appear in the thumbnail. They are
 		// turned back on after the pixels are read, in the same frame.
 		toastMessageController.gameObject.SetActive (false);
 
-		// 3. Take a screenshot
+		// Take a screenshot
 		// We should only read the screen buffer after rendering is complete
 		yield return new WaitForEndOfFrame();
 
@@ -70,7 +70,7 @@ public partial class poserMainManager : MonoBehaviour
 
 		Texture2D resize = ScaleTexture(tex, texW, texH);
 
-		// 4. Enable world UI
+		// Enable world UI
 		UICamera.mainCamera.enabled = true;
         
 		// The UI is restored before encoding, so a slow PNG encode does not keep the interface
