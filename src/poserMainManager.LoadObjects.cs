@@ -64,10 +64,10 @@ public partial class poserMainManager : MonoBehaviour {
     /// Non-pack indices count as ready, so this is false only for a pack model whose pack state
     /// check fails. The out value is eNone for non-pack models.
     /// </summary>
-    public bool isDLCModelReady(int _index, out DLCAssetIndex _packName) {
+    public bool isDLCModelReady(int _index, out DLCAssetIndex _packIndex) {
 
-        if (isDLCModel(_index, out _packName)) {
-            if(CheckDLCState(_packName, false)) {
+        if (isDLCModel(_index, out _packIndex)) {
+            if(CheckDLCState(_packIndex, false)) {
                 return true;
             }
 

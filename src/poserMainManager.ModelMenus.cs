@@ -250,13 +250,13 @@ public partial class poserMainManager : MonoBehaviour
         poserModelController _model = GetModelController(_uniqueID);
         return _model.isExtendEquips();
     }
-    public bool isUniqueModel(int _uniqueID, bool _isAvaliableChangeModel = false)
+    public bool isUniqueModel(int _uniqueID, bool _isAvailableChangeModel = false)
     {
         poserModelController _model = GetModelController(_uniqueID);
 
         // With the default flag, this reports isCompleteModel. With the flag set, it instead
         // reports whether eye control is unavailable.
-        if (!_isAvaliableChangeModel)
+        if (!_isAvailableChangeModel)
             return _model.isCompleteModel;
         else
         {

@@ -105,36 +105,36 @@ public partial class poserMainManager : MonoBehaviour {
                 break;
 
             case HistoryType.moveJointHorse:
-                poserHorseController curHorse_Move = GetHorseController(_data.uniqueID);
-                if (curHorse_Move == null)
+                poserHorseController curHorse_Joint = GetHorseController(_data.uniqueID);
+                if (curHorse_Joint == null)
                 {
                     return;
                 }
-                GameObject mainJoint_HorseMove = curHorse_Move.GetJointAtName(_data.targetMainString);
+                GameObject mainJoint_HorsePos = curHorse_Joint.GetJointAtName(_data.targetMainString);
                 if (_isUndo)
                 {
-                    mainJoint_HorseMove.transform.localPosition = _data.prevVectorPos;
+                    mainJoint_HorsePos.transform.localPosition = _data.prevVectorPos;
                 }
                 else
                 {
-                    mainJoint_HorseMove.transform.localPosition = _data.changedVectorPos;
+                    mainJoint_HorsePos.transform.localPosition = _data.changedVectorPos;
                 }
                 // If the restored joint is the one currently selected, the joint controller's
                 // stored start position is updated to match. The next drag then records its
                 // history from the restored position instead of a stale one.
-                if (mainJointController.CheckSelectedJointHorse(_data.uniqueID, mainJoint_HorseMove))
+                if (mainJointController.CheckSelectedJointHorse(_data.uniqueID, mainJoint_HorsePos))
                 {
-                    mainJointController.RefreshPrevPos(mainJoint_HorseMove.transform.localPosition);
+                    mainJointController.RefreshPrevPos(mainJoint_HorsePos.transform.localPosition);
                 }
                 break;
 
             case HistoryType.moveJointVehicle:
-                PoserVehicleController curVehicle_Move = GetVehicleController(_data.uniqueID);
-                if (curVehicle_Move == null)
+                PoserVehicleController curVehicle_Joint = GetVehicleController(_data.uniqueID);
+                if (curVehicle_Joint == null)
                 {
                     return;
                 }
-                GameObject mainJoint_Vehicle = curVehicle_Move.GetJointAtName(_data.targetMainString);
+                GameObject mainJoint_Vehicle = curVehicle_Joint.GetJointAtName(_data.targetMainString);
                 if (_isUndo)
                 {
                     mainJoint_Vehicle.transform.localPosition = _data.prevVectorPos;
@@ -404,20 +404,20 @@ public partial class poserMainManager : MonoBehaviour {
                 }
                 break;
             case HistoryType.moveVehicle:
-                PoserVehicleController curVehicle_1 = GetVehicleController(_data.uniqueID);
-                if (curVehicle_1 == null)
+                PoserVehicleController curVehicle_Move = GetVehicleController(_data.uniqueID);
+                if (curVehicle_Move == null)
                 {
                     return;
                 }
                 if (_isUndo)
                 {
-                    curVehicle_1.transform.position = _data.prevVectorPos;
-                    curVehicle_1.transform.eulerAngles = _data.prevRotationMain.eulerAngles;
+                    curVehicle_Move.transform.position = _data.prevVectorPos;
+                    curVehicle_Move.transform.eulerAngles = _data.prevRotationMain.eulerAngles;
                 }
                 else
                 {
-                    curVehicle_1.transform.position = _data.changedVectorPos;
-                    curVehicle_1.transform.eulerAngles = _data.changedRotationMain.eulerAngles;
+                    curVehicle_Move.transform.position = _data.changedVectorPos;
+                    curVehicle_Move.transform.eulerAngles = _data.changedRotationMain.eulerAngles;
                 }
                 break;
 
