@@ -45,10 +45,10 @@ public partial class poserMainManager : MonoBehaviour {
 			// A zero camera position is taken to mean no camera was saved, so the current camera
 			// and orbit target are left as they are.
 			if (scenePos != Vector3.zero) {
-				(Camera.main.transform).position = scenePos;
-				(Camera.main.transform).localEulerAngles = sceneRot;
+				Camera.main.transform.position = scenePos;
+				Camera.main.transform.localEulerAngles = sceneRot;
 
-				(gestureCameraConroller.OrbitTarget.transform).position = ObscuredPrefs.GetVector3 (_slotNumber.ToString () + "_CameraTargetPos", Vector3.zero);
+				gestureCameraConroller.OrbitTarget.transform.position = ObscuredPrefs.GetVector3 (_slotNumber.ToString () + "_CameraTargetPos", Vector3.zero);
 			}
 			//camera Position end
 
