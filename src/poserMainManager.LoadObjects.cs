@@ -143,9 +143,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 
     public void OnClickGroup_Model() {
-        int curSelectUniqueID = curSelectedModel.uniqueID;
-
-        AddChild_Folder(0, curSelectUniqueID);
+        AddChild_Folder(0, curSelectedModel.uniqueID);
     }
 
     public void OnClickGroup_Props() {

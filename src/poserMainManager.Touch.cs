@@ -968,9 +968,7 @@ public partial class poserMainManager : MonoBehaviour {
 	{
 		for(int i = 0 ; i < myLoadedModelList.Count ; i++)
 		{
-			bool _bTouchclothShape = myLoadedModelList[i].isTouchDownSkirt();
-			
-			if(_bTouchclothShape == true)
+			if(myLoadedModelList[i].isTouchDownSkirt() == true)
 			{
 				return true;
 			}
