@@ -444,7 +444,7 @@ public partial class poserMainManager : MonoBehaviour
     {
         _targetModel.CopyModelPreset(BodyPresetCategory[_tapIndex].GetComponent<poserBodyPresetGorupController>().myChildrenPose[_presetIndex].GetComponent<RenewalPoserPresetController>(), false, _isAttachedProp);
     }
-    public void SetModelPreset(int _tapIndex, int _presetIndex, bool _isAttacedProp)
+    public void SetModelPreset(int _tapIndex, int _presetIndex, bool _isAttachedProp)
     {
         if (curSelectedModel == null)
         {
@@ -452,11 +452,11 @@ public partial class poserMainManager : MonoBehaviour
                         GetXmlString(2), 2f);
             return;
         }
-        if (_isAttacedProp == true)
+        if (_isAttachedProp == true)
         {
             mainJointController.SetHideAll();
         }
-        curSelectedModel.CopyModelPreset(BodyPresetCategory[_tapIndex].GetComponent<poserBodyPresetGorupController>().myChildrenPose[_presetIndex].GetComponent<RenewalPoserPresetController>(), false, _isAttacedProp);
+        curSelectedModel.CopyModelPreset(BodyPresetCategory[_tapIndex].GetComponent<poserBodyPresetGorupController>().myChildrenPose[_presetIndex].GetComponent<RenewalPoserPresetController>(), false, _isAttachedProp);
     }
     public void SetHorsePreset(int _presetIndex)
     {
@@ -522,7 +522,7 @@ public partial class poserMainManager : MonoBehaviour
             animPanel = groupLayer3.GetComponent<PoserAnimationManager>();
             PoserAnimationGroupController myGroupPresetController;
             myGroupPresetController = animPresetCategory[_tabIndex].GetComponent<PoserAnimationGroupController>();
-            myGroupPresetController.SetAnimator(myDownloadedBundle[0]);
+            myGroupPresetController.SetAnimator(myDownloadedBundle[(int)DLCAssetIndex.eHumanAnimation]);
             animPanel.Init(curSelectedModel.gameObject.GetComponent<Animator>(),
                 myGroupPresetController.anim,
                 myGroupPresetController.myChildrenPose[_presetIndex].animName);
@@ -548,7 +548,7 @@ public partial class poserMainManager : MonoBehaviour
             animPanel = groupLayer3.GetComponent<PoserAnimationManager>();
             PoserAnimationGroupController myGroupPresetController;
             myGroupPresetController = animPresetCategory[_tabIndex].GetComponent<PoserAnimationGroupController>();
-            myGroupPresetController.SetAnimator(myDownloadedBundle[2]);
+            myGroupPresetController.SetAnimator(myDownloadedBundle[(int)DLCAssetIndex.eHorsePack]);
             animPanel.Init(curSelectedHorse.gameObject.GetComponent<Animator>(),
                 myGroupPresetController.anim,
                 myGroupPresetController.myChildrenPose[_presetIndex].animName);
@@ -573,7 +573,7 @@ public partial class poserMainManager : MonoBehaviour
             animPanel = groupLayer3.GetComponent<PoserAnimationManager>();
             PoserAnimationGroupController myGroupPresetController;
             myGroupPresetController = animPresetCategory[_tabIndex].GetComponent<PoserAnimationGroupController>();
-            myGroupPresetController.SetAnimator(myDownloadedBundle[1]);
+            myGroupPresetController.SetAnimator(myDownloadedBundle[(int)DLCAssetIndex.eDragonPack]);
             animPanel.Init(curSelectedDragon.gameObject.GetComponent<Animator>(),
                 myGroupPresetController.anim,
                 myGroupPresetController.myChildrenPose[_presetIndex].animName);
@@ -633,7 +633,7 @@ public partial class poserMainManager : MonoBehaviour
         ScreenShotFlag = 0;
     }
     // SAVE & LOAD
-    // #1. Save
+    // Save
     public void ConfirmSaveFile(int _targetSlot)
     {
         curSelectedSaveSlot = _targetSlot;
@@ -641,7 +641,7 @@ public partial class poserMainManager : MonoBehaviour
             GetXmlString(4), GetXmlString(21), 0);
     }
 
-    // #2. Delete
+    // Delete
     public void ConfirmDeleteFile(int _targetSlot)
     {
         curSelectedSaveSlot = _targetSlot;
@@ -650,7 +650,7 @@ public partial class poserMainManager : MonoBehaviour
             GetXmlString(4), GetXmlString(147), 0);
     }
 
-    // #3. Load
+    // Load
     public void ConfirmLoadFile(int _targetSlot)
     {
         curSelectedSaveSlot = _targetSlot;

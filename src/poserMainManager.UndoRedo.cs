@@ -105,36 +105,36 @@ public partial class poserMainManager : MonoBehaviour {
                 break;
 
             case HistoryType.moveJointHorse:
-                poserHorseController curHorse_Z = GetHorseController(_data.uniqueID);
-                if (curHorse_Z == null)
+                poserHorseController curHorse_Joint = GetHorseController(_data.uniqueID);
+                if (curHorse_Joint == null)
                 {
                     return;
                 }
-                GameObject mainJoint_Z = curHorse_Z.GetJointAtName(_data.targetMainString);
+                GameObject mainJoint_HorsePos = curHorse_Joint.GetJointAtName(_data.targetMainString);
                 if (_isUndo)
                 {
-                    mainJoint_Z.transform.localPosition = _data.prevVectorPos;
+                    mainJoint_HorsePos.transform.localPosition = _data.prevVectorPos;
                 }
                 else
                 {
-                    mainJoint_Z.transform.localPosition = _data.changedVectorPos;
+                    mainJoint_HorsePos.transform.localPosition = _data.changedVectorPos;
                 }
                 // If the restored joint is the one currently selected, the joint controller's
                 // stored start position is updated to match. The next drag then records its
                 // history from the restored position instead of a stale one.
-                if (mainJointController.CheckSelectedJointHorse(_data.uniqueID, mainJoint_Z))
+                if (mainJointController.CheckSelectedJointHorse(_data.uniqueID, mainJoint_HorsePos))
                 {
-                    mainJointController.RefreshPrevPos(mainJoint_Z.transform.localPosition);
+                    mainJointController.RefreshPrevPos(mainJoint_HorsePos.transform.localPosition);
                 }
                 break;
 
             case HistoryType.moveJointVehicle:
-                PoserVehicleController curVehicle_Z = GetVehicleController(_data.uniqueID);
-                if (curVehicle_Z == null)
+                PoserVehicleController curVehicle_Joint = GetVehicleController(_data.uniqueID);
+                if (curVehicle_Joint == null)
                 {
                     return;
                 }
-                GameObject mainJoint_Vehicle = curVehicle_Z.GetJointAtName(_data.targetMainString);
+                GameObject mainJoint_Vehicle = curVehicle_Joint.GetJointAtName(_data.targetMainString);
                 if (_isUndo)
                 {
                     mainJoint_Vehicle.transform.localPosition = _data.prevVectorPos;
@@ -404,20 +404,20 @@ public partial class poserMainManager : MonoBehaviour {
                 }
                 break;
             case HistoryType.moveVehicle:
-                PoserVehicleController curVehicle_1 = GetVehicleController(_data.uniqueID);
-                if (curVehicle_1 == null)
+                PoserVehicleController curVehicle_Move = GetVehicleController(_data.uniqueID);
+                if (curVehicle_Move == null)
                 {
                     return;
                 }
                 if (_isUndo)
                 {
-                    curVehicle_1.transform.position = _data.prevVectorPos;
-                    curVehicle_1.transform.eulerAngles = _data.prevRotationMain.eulerAngles;
+                    curVehicle_Move.transform.position = _data.prevVectorPos;
+                    curVehicle_Move.transform.eulerAngles = _data.prevRotationMain.eulerAngles;
                 }
                 else
                 {
-                    curVehicle_1.transform.position = _data.changedVectorPos;
-                    curVehicle_1.transform.eulerAngles = _data.changedRotationMain.eulerAngles;
+                    curVehicle_Move.transform.position = _data.changedVectorPos;
+                    curVehicle_Move.transform.eulerAngles = _data.changedRotationMain.eulerAngles;
                 }
                 break;
 
@@ -894,11 +894,11 @@ public partial class poserMainManager : MonoBehaviour {
                 {
                     // In SetHandPose_Undo, the second argument picks the hand: 1 is the right
                     // hand, and 0 is the left (see setLeftHand below).
-                    SetHandPose_Undo(_data.uniqueID, 1, _data.prevIntValue);
+                    SetHandPose_Undo(_data.uniqueID, ManagerJoint.RIGHT_JOINT, _data.prevIntValue);
                 }
                 else
                 {
-                    SetHandPose_Undo(_data.uniqueID, 1, _data.changedIntValue);
+                    SetHandPose_Undo(_data.uniqueID, ManagerJoint.RIGHT_JOINT, _data.changedIntValue);
                 }
                 break;
 
@@ -1081,11 +1081,11 @@ public partial class poserMainManager : MonoBehaviour {
             case HistoryType.setLeftHand:
                 if (_isUndo)
                 {
-                    SetHandPose_Undo(_data.uniqueID, 0, _data.prevIntValue);
+                    SetHandPose_Undo(_data.uniqueID, ManagerJoint.LEFT_JOINT, _data.prevIntValue);
                 }
                 else
                 {
-                    SetHandPose_Undo(_data.uniqueID, 0, _data.changedIntValue);
+                    SetHandPose_Undo(_data.uniqueID, ManagerJoint.LEFT_JOINT, _data.changedIntValue);
                 }
                 break;
 

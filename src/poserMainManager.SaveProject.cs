@@ -32,14 +32,14 @@ public partial class poserMainManager : MonoBehaviour
 	private IEnumerator PostScreenshot(int _slotID)
 	{
 
-		// 2. Disable world UI
+		// Disable world UI
 		UICamera.mainCamera.enabled = false;
         
 		// The UI camera and the toast are hidden so they do not appear in the thumbnail. They are
 		// turned back on after the pixels are read, in the same frame.
 		toastMessageController.gameObject.SetActive (false);
 
-		// 3. Take a screenshot
+		// Take a screenshot
 		// We should only read the screen buffer after rendering is complete
 		yield return new WaitForEndOfFrame();
 
@@ -70,7 +70,7 @@ public partial class poserMainManager : MonoBehaviour
 
 		Texture2D resize = ScaleTexture(tex, texW, texH);
 
-		// 4. Enable world UI
+		// Enable world UI
 		UICamera.mainCamera.enabled = true;
         
 		// The UI is restored before encoding, so a slow PNG encode does not keep the interface
@@ -155,7 +155,7 @@ public partial class poserMainManager : MonoBehaviour
 		for (int i = 0; i < myLoadedModelList.Count; i++)
 		{
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_uniqueID", _slotNumber, i), myLoadedModelList[i].uniqueID);
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_ModelID", _slotNumber, i), (int)myLoadedModelList[i].modelID);
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_ModelID", _slotNumber, i), myLoadedModelList[i].modelID);
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_ModelPosition", _slotNumber, i), myLoadedModelList[i].transform.position);
 
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_leftHandNum", _slotNumber, i), myLoadedModelList[i].curLeftHandPose);
@@ -182,12 +182,12 @@ public partial class poserMainManager : MonoBehaviour
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_hairAcce1", _slotNumber, i), myLoadedModelList[i].EquipHairAcceType);
 			
 			//PropNum
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_prop_lefthand_id", _slotNumber, i), (int)myLoadedModelList[i].myLeftHandController.curPropIndex); 
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_prop_lefthand_id", _slotNumber, i), myLoadedModelList[i].myLeftHandController.curPropIndex); 
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_lefthand_pos", _slotNumber, i), myLoadedModelList[i].myLeftHandController.getPropPos()); 
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_lefthand_scale", _slotNumber, i), myLoadedModelList[i].myLeftHandController.getPropScale()); 
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_lefthand_rot", _slotNumber, i), myLoadedModelList[i].myLeftHandController.getPropRot()); 
 			
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_prop_righthand_id", _slotNumber, i), (int)myLoadedModelList[i].myRightHandController.curPropIndex);
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(string.Format("{0}_{1}_model_prop_righthand_id", _slotNumber, i), myLoadedModelList[i].myRightHandController.curPropIndex);
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_righthand_pos", _slotNumber, i), myLoadedModelList[i].myRightHandController.getPropPos());
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_righthand_scale", _slotNumber, i), myLoadedModelList[i].myRightHandController.getPropScale());
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetVector3(string.Format("{0}_{1}_model_prop_righthand_rot", _slotNumber, i), myLoadedModelList[i].myRightHandController.getPropRot());

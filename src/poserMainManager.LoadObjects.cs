@@ -64,10 +64,10 @@ public partial class poserMainManager : MonoBehaviour {
     /// Non-pack indices count as ready, so this is false only for a pack model whose pack state
     /// check fails. The out value is eNone for non-pack models.
     /// </summary>
-    public bool isDLCModelReady(int _index, out DLCAssetIndex _packName) {
+    public bool isDLCModelReady(int _index, out DLCAssetIndex _packIndex) {
 
-        if (isDLCModel(_index, out _packName)) {
-            if(CheckDLCState(_packName, false)) {
+        if (isDLCModel(_index, out _packIndex)) {
+            if(CheckDLCState(_packIndex, false)) {
                 return true;
             }
 
@@ -107,15 +107,15 @@ public partial class poserMainManager : MonoBehaviour {
         }
     }
 
-    public GameObject LoadModelPrefab(int _modelType, bool _isAttacedGuard) {
+    public GameObject LoadModelPrefab(int _modelType, bool _isAttachedGuard) {
 
         // Indices 13 and above have no nude variant, so they always take the guarded path whatever
         // the caller asked for.
         if(_modelType >= 13) {
-            _isAttacedGuard = true;
+            _isAttachedGuard = true;
         }
 
-        if (!_isAttacedGuard) {
+        if (!_isAttachedGuard) {
             return (GameObject)Instantiate(Resources.Load(string.Format("{0}{1}", "NudeModelEye/", prefabModelsName[_modelType])));
         }
 
@@ -143,9 +143,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 
     public void OnClickGroup_Model() {
-        int curSelectUniqueID = curSelectedModel.uniqueID;
-
-        AddChild_Folder(0, curSelectUniqueID);
+        AddChild_Folder(0, curSelectedModel.uniqueID);
     }
 
     public void OnClickGroup_Props() {
@@ -223,8 +221,6 @@ public partial class poserMainManager : MonoBehaviour {
     /// </summary>
     public void DeleteModel_Undo(int _uniqueID, poserModelSaveData _data) {
 
-        poserModelController delTarget = GetModelController(_uniqueID);
-
         GameObject _newModel = LoadModelPrefab(_data._modelType, _data.EquipBody);
         _newModel.transform.position	= Vector3.zero;
         _newModel.transform.localScale	= Vector3.one;
@@ -242,17 +238,15 @@ public partial class poserMainManager : MonoBehaviour {
 
         // When this is the only model in the scene, it becomes the selection.
         if(myLoadedModelList.Count == 1) {
-            curSelectedModel	= myLoadedModelList[0] as poserModelController;
+            curSelectedModel	= myLoadedModelList[0];
             SetSelectModel(_uniqueID, true, false);
         }
     }
 
     public bool LoadNewHorse_Undo(int _uniqueID, int _horseID, bool _bHasEquip) {
-        poserHorseController delTarget = GetHorseController(_uniqueID);
-
         // Passing true for the force flag reuses the old id and skips both the seed bump and the
         // new history entry, so undo does not record itself.
-        GameObject _newHorse = LoadNewHorse(_horseID, _bHasEquip, true, _uniqueID);
+        LoadNewHorse(_horseID, _bHasEquip, true, _uniqueID);
 
         return false;
     }
@@ -260,19 +254,17 @@ public partial class poserMainManager : MonoBehaviour {
     public void LoadNewDragon_Undo(int _uniqueID, int _dragonID) {
 
 
-        GameObject _newDragon = LoadNewDragon(_dragonID, true, _uniqueID);
+        LoadNewDragon(_dragonID, true, _uniqueID);
     }
     public void LoadNewVehicle_Undo(int _uniqueID, int _vehicleID) {
 
 
-        GameObject _newVehicle = LoadNewVehicle(_vehicleID, true, _uniqueID);
+        LoadNewVehicle(_vehicleID, true, _uniqueID);
     }
 
 
     public bool LoadModel_Undo(int _uniqueID, int _modelIndex) {
 
-
-        poserModelController delTarget = GetModelController(_uniqueID);
 
         // Always loads the guarded prefab with dress 1, so an undone load comes back in its
         // default outfit and material.
@@ -293,7 +285,7 @@ public partial class poserMainManager : MonoBehaviour {
         uiSkirtGroup.HideAll();
 
         if(myLoadedModelList.Count == 1) {
-            curSelectedModel	= myLoadedModelList[0] as poserModelController;
+            curSelectedModel	= myLoadedModelList[0];
             SetSelectModel(_uniqueID, true, false);
         }
 
@@ -419,17 +411,15 @@ public partial class poserMainManager : MonoBehaviour {
             // If the fantasy pack is not ready, _newProp stays null here and the GetComponent
             // calls below fail. The same happens for any category above 5.
             if (CheckDLCState(DLCAssetIndex.eFantasyPack, true)) {
-                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[4].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _propIndex)));
+                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[(int)DLCAssetIndex.eFantasyPack].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _propIndex)));
             }
             
         }else if(_propCategory == 5) {
             _newProp = (GameObject)Instantiate(Resources.Load(string.Format("Props/prefab_Props_Global_Modern_{0:00}", _propIndex)));
         }
         
-        int _tempUniqueID = _uniqueID;
-        
         _newProp.GetComponent<poserPropController>().propCategory = _propCategory;
-        _newProp.GetComponent<poserPropController>().uniqueID = _tempUniqueID;
+        _newProp.GetComponent<poserPropController>().uniqueID = _uniqueID;
         _newProp.GetComponent<poserPropController>().propID = _propIndex;
         _newProp.GetComponent<poserPropController>().SetSelect(false);
 
@@ -448,7 +438,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         myLoadedPropList.Add(_newProp.GetComponent<poserPropController>());
 
-        myModels_UISelector.AddIcon(1, _propIndex, _tempUniqueID);
+        myModels_UISelector.AddIcon(1, _propIndex, _uniqueID);
     }
 
     
@@ -481,7 +471,7 @@ public partial class poserMainManager : MonoBehaviour {
             _newProp = (GameObject)Instantiate(Resources.Load(string.Format("Props/prefab_Props_GlobalHand_{0:00}", _propIndex)));
         } else if (_propCategory == 4) {
             if (CheckDLCState(DLCAssetIndex.eFantasyPack, true)) {
-                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[4].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _propIndex)));
+                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[(int)DLCAssetIndex.eFantasyPack].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _propIndex)));
             } else {
                 return null;
             }
@@ -531,10 +521,10 @@ public partial class poserMainManager : MonoBehaviour {
     /// forced.
     /// </summary>
     public GameObject CopyPasteProp(int _srcUniqueID, bool _bForceUniqueID = false, int _forcedUniqueID = 0, bool _bAddWorkHistory = true) {
-        int _unqueID = curUniqueSeed_Prop;
+        int _uniqueID = curUniqueSeed_Prop;
 
         if (_bForceUniqueID) {
-            _unqueID = _forcedUniqueID;
+            _uniqueID = _forcedUniqueID;
         } else {
             curUniqueSeed_Prop++;
         }
@@ -552,7 +542,7 @@ public partial class poserMainManager : MonoBehaviour {
             _newProp = (GameObject)Instantiate(Resources.Load(string.Format("Props/prefab_Props_GlobalHand_{0:00}", _srcProp.propID)));
         } else if (_srcProp.propCategory == 4) {
             if (CheckDLCState(DLCAssetIndex.eFantasyPack, true)) {
-                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[4].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _srcProp.propID)));
+                _newProp = (GameObject)Instantiate(instance.myDownloadedBundle[(int)DLCAssetIndex.eFantasyPack].LoadAsset(string.Format("assets/resources/assetbundleresources/fantasypack/prefab_props_global_fantasy_{0:00}.prefab", _srcProp.propID)));
             }
         }else if(_srcProp.propCategory == 5) {
             _newProp = (GameObject)Instantiate(Resources.Load(string.Format("Props/prefab_Props_Global_Modern_{0:00}", _srcProp.propID)));
@@ -562,7 +552,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         
         _newProp.GetComponent<poserPropController>().propCategory = _srcProp.propCategory;
-        _newProp.GetComponent<poserPropController>().uniqueID = _unqueID;
+        _newProp.GetComponent<poserPropController>().uniqueID = _uniqueID;
         _newProp.GetComponent<poserPropController>().propID = _srcProp.propID;
         _newProp.GetComponent<poserPropController>().SetSelect(false);
 
@@ -574,7 +564,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         myLoadedPropList.Add(_newProp.GetComponent<poserPropController>());
 
-        myModels_UISelector.AddIcon(1, _srcProp.propID, _unqueID);
+        myModels_UISelector.AddIcon(1, _srcProp.propID, _uniqueID);
 
         return _newProp;
     }
@@ -619,10 +609,10 @@ public partial class poserMainManager : MonoBehaviour {
     }
 
     public GameObject CopyPasteHorse(int _srcUniqueID, bool _bForceUniqueID = false, int _forcedUniqueID = 0, bool _bAddWorkHistory = true) {
-        int _unqueID = curUniqueSeed_Horse;
+        int _uniqueID = curUniqueSeed_Horse;
 
         if (_bForceUniqueID) {
-            _unqueID = _forcedUniqueID;
+            _uniqueID = _forcedUniqueID;
         }else{
             curUniqueSeed_Horse++;
         }
@@ -634,7 +624,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 
         // Always loads horse type 1 with armor, then copies the pose from the source horse.
-        GameObject _newHorse = LoadNewHorse(1, true, true, _unqueID);
+        GameObject _newHorse = LoadNewHorse(1, true, true, _uniqueID);
 
 
 
@@ -647,13 +637,13 @@ public partial class poserMainManager : MonoBehaviour {
 
         // Models draw from UniqueSeed, which is advanced before use, so the current seed value is
         // the last id handed out.
-        int _unqueID = UniqueSeed;
+        int _uniqueID = UniqueSeed;
 
         if (_bForceUniqueID) {
-            _unqueID = _forcedUniqueID;
+            _uniqueID = _forcedUniqueID;
         } else {
             UniqueSeed++;
-            _unqueID = UniqueSeed;
+            _uniqueID = UniqueSeed;
         }
 
 
@@ -662,7 +652,7 @@ public partial class poserMainManager : MonoBehaviour {
         GameObject _newModel = LoadModelPrefab(_srcModel.modelID, _srcModel.EquipedDressID);
         _newModel.transform.localScale		= _srcModel.gameObject.transform.localScale;
 		_newModel.transform.localRotation	= _srcModel.gameObject.transform.localRotation;
-		_newModel.GetComponent<poserModelController>().SetID(_srcModel.modelID, _unqueID, _srcModel.EquipedDressID);
+		_newModel.GetComponent<poserModelController>().SetID(_srcModel.modelID, _uniqueID, _srcModel.EquipedDressID);
 		_newModel.GetComponent<poserModelController>().SetMaterial(_srcModel.materialIndex);
 
 
@@ -680,7 +670,7 @@ public partial class poserMainManager : MonoBehaviour {
         _newModel.GetComponent<poserModelController>().SetMaterialCostume(_srcModel.costumeMaterialIndex);
 
 		myLoadedModelList.Add(_newModel.GetComponent<poserModelController>());
-		myModels_UISelector.AddIcon(0, _srcModel.modelID, _unqueID);
+		myModels_UISelector.AddIcon(0, _srcModel.modelID, _uniqueID);
 
 
 
@@ -689,7 +679,7 @@ public partial class poserMainManager : MonoBehaviour {
 		// case CopyModelInfo overwrote it with the source's id.
 		_srcModel.FillModelData(out _data);
 		_newModel.GetComponent<poserModelController>().CopyModelInfo(_data, true);
-		_newModel.GetComponent<poserModelController>().uniqueID = _unqueID;
+		_newModel.GetComponent<poserModelController>().uniqueID = _uniqueID;
 
 
 
@@ -709,7 +699,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 
         if (_bAddWorkHistory) {
-            AddWork_CopyModel(_unqueID, _newModel.GetComponent<poserModelController>());
+            AddWork_CopyModel(_uniqueID, _newModel.GetComponent<poserModelController>());
         }
 
         return _newModel;
@@ -779,7 +769,7 @@ public partial class poserMainManager : MonoBehaviour {
         }
 
         if (CheckDLCState(DLCAssetIndex.eVehiclePack1, true)) {
-            _newVehicle = (GameObject)Instantiate(myDownloadedBundle[3].LoadAsset(string.Format("assets/resources/assetbundleresources/bicyclepack/prefabs/prefab_vehicle_{0:00}.prefab", _VehicleID)));
+            _newVehicle = (GameObject)Instantiate(myDownloadedBundle[(int)DLCAssetIndex.eVehiclePack1].LoadAsset(string.Format("assets/resources/assetbundleresources/bicyclepack/prefabs/prefab_vehicle_{0:00}.prefab", _VehicleID)));
         } else {
             return null;
         }
@@ -835,8 +825,8 @@ public partial class poserMainManager : MonoBehaviour {
 
         // Only the bundle slot is checked here, not the pack state. The id only tags the icon,
         // since one fixed prefab is always loaded.
-        if(myDownloadedBundle[1] != null) {
-            _newDragon = (GameObject)Instantiate(myDownloadedBundle[1].LoadAsset("assets/resources/assetbundleresources/dragonpack/prefabs/prefab_dragon_01.prefab"));
+        if(myDownloadedBundle[(int)DLCAssetIndex.eDragonPack] != null) {
+            _newDragon = (GameObject)Instantiate(myDownloadedBundle[(int)DLCAssetIndex.eDragonPack].LoadAsset("assets/resources/assetbundleresources/dragonpack/prefabs/prefab_dragon_01.prefab"));
         } else {
             return null;
         }
@@ -890,8 +880,8 @@ public partial class poserMainManager : MonoBehaviour {
         
         // Bundle slot 2 holds the horse pack, which has a single prefab. _equipArmor is only
         // passed on to history.
-        if(myDownloadedBundle[2] != null) {
-            _newHorse = (GameObject)Instantiate(myDownloadedBundle[2].LoadAsset(string.Format("assets/resources/assetbundleresources/horsepack/prefabs/prefab_horse_01.prefab")));
+        if(myDownloadedBundle[(int)DLCAssetIndex.eHorsePack] != null) {
+            _newHorse = (GameObject)Instantiate(myDownloadedBundle[(int)DLCAssetIndex.eHorsePack].LoadAsset(string.Format("assets/resources/assetbundleresources/horsepack/prefabs/prefab_horse_01.prefab")));
         } else {
             return null;
         }
@@ -995,7 +985,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         // The first model loaded into an empty scene is selected automatically.
         if(myLoadedModelList.Count == 1) {
-            curSelectedModel	= myLoadedModelList[0] as poserModelController;
+            curSelectedModel	= myLoadedModelList[0];
             SetSelectModel(_tempUniqueID, true, false);
         }
 
